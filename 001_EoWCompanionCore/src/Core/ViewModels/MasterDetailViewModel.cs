@@ -1,0 +1,13 @@
+using MvvmCross.ViewModels;
+
+namespace EoWCompanion.Core.ViewModels
+{
+	public class MasterDetailViewModel : MvxViewModel
+	{
+
+		public MasterDetailViewModel()
+		{
+		}
+
+	}
+}

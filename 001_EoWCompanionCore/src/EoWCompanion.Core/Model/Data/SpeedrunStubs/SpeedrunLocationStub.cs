@@ -1,0 +1,10 @@
+namespace EoWCompanion.Core.Model.Data.SpeedrunStubs
+{
+  using Newtonsoft.Json;
+
+  public class SpeedrunLocationStub
+  {
+    [JsonProperty("country")]
+    public SpeedrunCountryStub Country { get; set; }
+  }
+}

@@ -1,0 +1,11 @@
+using MvvmCross.ViewModels;
+
+namespace EoWCompanion.Core.ViewModels
+{
+    public class BlankViewModel : MvxViewModel
+    {
+        public BlankViewModel()
+        {
+        }
+    }
+}

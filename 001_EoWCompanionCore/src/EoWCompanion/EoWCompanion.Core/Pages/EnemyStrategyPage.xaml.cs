@@ -1,0 +1,111 @@
+using EoWCompanion.Core.Model.Messages;
+using EoWCompanion.Core.Model.Settings;
+using EoWCompanion.Core.Services;
+using EoWCompanion.Core.ViewModels;
+using MvvmCross;
+using MvvmCross.Forms.Presenters.Attributes;
+using MvvmCross.Forms.Views;
+using MvvmCross.Plugin.Messenger;
+using System;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Xamarin.Essentials;
+
+namespace EoWCompanion.Core.Pages
+{
+	[MvxTabbedPagePresentation(Position = TabbedPosition.Tab, WrapInNavigationPage = false)]
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class EnemyStrategyPage : MvxContentPage<EnemyStrategyViewModel>, IDisposable
+	{
+		readonly IDeviceInfoService _deviceInfo;
+		readonly IMvxMessenger _messenger;
+
+		MvxSubscriptionToken _subscriptionToken;
+
+		public EnemyStrategyPage()
+		{
+			_deviceInfo = Mvx.IoCProvider.Resolve<IDeviceInfoService>();
+			_messenger = Mvx.IoCProvider.Resolve<IMvxMessenger>();
+
+			InitializeComponent();
+
+			AppearingLogic();
+		}
+
+		protected override void OnAppearing()
+		{
+			base.OnAppearing();
+
+			AppearingLogic();
+		}
+
+		protected override void OnDisappearing()
+		{
+			base.OnDisappearing();
+
+			_deviceInfo.DeviceMarginsChanged -= OnDeviceMarginsChanged;
+
+			if (_subscriptionToken != null)
+			{
+				_messenger.Unsubscribe<AppEvent>(_subscriptionToken);
+				_subscriptionToken = null;
+			}
+		}
+
+		#region Private Methods
+		void AppearingLogic()
+		{
+			if (_subscriptionToken == null)
+			{
+				_subscriptionToken = _messenger.Subscribe<AppEvent>((e) =>
+				{
+					if (e.Event == AppEvent.OccuredEvent.RemoveAds && Mvx.IoCProvider.Resolve<IAppSettings>().RemoveAds)
+					{
+						// Optimize for AdMob margins
+						UpdateSafeAreaMargins();
+					}
+				}, MvxReference.Strong);
+
+				_deviceInfo.DeviceMarginsChanged += OnDeviceMarginsChanged;
+			}
+
+			UpdateSafeAreaMargins();
+		}
+
+		void OnDeviceMarginsChanged(object sender, EventArgs e)
+		{
+			UpdateSafeAreaMargins();
+		}
+
+		void UpdateSafeAreaMargins()
+		{
+			var deviceMargins = _deviceInfo.GetDeviceMargins();
+			var removeAds = Mvx.IoCProvider.Resolve<IAppSettings>().RemoveAds;
+
+			MainThread.BeginInvokeOnMainThread(() =>
+			{
+				if (!removeAds)
+				{
+					AdMobView.Margin = new Thickness(deviceMargins.Left, 0, deviceMargins.Right, 0);
+				}
+				else
+				{
+					AdMobView.Margin = new Thickness(0);
+
+					AdMobGrid.HeightRequest = 0;
+					AdMobGrid.Children.Clear();
+				}
+
+				DataListView.Margin = new Thickness(deviceMargins.Left, 0, deviceMargins.Right, 0);
+			});
+		}
+		#endregion
+
+		public void Dispose()
+		{
+			_subscriptionToken?.Dispose();
+
+			AdMobView?.Dispose();
+		}
+	}
+}

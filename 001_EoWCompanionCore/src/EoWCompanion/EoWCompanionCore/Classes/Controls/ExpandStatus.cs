@@ -1,0 +1,10 @@
+namespace EoWCompanion.Core.Controls
+{
+    public enum ExpandStatus
+    {
+        Expanding,
+        Expanded,
+        Collapsing,
+        Collapsed
+    }
+}

@@ -1,0 +1,44 @@
+using Android.Content;
+using Android.Views;
+
+using EoWCompanion.Core.Controls;
+
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+using AndroidView = Android.Widget.TextView;
+using TextAlignment = Xamarin.Forms.TextAlignment;
+
+namespace EoWCompanion.Droid.Renderer
+{
+    public class AlignedPickerRenderer : Xamarin.Forms.Platform.Android.PickerRenderer
+    {
+        public AlignedPickerRenderer(Context context)
+            : base(context)
+        {
+        }
+
+        protected override void OnElementChanged(ElementChangedEventArgs<Picker> e)
+        {
+            base.OnElementChanged(e);
+
+            if (Control != null && e.NewElement is AlignedPicker alignedPicker)
+            {
+                switch (alignedPicker.TextAlignment)
+                {
+                    case TextAlignment.Start:
+                        (Control as AndroidView).Gravity = GravityFlags.Start;
+                        break;
+
+                    case TextAlignment.Center:
+                        (Control as AndroidView).Gravity = GravityFlags.CenterHorizontal;
+                        break;
+
+                    case TextAlignment.End:
+                        (Control as AndroidView).Gravity = GravityFlags.End;
+                        break;
+                }
+            }
+        }
+    }
+}
