@@ -87,10 +87,12 @@ namespace MvvmCross.Plugin.Messenger
 		{
 			if (reference == MvxReference.Strong || action.Target == null)
 				return () => m => action((TMessage)m);
-			var target = new WeakReference(action.Target);
-			var method = action.Method;
-			return () => target.Target is object alive ? m => ((Action<TMessage>)method.CreateDelegate(typeof(Action<TMessage>), alive))((TMessage)m) : null;
+			return WeakDelivery<TMessage>(new WeakReference(action.Target), action.Method);
 		}
+
+		// Apart from Delivery, so that its closure doesn't hold the delegate.
+		private static Func<Action<MvxMessage>> WeakDelivery<TMessage>(WeakReference target, System.Reflection.MethodInfo method) where TMessage : MvxMessage =>
+			() => target.Target is object alive ? m => ((Action<TMessage>)method.CreateDelegate(typeof(Action<TMessage>), alive))((TMessage)m) : null;
 
 		private MvxSubscriptionToken Add(Type type, Func<Action<MvxMessage>> delivery, bool onMainThread)
 		{

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 
 namespace Xamarin.Essentials
@@ -142,7 +143,7 @@ namespace Xamarin.Essentials
 	{
 		public static Task RequestAsync(ShareTextRequest request)
 		{
-			PhoneActions.Record($"Share text: {request.Title} | {request.Subject} | {request.Text} | {request.Uri}");
+			PhoneActions.Record("Share text: " + string.Join(" | ", new[] { request.Title, request.Subject, request.Text, request.Uri }.Where(s => !string.IsNullOrEmpty(s))));
 			return Task.CompletedTask;
 		}
 

@@ -27,12 +27,10 @@ namespace Android.App
 		public static Android.Content.Context Context => _context ?? UseDataDirectory(Path.Combine(Path.GetTempPath(), "eow-app-" + Guid.NewGuid().ToString("N")));
 
 		// For the device: makes DIRECTORY the app's data folder (FilesDir; CacheDir is DIRECTORY/cache) and returns the new context.
-		// As on Xamarin.Android, Environment.SpecialFolder.Personal is the files folder, so HOME points there too.
 		public static Application UseDataDirectory(string directory, string packageName = null)
 		{
 			var files = Directory.CreateDirectory(Path.GetFullPath(directory)).FullName;
 			var cache = Directory.CreateDirectory(Path.Combine(files, "cache")).FullName;
-			Environment.SetEnvironmentVariable("HOME", files);
 			return _context = new Application { FilesDir = new Java.IO.File(files), CacheDir = new Java.IO.File(cache), PackageName = packageName };
 		}
 	}

@@ -82,9 +82,9 @@ namespace Plugin.InAppBilling
 			// No payment is ever made here: the purchase ends as the user cancelling it.
 			public Task<InAppBillingPurchase> PurchaseAsync(string productId, ItemType itemType)
 			{
-				if (!_catalog.Any(p => p.ProductId == productId && p.Type == itemType))
-					throw new InAppBillingPurchaseException(PurchaseError.ItemUnavailable, $"The store has no product {productId}.");
-				throw new InAppBillingPurchaseException(PurchaseError.UserCancelled, "The purchase was cancelled: no payment was made.");
+				return Task.FromException<InAppBillingPurchase>(_catalog.Any(p => p.ProductId == productId && p.Type == itemType)
+					? new InAppBillingPurchaseException(PurchaseError.UserCancelled, "The purchase was cancelled: no payment was made.")
+					: new InAppBillingPurchaseException(PurchaseError.ItemUnavailable, $"The store has no product {productId}."));
 			}
 
 			public Task<IEnumerable<InAppBillingPurchase>> GetPurchasesAsync(ItemType itemType)
