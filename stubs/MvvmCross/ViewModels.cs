@@ -99,6 +99,11 @@ namespace MvvmCross.ViewModels
 		}
 	}
 
+	// A view model that returns a result when closed; nothing here navigates for a result.
+	public abstract class MvxViewModel<TParameter, TResult> : MvxViewModel<TParameter>
+	{
+	}
+
 	public class MvxViewModelRequest
 	{
 		public MvxViewModelRequest(Type viewModelType) => ViewModelType = viewModelType;

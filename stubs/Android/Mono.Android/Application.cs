@@ -21,17 +21,26 @@ namespace Android.App
 {
 	public class Application : Android.Content.Context
 	{
+		private static readonly object Gate = new object();
 		private static Application _context;
 
 		// The application context; when the device has set up none, a new temporary data folder is used.
-		public static Android.Content.Context Context => _context ?? UseDataDirectory(Path.Combine(Path.GetTempPath(), "eow-app-" + Guid.NewGuid().ToString("N")));
+		public static Android.Content.Context Context
+		{
+			get
+			{
+				lock (Gate)
+					return _context ?? UseDataDirectory(Path.Combine(Path.GetTempPath(), "eow-app-" + Guid.NewGuid().ToString("N")));
+			}
+		}
 
 		// For the device: makes DIRECTORY the app's data folder (FilesDir; CacheDir is DIRECTORY/cache) and returns the new context.
 		public static Application UseDataDirectory(string directory, string packageName = null)
 		{
 			var files = Directory.CreateDirectory(Path.GetFullPath(directory)).FullName;
 			var cache = Directory.CreateDirectory(Path.Combine(files, "cache")).FullName;
-			return _context = new Application { FilesDir = new Java.IO.File(files), CacheDir = new Java.IO.File(cache), PackageName = packageName };
+			lock (Gate)
+				return _context = new Application { FilesDir = new Java.IO.File(files), CacheDir = new Java.IO.File(cache), PackageName = packageName };
 		}
 	}
 }
