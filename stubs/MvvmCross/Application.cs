@@ -47,7 +47,8 @@ namespace MvvmCross.ViewModels
 		protected IMvxNavigationService NavigationService { get; }
 		public bool IsStarted { get; private set; }
 
-		public void Start(object hint = null) => _ = StartAsync(hint);
+		// Fire and forget; a failure reaches the thread's synchronization context (the main looper) like any async void.
+		public async void Start(object hint = null) => await StartAsync(hint);
 
 		public async Task StartAsync(object hint = null)
 		{
