@@ -5,6 +5,7 @@ using System.Net;
 using System.Threading.Tasks;
 using EoWCompanion.Core.Model.Data;
 using EoWCompanion.Core.Model.Data.SpeedrunStubs;
+using EoWCompanion.Resources;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -33,7 +34,7 @@ namespace EoWCompanion.Core.Repositories
             {
                 foreach (SpeedrunCategory category in categories)
                 {
-                    string leaderboardJson = client.DownloadString($"https://www.speedrun.com/api/v1/leaderboards/{category.GameID}/category/{category.Key}");
+                    string leaderboardJson = client.DownloadString($"{Metadata.SpeedrunApiBaseUrl}leaderboards/{category.GameID}/category/{category.Key}");
                     SpeedrunLeaderboardStub leaderboard = JsonConvert.DeserializeObject<SpeedrunLeaderboardStub>(JObject.Parse(leaderboardJson)["data"]?.ToString() ?? "{}");
                     leaderboard.Name = category.Name;
                     leaderboards.Add(leaderboard);
@@ -43,7 +44,7 @@ namespace EoWCompanion.Core.Repositories
                     if (!(placementToRemove is null))
                         leaderboard.Runs = runs.Take(runs.IndexOf(placementToRemove)).ToArray();
 
-                    string variablesJson = client.DownloadString($"https://www.speedrun.com/api/v1/categories/{category.Key}/variables");
+                    string variablesJson = client.DownloadString($"{Metadata.SpeedrunApiBaseUrl}categories/{category.Key}/variables");
                     SpeedrunVariableStub[] variables = JsonConvert.DeserializeObject<SpeedrunVariableStub[]>(JObject.Parse(variablesJson)["data"]?.ToString() ?? "[]");
                     foreach (SpeedrunRunPlacementStub run in leaderboard.Runs)
                     {
@@ -56,7 +57,7 @@ namespace EoWCompanion.Core.Repositories
 
                             if (!playerCache.ContainsKey(player.ID))
                             {
-                                string speedrunUserRequestResult = client.DownloadString($"https://www.speedrun.com/api/v1/users/{player.ID}");
+                                string speedrunUserRequestResult = client.DownloadString($"{Metadata.SpeedrunApiBaseUrl}users/{player.ID}");
                                 SpeedrunPlayerStub playerStub = JsonConvert.DeserializeObject<SpeedrunPlayerStub>(JObject.Parse(speedrunUserRequestResult)["data"]?.ToString() ?? "{}");
                                 playerCache.Add(player.ID, playerStub);
                             }
@@ -70,7 +71,7 @@ namespace EoWCompanion.Core.Repositories
                         {
                             if (!platformCache.ContainsKey(run.Run.System.PlatformID))
                             {
-                                string platformJson = client.DownloadString($"https://www.speedrun.com/api/v1/platforms/{run.Run.System.PlatformID}");
+                                string platformJson = client.DownloadString($"{Metadata.SpeedrunApiBaseUrl}platforms/{run.Run.System.PlatformID}");
                                 platformCache.Add(run.Run.System.PlatformID, JsonConvert.DeserializeObject<SpeedrunPlatformStub>(JObject.Parse(platformJson)["data"]?.ToString() ?? "{}"));
                             }
                             run.Run.System.Platform = platformCache[run.Run.System.PlatformID];
@@ -80,7 +81,7 @@ namespace EoWCompanion.Core.Repositories
                         {
                             if (!regionCache.ContainsKey(run.Run.System.RegionID))
                             {
-                                string regionJson = client.DownloadString($"https://www.speedrun.com/api/v1/regions/{run.Run.System.RegionID}");
+                                string regionJson = client.DownloadString($"{Metadata.SpeedrunApiBaseUrl}regions/{run.Run.System.RegionID}");
                                 regionCache.Add(run.Run.System.RegionID, JsonConvert.DeserializeObject<SpeedrunRegionStub>(JObject.Parse(regionJson)["data"]?.ToString() ?? "{}"));
                             }
                             run.Run.System.Region = regionCache[run.Run.System.RegionID];
@@ -124,7 +125,7 @@ namespace EoWCompanion.Core.Repositories
             {
                 foreach (SpeedrunCategory category in categories)
                 {
-                    string leaderboardJson = await client.DownloadStringTaskAsync($"https://www.speedrun.com/api/v1/leaderboards/{category.GameID}/category/{category.Key}").ConfigureAwait(false);
+                    string leaderboardJson = await client.DownloadStringTaskAsync($"{Metadata.SpeedrunApiBaseUrl}leaderboards/{category.GameID}/category/{category.Key}").ConfigureAwait(false);
                     SpeedrunLeaderboardStub leaderboard = JsonConvert.DeserializeObject<SpeedrunLeaderboardStub>(JObject.Parse(leaderboardJson)["data"]?.ToString() ?? "{}");
                     leaderboard.Name = category.Name;
                     leaderboards.Add(leaderboard);
@@ -134,7 +135,7 @@ namespace EoWCompanion.Core.Repositories
                     if (!(placementToRemove is null))
                         leaderboard.Runs = runs.Take(runs.IndexOf(placementToRemove)).ToArray();
 
-                    string variablesJson = await client.DownloadStringTaskAsync($"https://www.speedrun.com/api/v1/categories/{category.Key}/variables").ConfigureAwait(false);
+                    string variablesJson = await client.DownloadStringTaskAsync($"{Metadata.SpeedrunApiBaseUrl}categories/{category.Key}/variables").ConfigureAwait(false);
                     SpeedrunVariableStub[] variables = JsonConvert.DeserializeObject<SpeedrunVariableStub[]>(JObject.Parse(variablesJson)["data"]?.ToString() ?? "[]");
                     foreach (SpeedrunRunPlacementStub run in leaderboard.Runs)
                     {
@@ -147,7 +148,7 @@ namespace EoWCompanion.Core.Repositories
 
                             if (!playerCache.ContainsKey(player.ID))
                             {
-                                string speedrunUserRequestResult = await client.DownloadStringTaskAsync($"https://www.speedrun.com/api/v1/users/{player.ID}").ConfigureAwait(false);
+                                string speedrunUserRequestResult = await client.DownloadStringTaskAsync($"{Metadata.SpeedrunApiBaseUrl}users/{player.ID}").ConfigureAwait(false);
                                 SpeedrunPlayerStub playerStub = JsonConvert.DeserializeObject<SpeedrunPlayerStub>(JObject.Parse(speedrunUserRequestResult)["data"]?.ToString() ?? "{}");
                                 playerCache.Add(player.ID, playerStub);
                             }
@@ -161,7 +162,7 @@ namespace EoWCompanion.Core.Repositories
                         {
                             if (!platformCache.ContainsKey(run.Run.System.PlatformID))
                             {
-                                string platformJson = await client.DownloadStringTaskAsync($"https://www.speedrun.com/api/v1/platforms/{run.Run.System.PlatformID}").ConfigureAwait(false);
+                                string platformJson = await client.DownloadStringTaskAsync($"{Metadata.SpeedrunApiBaseUrl}platforms/{run.Run.System.PlatformID}").ConfigureAwait(false);
                                 platformCache.Add(run.Run.System.PlatformID, JsonConvert.DeserializeObject<SpeedrunPlatformStub>(JObject.Parse(platformJson)["data"]?.ToString() ?? "{}"));
                             }
                             run.Run.System.Platform = platformCache[run.Run.System.PlatformID];
@@ -171,7 +172,7 @@ namespace EoWCompanion.Core.Repositories
                         {
                             if (!regionCache.ContainsKey(run.Run.System.RegionID))
                             {
-                                string regionJson = await client.DownloadStringTaskAsync($"https://www.speedrun.com/api/v1/regions/{run.Run.System.RegionID}").ConfigureAwait(false);
+                                string regionJson = await client.DownloadStringTaskAsync($"{Metadata.SpeedrunApiBaseUrl}regions/{run.Run.System.RegionID}").ConfigureAwait(false);
                                 regionCache.Add(run.Run.System.RegionID, JsonConvert.DeserializeObject<SpeedrunRegionStub>(JObject.Parse(regionJson)["data"]?.ToString() ?? "{}"));
                             }
                             run.Run.System.Region = regionCache[run.Run.System.RegionID];
