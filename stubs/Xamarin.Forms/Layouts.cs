@@ -14,7 +14,7 @@ namespace Xamarin.Forms
 
     public abstract class Layout : View, IPaddingElement
     {
-        public static readonly BindableProperty IsClippedToBoundsProperty = VisualElement.IsClippedToBoundsProperty;
+        public static readonly BindableProperty IsClippedToBoundsProperty = BindableProperty.Create(nameof(IsClippedToBounds), typeof(bool), typeof(Layout), false);
         public static readonly BindableProperty CascadeInputTransparentProperty = BindableProperty.Create(nameof(CascadeInputTransparent), typeof(bool), typeof(Layout), true);
         public static readonly BindableProperty PaddingProperty = BindableProperty.Create(nameof(Padding), typeof(Thickness), typeof(Layout), default(Thickness),
             propertyChanged: (b, o, n) => ((Layout)b).ArrangeChildren());

@@ -478,12 +478,12 @@ namespace Xamarin.Forms.Xaml
             try
             {
                 var clrType = member.Property?.PropertyType;
-                var keepBinding = clrType != null && (typeof(BindingBase).IsAssignableFrom(clrType) || clrType == typeof(object));
+                var keepBinding = clrType != null && typeof(BindingBase).IsAssignableFrom(clrType);
                 if (member.Bindable != null && obj is BindableObject bindable)
                 {
                     if (value is BindingBase binding && !keepBinding)
                         bindable.SetBinding(member.Bindable, binding);
-                    else if (value is DynamicResource dynamic && !keepBinding)
+                    else if (value is DynamicResource dynamic)
                     {
                         if (!(bindable is Element element))
                             throw new XamlParseException($"DynamicResource can only be set on an Element, not on {obj.GetType().Name}");
