@@ -444,15 +444,21 @@ namespace Xamarin.Forms
         internal virtual IEnumerable<VisualElement> SizedChildren => LogicalChildren.OfType<VisualElement>();
 
         // Nothing is measured: a child gets its parent's area less padding and margin, or its width/height request.
+        internal Rectangle ContentArea
+        {
+            get
+            {
+                var p = this is IPaddingElement pe ? pe.Padding : default;
+                return new Rectangle(p.Left, p.Top, Math.Max(0, Width - p.HorizontalThickness), Math.Max(0, Height - p.VerticalThickness));
+            }
+        }
+
         internal virtual void ArrangeChildren()
         {
             if (Width < 0)
                 return;
-            var padding = this is IPaddingElement p ? p.Padding : default;
-            var width = Math.Max(0, Width - padding.HorizontalThickness);
-            var height = Math.Max(0, Height - padding.VerticalThickness);
             foreach (var child in SizedChildren.ToList())
-                child.LayoutInRegion(new Rectangle(padding.Left, padding.Top, width, height));
+                child.LayoutInRegion(ContentArea);
         }
 
         internal void LayoutInRegion(Rectangle region)
@@ -468,8 +474,9 @@ namespace Xamarin.Forms
         protected override void OnChildAdded(Element child)
         {
             base.OnChildAdded(child);
-            if (child is VisualElement && Width >= 0)
-                ArrangeChildren();
+            if (Width >= 0)
+                foreach (var sized in SizedChildren.Where(c => c == child || c.Parent == child).ToList())
+                    sized.LayoutInRegion(ContentArea);
         }
 
         public void ForceLayout() => ArrangeChildren();
@@ -539,6 +546,11 @@ namespace Xamarin.Forms
         public LayoutOptions HorizontalOptions { get => (LayoutOptions)GetValue(HorizontalOptionsProperty); set => SetValue(HorizontalOptionsProperty, value); }
         public LayoutOptions VerticalOptions { get => (LayoutOptions)GetValue(VerticalOptionsProperty); set => SetValue(VerticalOptionsProperty, value); }
         public IList<IGestureRecognizer> GestureRecognizers => _gestureRecognizers;
+    }
+
+    public class GestureElement : Element
+    {
+        public IList<IGestureRecognizer> GestureRecognizers { get; } = new ObservableCollection<IGestureRecognizer>();
     }
 
     public interface IGestureRecognizers

@@ -272,19 +272,27 @@ namespace Xamarin.Forms
             }
         }
 
+        private static readonly object NullItem = new object();
+
+        private sealed class SameItem : IEqualityComparer<(bool, object)>
+        {
+            public bool Equals((bool, object) a, (bool, object) b) => a.Item1 == b.Item1 && ReferenceEquals(a.Item2, b.Item2);
+            public int GetHashCode((bool, object) key) => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(key.Item2) ^ (key.Item1 ? 1 : 0);
+        }
+
         private void Rebuild()
         {
-            var old = _realized;
-            var next = new List<(object, bool, Element)>();
-            Element Reuse(object item, bool header, Func<object, Element> create)
+            var old = new Dictionary<(bool, object), Queue<Element>>(new SameItem());
+            foreach (var r in _realized)
             {
-                var i = old.FindIndex(r => r.IsHeader == header && ReferenceEquals(r.Item, item));
-                if (i < 0)
-                    return create(item);
-                var element = old[i].Element;
-                old.RemoveAt(i);
-                return element;
+                var key = (r.IsHeader, r.Item ?? NullItem);
+                if (!old.TryGetValue(key, out var queue))
+                    old[key] = queue = new Queue<Element>();
+                queue.Enqueue(r.Element);
             }
+            Element Reuse(object item, bool header, Func<object, Element> create) =>
+                old.TryGetValue((header, item ?? NullItem), out var queue) && queue.Count > 0 ? queue.Dequeue() : create(item);
+            var next = new List<(object, bool, Element)>();
             if (Source != null)
             {
                 Watch(Source);
@@ -481,6 +489,8 @@ namespace Xamarin.Forms
         }
 
         private void SyncChildren() => SetLogicalChildren(new[] { _headerElement }.Concat(_realizer.Elements).Concat(new[] { _footerElement }));
+
+        internal override IEnumerable<VisualElement> SizedChildren => LogicalChildren.Select(c => c is ViewCell cell ? cell.View : c).OfType<VisualElement>();
 
         private void OnSelectedItemChanged(object item)
         {
