@@ -22,7 +22,6 @@ namespace Xamarin.Forms
         // Set by the platform's Forms.Init.
         public static string RuntimePlatform { get; set; } = Android;
         public static TargetIdiom Idiom { get; set; } = TargetIdiom.Phone;
-        public static FlowDirection FlowDirection { get; set; } = FlowDirection.LeftToRight;
 
         // Platform hooks: how to post to the main thread, whether the caller is off it, and how to open a URI.
         public static Action<Action> MainThreadInvoker { get; set; }
@@ -245,18 +244,6 @@ namespace Xamarin.Forms
                     return (T)value;
             return onPlatform.Default;
         }
-    }
-
-    [ContentProperty(nameof(Default))]
-    public class OnIdiom<T>
-    {
-        public T Phone { get; set; }
-        public T Tablet { get; set; }
-        public T Desktop { get; set; }
-        public T Default { get; set; }
-
-        public static implicit operator T(OnIdiom<T> onIdiom) =>
-            Device.Idiom == TargetIdiom.Tablet ? onIdiom.Tablet : Device.Idiom == TargetIdiom.Desktop ? onIdiom.Desktop : onIdiom.Phone;
     }
 
     public abstract class HandlerAttribute : Attribute

@@ -33,7 +33,6 @@ namespace Xamarin.Forms
     public abstract class Element : BindableObject, IElementController
     {
         public static readonly BindableProperty ClassIdProperty = BindableProperty.Create(nameof(ClassId), typeof(string), typeof(Element));
-        public static readonly BindableProperty AutomationIdProperty = BindableProperty.Create(nameof(AutomationId), typeof(string), typeof(Element));
 
         private readonly List<Element> _logicalChildren = new List<Element>();
         private readonly List<Element> _ownedChildren = new List<Element>();
@@ -41,15 +40,10 @@ namespace Xamarin.Forms
         private ObservableCollection<Effect> _effects;
 
         public string ClassId { get => (string)GetValue(ClassIdProperty); set => SetValue(ClassIdProperty, value); }
-        public string AutomationId { get => (string)GetValue(AutomationIdProperty); set => SetValue(AutomationIdProperty, value); }
         public string StyleId { get; set; }
-        public Guid Id { get; } = Guid.NewGuid();
 
         public event EventHandler<ElementEventArgs> ChildAdded;
         public event EventHandler<ElementEventArgs> ChildRemoved;
-        public event EventHandler<ElementEventArgs> DescendantAdded;
-        public event EventHandler<ElementEventArgs> DescendantRemoved;
-        public event EventHandler ParentChanged;
 
         // The children the element shows (content, layout children, realized cells, title view); the device walks these.
         public ReadOnlyCollection<Element> LogicalChildren => _logicalChildren.AsReadOnly();
@@ -71,7 +65,6 @@ namespace Xamarin.Forms
                     SetInheritedBindingContext(this, null);
                 RefreshResources(null);
                 OnParentSet();
-                ParentChanged?.Invoke(this, EventArgs.Empty);
                 OnPropertyChanged();
             }
         }
@@ -104,30 +97,12 @@ namespace Xamarin.Forms
         {
             child.Parent = this;
             ChildAdded?.Invoke(this, new ElementEventArgs(child));
-            OnDescendantAdded(child);
-            foreach (var d in child.Descendants())
-                OnDescendantAdded(d);
         }
 
         protected virtual void OnChildRemoved(Element child)
         {
             child.Parent = null;
             ChildRemoved?.Invoke(this, new ElementEventArgs(child));
-            OnDescendantRemoved(child);
-            foreach (var d in child.Descendants())
-                OnDescendantRemoved(d);
-        }
-
-        private void OnDescendantAdded(Element child)
-        {
-            DescendantAdded?.Invoke(this, new ElementEventArgs(child));
-            _parent?.OnDescendantAdded(child);
-        }
-
-        private void OnDescendantRemoved(Element child)
-        {
-            DescendantRemoved?.Invoke(this, new ElementEventArgs(child));
-            _parent?.OnDescendantRemoved(child);
         }
 
         public IEnumerable<Element> Descendants()
@@ -266,7 +241,6 @@ namespace Xamarin.Forms
     public interface IVisualElementController
     {
         void NativeSizeChanged();
-        void InvalidateMeasure();
     }
 
     public class FocusEventArgs : EventArgs
@@ -288,6 +262,8 @@ namespace Xamarin.Forms
 
     public class VisualElement : NavigableElement, IResourcesProvider, IVisualElementController
     {
+        void IVisualElementController.NativeSizeChanged() { }
+
         public static readonly BindableProperty IsVisibleProperty = BindableProperty.Create(nameof(IsVisible), typeof(bool), typeof(VisualElement), true);
         public static readonly BindableProperty IsEnabledProperty = BindableProperty.Create(nameof(IsEnabled), typeof(bool), typeof(VisualElement), true);
         public static readonly BindableProperty OpacityProperty = BindableProperty.Create(nameof(Opacity), typeof(double), typeof(VisualElement), 1d);
@@ -295,14 +271,10 @@ namespace Xamarin.Forms
         public static readonly BindableProperty BackgroundProperty = BindableProperty.Create(nameof(Background), typeof(Brush), typeof(VisualElement));
         public static readonly BindableProperty WidthRequestProperty = BindableProperty.Create(nameof(WidthRequest), typeof(double), typeof(VisualElement), -1d);
         public static readonly BindableProperty HeightRequestProperty = BindableProperty.Create(nameof(HeightRequest), typeof(double), typeof(VisualElement), -1d);
-        public static readonly BindableProperty MinimumWidthRequestProperty = BindableProperty.Create(nameof(MinimumWidthRequest), typeof(double), typeof(VisualElement), -1d);
-        public static readonly BindableProperty MinimumHeightRequestProperty = BindableProperty.Create(nameof(MinimumHeightRequest), typeof(double), typeof(VisualElement), -1d);
         public static readonly BindableProperty TranslationXProperty = BindableProperty.Create(nameof(TranslationX), typeof(double), typeof(VisualElement), 0d);
         public static readonly BindableProperty TranslationYProperty = BindableProperty.Create(nameof(TranslationY), typeof(double), typeof(VisualElement), 0d);
         public static readonly BindableProperty ScaleProperty = BindableProperty.Create(nameof(Scale), typeof(double), typeof(VisualElement), 1d);
-        public static readonly BindableProperty RotationProperty = BindableProperty.Create(nameof(Rotation), typeof(double), typeof(VisualElement), 0d);
         public static readonly BindableProperty InputTransparentProperty = BindableProperty.Create(nameof(InputTransparent), typeof(bool), typeof(VisualElement), false);
-        public static readonly BindableProperty FlowDirectionProperty = BindableProperty.Create(nameof(FlowDirection), typeof(FlowDirection), typeof(VisualElement), FlowDirection.MatchParent);
         public static readonly BindableProperty StyleProperty = BindableProperty.Create(nameof(Style), typeof(Style), typeof(VisualElement),
             propertyChanged: (b, o, n) => ((VisualElement)b).OnStyleChanged((Style)o, (Style)n));
         public static readonly BindableProperty IsFocusedProperty = BindableProperty.Create(nameof(IsFocused), typeof(bool), typeof(VisualElement), false);
@@ -323,14 +295,10 @@ namespace Xamarin.Forms
         public Brush Background { get => (Brush)GetValue(BackgroundProperty); set => SetValue(BackgroundProperty, value); }
         public double WidthRequest { get => (double)GetValue(WidthRequestProperty); set => SetValue(WidthRequestProperty, value); }
         public double HeightRequest { get => (double)GetValue(HeightRequestProperty); set => SetValue(HeightRequestProperty, value); }
-        public double MinimumWidthRequest { get => (double)GetValue(MinimumWidthRequestProperty); set => SetValue(MinimumWidthRequestProperty, value); }
-        public double MinimumHeightRequest { get => (double)GetValue(MinimumHeightRequestProperty); set => SetValue(MinimumHeightRequestProperty, value); }
         public double TranslationX { get => (double)GetValue(TranslationXProperty); set => SetValue(TranslationXProperty, value); }
         public double TranslationY { get => (double)GetValue(TranslationYProperty); set => SetValue(TranslationYProperty, value); }
         public double Scale { get => (double)GetValue(ScaleProperty); set => SetValue(ScaleProperty, value); }
-        public double Rotation { get => (double)GetValue(RotationProperty); set => SetValue(RotationProperty, value); }
         public bool InputTransparent { get => (bool)GetValue(InputTransparentProperty); set => SetValue(InputTransparentProperty, value); }
-        public FlowDirection FlowDirection { get => (FlowDirection)GetValue(FlowDirectionProperty); set => SetValue(FlowDirectionProperty, value); }
         public Style Style { get => (Style)GetValue(StyleProperty); set => SetValue(StyleProperty, value); }
         public bool IsFocused => (bool)GetValue(IsFocusedProperty);
         public double X => (double)GetValue(XProperty);
@@ -342,7 +310,6 @@ namespace Xamarin.Forms
         public event EventHandler<FocusEventArgs> Focused;
         public event EventHandler<FocusEventArgs> Unfocused;
         public event EventHandler SizeChanged;
-        public event EventHandler MeasureInvalidated;
 
         public bool IsResourcesCreated => _resources != null;
 
@@ -479,13 +446,6 @@ namespace Xamarin.Forms
                     sized.LayoutInRegion(ContentArea);
         }
 
-        public void ForceLayout() => ArrangeChildren();
-        public virtual SizeRequest Measure(double widthConstraint, double heightConstraint, MeasureFlags flags = MeasureFlags.None) =>
-            new SizeRequest(new Size(WidthRequest >= 0 ? WidthRequest : widthConstraint, HeightRequest >= 0 ? HeightRequest : 0));
-        protected virtual void InvalidateMeasure() => MeasureInvalidated?.Invoke(this, EventArgs.Empty);
-        void IVisualElementController.InvalidateMeasure() => InvalidateMeasure();
-        void IVisualElementController.NativeSizeChanged() => InvalidateMeasure();
-
         private void OnStyleChanged(Style oldStyle, Style newStyle)
         {
             (oldStyle ?? _implicitStyle)?.UnApply(this);
@@ -507,15 +467,6 @@ namespace Xamarin.Forms
             if (explicitStyle == null)
                 _implicitStyle?.Apply(this);
         }
-    }
-
-    public enum MeasureFlags { None, IncludeMargins }
-
-    public struct SizeRequest
-    {
-        public SizeRequest(Size request) { Request = request; Minimum = request; }
-        public Size Request { get; set; }
-        public Size Minimum { get; set; }
     }
 
     public interface IPaddingElement
@@ -574,25 +525,6 @@ namespace Xamarin.Forms
             return Task.FromResult(true);
         }
 
-        public static Task<bool> ScaleTo(this VisualElement view, double scale, uint length = 250, Easing easing = null)
-        {
-            view.Scale = scale;
-            return Task.FromResult(true);
-        }
-
-        public static Task<bool> RotateTo(this VisualElement view, double rotation, uint length = 250, Easing easing = null)
-        {
-            view.Rotation = rotation;
-            return Task.FromResult(true);
-        }
-
-        public static Task<bool> LayoutTo(this VisualElement view, Rectangle bounds, uint length = 250, Easing easing = null)
-        {
-            view.Layout(bounds);
-            return Task.FromResult(true);
-        }
-
-        public static void CancelAnimations(this VisualElement view) { }
     }
 
     public static class NameScopeExtensions

@@ -135,8 +135,6 @@ namespace Xamarin.Forms
         public bool IsEnabled { get => (bool)GetValue(IsEnabledProperty); set => SetValue(IsEnabledProperty, value); }
         public double Height { get; set; } = -1;
         public double RenderHeight => Height > 0 ? Height : DefaultCellHeight;
-        public IList<MenuItem> ContextActions { get; } = new List<MenuItem>();
-        public bool HasContextActions => ContextActions.Count > 0;
 
         public event EventHandler Tapped;
         public event EventHandler Appearing;
@@ -187,26 +185,6 @@ namespace Xamarin.Forms
             base.OnTapped();
             Commands.Execute(Command, CommandParameter);
         }
-    }
-
-    public class ImageCell : TextCell
-    {
-        public static readonly BindableProperty ImageSourceProperty = BindableProperty.Create(nameof(ImageSource), typeof(ImageSource), typeof(ImageCell));
-        public ImageSource ImageSource { get => (ImageSource)GetValue(ImageSourceProperty); set => SetValue(ImageSourceProperty, value); }
-    }
-
-    public class SwitchCell : Cell
-    {
-        public static readonly BindableProperty OnProperty = BindableProperty.Create(nameof(On), typeof(bool), typeof(SwitchCell), false, BindingMode.TwoWay,
-            propertyChanged: (b, o, n) => ((SwitchCell)b).OnChanged?.Invoke(b, new ToggledEventArgs((bool)n)));
-        public static readonly BindableProperty TextProperty = BindableProperty.Create(nameof(Text), typeof(string), typeof(SwitchCell));
-        public static readonly BindableProperty OnColorProperty = BindableProperty.Create(nameof(OnColor), typeof(Color), typeof(SwitchCell), Color.Default);
-
-        public bool On { get => (bool)GetValue(OnProperty); set => SetValue(OnProperty, value); }
-        public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
-        public Color OnColor { get => (Color)GetValue(OnColorProperty); set => SetValue(OnColorProperty, value); }
-
-        public event EventHandler<ToggledEventArgs> OnChanged;
     }
 
     [ContentProperty(nameof(View))]
@@ -345,13 +323,6 @@ namespace Xamarin.Forms
         public int SelectedItemIndex { get; }
     }
 
-    public class ItemVisibilityEventArgs : EventArgs
-    {
-        public ItemVisibilityEventArgs(object item, int itemIndex) { Item = item; ItemIndex = itemIndex; }
-        public object Item { get; }
-        public int ItemIndex { get; }
-    }
-
     public class ListView : ItemsView<Cell>
     {
         public static readonly BindableProperty IsGroupingEnabledProperty = BindableProperty.Create(nameof(IsGroupingEnabled), typeof(bool), typeof(ListView), false,
@@ -373,25 +344,16 @@ namespace Xamarin.Forms
         public static readonly BindableProperty RowHeightProperty = BindableProperty.Create(nameof(RowHeight), typeof(int), typeof(ListView), -1);
         public static readonly BindableProperty SeparatorVisibilityProperty = BindableProperty.Create(nameof(SeparatorVisibility), typeof(SeparatorVisibility), typeof(ListView), SeparatorVisibility.Default);
         public static readonly BindableProperty SeparatorColorProperty = BindableProperty.Create(nameof(SeparatorColor), typeof(Color), typeof(ListView), Color.Default);
-        public static readonly BindableProperty IsPullToRefreshEnabledProperty = BindableProperty.Create(nameof(IsPullToRefreshEnabled), typeof(bool), typeof(ListView), false);
         public static readonly BindableProperty IsRefreshingProperty = BindableProperty.Create(nameof(IsRefreshing), typeof(bool), typeof(ListView), false, BindingMode.TwoWay);
-        public static readonly BindableProperty RefreshCommandProperty = BindableProperty.Create(nameof(RefreshCommand), typeof(ICommand), typeof(ListView));
-        public static readonly BindableProperty RefreshControlColorProperty = BindableProperty.Create(nameof(RefreshControlColor), typeof(Color), typeof(ListView), Color.Default);
-        public static readonly BindableProperty VerticalScrollBarVisibilityProperty = BindableProperty.Create(nameof(VerticalScrollBarVisibility), typeof(ScrollBarVisibility), typeof(ListView), ScrollBarVisibility.Default);
 
         private readonly ItemsRealizer _realizer;
         private Element _headerElement, _footerElement;
-        private BindingBase _groupDisplayBinding;
 
-        public ListView() : this(ListViewCachingStrategy.RetainElement) { }
-
-        public ListView([Parameter("CachingStrategy")] ListViewCachingStrategy cachingStrategy)
+        public ListView()
         {
-            CachingStrategy = cachingStrategy;
             _realizer = new ItemsRealizer(CreateCell, CreateGroupHeaderCell, SyncChildren);
         }
 
-        public ListViewCachingStrategy CachingStrategy { get; }
         public bool IsGroupingEnabled { get => (bool)GetValue(IsGroupingEnabledProperty); set => SetValue(IsGroupingEnabledProperty, value); }
         public DataTemplate GroupHeaderTemplate { get => (DataTemplate)GetValue(GroupHeaderTemplateProperty); set => SetValue(GroupHeaderTemplateProperty, value); }
         public object Header { get => GetValue(HeaderProperty); set => SetValue(HeaderProperty, value); }
@@ -404,32 +366,13 @@ namespace Xamarin.Forms
         public int RowHeight { get => (int)GetValue(RowHeightProperty); set => SetValue(RowHeightProperty, value); }
         public SeparatorVisibility SeparatorVisibility { get => (SeparatorVisibility)GetValue(SeparatorVisibilityProperty); set => SetValue(SeparatorVisibilityProperty, value); }
         public Color SeparatorColor { get => (Color)GetValue(SeparatorColorProperty); set => SetValue(SeparatorColorProperty, value); }
-        public bool IsPullToRefreshEnabled { get => (bool)GetValue(IsPullToRefreshEnabledProperty); set => SetValue(IsPullToRefreshEnabledProperty, value); }
         public bool IsRefreshing { get => (bool)GetValue(IsRefreshingProperty); set => SetValue(IsRefreshingProperty, value); }
-        public ICommand RefreshCommand { get => (ICommand)GetValue(RefreshCommandProperty); set => SetValue(RefreshCommandProperty, value); }
-        public Color RefreshControlColor { get => (Color)GetValue(RefreshControlColorProperty); set => SetValue(RefreshControlColorProperty, value); }
-        public ScrollBarVisibility VerticalScrollBarVisibility { get => (ScrollBarVisibility)GetValue(VerticalScrollBarVisibilityProperty); set => SetValue(VerticalScrollBarVisibilityProperty, value); }
-
-        public BindingBase GroupDisplayBinding
-        {
-            get => _groupDisplayBinding;
-            set
-            {
-                _groupDisplayBinding = value;
-                OnItemsChanged(true);
-            }
-        }
-
-        public BindingBase GroupShortNameBinding { get; set; }
 
         // The realized cells (group header cells included), in order.
         public IReadOnlyList<Cell> TemplatedItems => _realizer.Elements.OfType<Cell>().ToList();
 
         public event EventHandler<ItemTappedEventArgs> ItemTapped;
         public event EventHandler<SelectedItemChangedEventArgs> ItemSelected;
-        public event EventHandler<ItemVisibilityEventArgs> ItemAppearing;
-        public event EventHandler<ItemVisibilityEventArgs> ItemDisappearing;
-        public event EventHandler Refreshing;
         public event EventHandler<ScrolledEventArgs> Scrolled;
 
         internal override void OnItemsChanged(bool recreate = false) => _realizer.Reset(ItemsSource, IsGroupingEnabled, recreate);
@@ -455,12 +398,7 @@ namespace Xamarin.Forms
                 cell = content as Cell ?? new ViewCell { View = content as View };
             }
             else
-            {
-                var text = new TextCell();
-                if (GroupDisplayBinding != null)
-                    text.SetBinding(TextCell.TextProperty, GroupDisplayBinding);
-                cell = text;
-            }
+                cell = new TextCell { Text = group?.ToString() };
             cell.BindingContext = group;
             return cell;
         }
@@ -525,20 +463,6 @@ namespace Xamarin.Forms
             var index = _realizer.Realized.Select(r => r.Item).ToList().IndexOf(item);
             Scrolled?.Invoke(this, new ScrolledEventArgs(0, Math.Max(0, index) * Cell.DefaultCellHeight));
         }
-
-        public void BeginRefresh()
-        {
-            if (IsRefreshing)
-                return;
-            SetValueFromRenderer(IsRefreshingProperty, true);
-            Refreshing?.Invoke(this, EventArgs.Empty);
-            Commands.Execute(RefreshCommand, null);
-        }
-
-        public void EndRefresh() => SetValueFromRenderer(IsRefreshingProperty, false);
-
-        internal void SendItemAppearing(object item, int index) => ItemAppearing?.Invoke(this, new ItemVisibilityEventArgs(item, index));
-        internal void SendItemDisappearing(object item, int index) => ItemDisappearing?.Invoke(this, new ItemVisibilityEventArgs(item, index));
     }
 
     public interface IItemsLayout { }
@@ -547,12 +471,7 @@ namespace Xamarin.Forms
     {
         protected ItemsLayout([Parameter("Orientation")] ItemsLayoutOrientation orientation) { Orientation = orientation; }
         public ItemsLayoutOrientation Orientation { get; }
-        public SnapPointsAlignment SnapPointsAlignment { get; set; }
-        public SnapPointsType SnapPointsType { get; set; }
     }
-
-    public enum SnapPointsAlignment { Start, Center, End }
-    public enum SnapPointsType { None, Mandatory, MandatorySingle }
 
     public class LinearItemsLayout : ItemsLayout
     {
@@ -562,15 +481,6 @@ namespace Xamarin.Forms
 
         public LinearItemsLayout([Parameter("Orientation")] ItemsLayoutOrientation orientation) : base(orientation) { }
         public double ItemSpacing { get => (double)GetValue(ItemSpacingProperty); set => SetValue(ItemSpacingProperty, value); }
-    }
-
-    public class GridItemsLayout : ItemsLayout
-    {
-        public GridItemsLayout([Parameter("Orientation")] ItemsLayoutOrientation orientation) : base(orientation) { }
-        public GridItemsLayout(int span, [Parameter("Orientation")] ItemsLayoutOrientation orientation) : base(orientation) { Span = span; }
-        public int Span { get; set; } = 1;
-        public double VerticalItemSpacing { get; set; }
-        public double HorizontalItemSpacing { get; set; }
     }
 
     public class SelectionChangedEventArgs : EventArgs
@@ -601,23 +511,18 @@ namespace Xamarin.Forms
             propertyChanged: (b, o, n) => ((CollectionView)b).UpdateHeaderFooter());
         public static readonly BindableProperty FooterTemplateProperty = BindableProperty.Create(nameof(FooterTemplate), typeof(DataTemplate), typeof(CollectionView), null,
             propertyChanged: (b, o, n) => ((CollectionView)b).UpdateHeaderFooter());
-        public static readonly BindableProperty EmptyViewProperty = BindableProperty.Create(nameof(EmptyView), typeof(object), typeof(CollectionView), null,
-            propertyChanged: (b, o, n) => ((CollectionView)b).UpdateHeaderFooter());
         public static readonly BindableProperty ItemsLayoutProperty = BindableProperty.Create(nameof(ItemsLayout), typeof(IItemsLayout), typeof(CollectionView), LinearItemsLayout.Vertical);
         public static readonly BindableProperty ItemSizingStrategyProperty = BindableProperty.Create(nameof(ItemSizingStrategy), typeof(ItemSizingStrategy), typeof(CollectionView), ItemSizingStrategy.MeasureAllItems);
         public static readonly BindableProperty SelectionModeProperty = BindableProperty.Create(nameof(SelectionMode), typeof(SelectionMode), typeof(CollectionView), SelectionMode.None);
         public static readonly BindableProperty SelectedItemProperty = BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(CollectionView), null, BindingMode.TwoWay,
             propertyChanged: (b, o, n) => ((CollectionView)b).OnSelectedItemChanged(o, n));
-        public static readonly BindableProperty SelectionChangedCommandProperty = BindableProperty.Create(nameof(SelectionChangedCommand), typeof(ICommand), typeof(CollectionView));
-        public static readonly BindableProperty SelectionChangedCommandParameterProperty = BindableProperty.Create(nameof(SelectionChangedCommandParameter), typeof(object), typeof(CollectionView));
         public static readonly BindableProperty IsGroupedProperty = BindableProperty.Create(nameof(IsGrouped), typeof(bool), typeof(CollectionView), false,
             propertyChanged: (b, o, n) => ((CollectionView)b).OnItemsChanged(true));
         public static readonly BindableProperty GroupHeaderTemplateProperty = BindableProperty.Create(nameof(GroupHeaderTemplate), typeof(DataTemplate), typeof(CollectionView), null,
             propertyChanged: (b, o, n) => ((CollectionView)b).OnItemsChanged(true));
-        public static readonly BindableProperty RemainingItemsThresholdProperty = BindableProperty.Create(nameof(RemainingItemsThreshold), typeof(int), typeof(CollectionView), -1);
 
         private readonly ItemsRealizer _realizer;
-        private Element _headerElement, _footerElement, _emptyElement;
+        private Element _headerElement, _footerElement;
 
         public CollectionView()
         {
@@ -628,20 +533,15 @@ namespace Xamarin.Forms
         public DataTemplate HeaderTemplate { get => (DataTemplate)GetValue(HeaderTemplateProperty); set => SetValue(HeaderTemplateProperty, value); }
         public object Footer { get => GetValue(FooterProperty); set => SetValue(FooterProperty, value); }
         public DataTemplate FooterTemplate { get => (DataTemplate)GetValue(FooterTemplateProperty); set => SetValue(FooterTemplateProperty, value); }
-        public object EmptyView { get => GetValue(EmptyViewProperty); set => SetValue(EmptyViewProperty, value); }
         public IItemsLayout ItemsLayout { get => (IItemsLayout)GetValue(ItemsLayoutProperty); set => SetValue(ItemsLayoutProperty, value); }
         public ItemSizingStrategy ItemSizingStrategy { get => (ItemSizingStrategy)GetValue(ItemSizingStrategyProperty); set => SetValue(ItemSizingStrategyProperty, value); }
         public SelectionMode SelectionMode { get => (SelectionMode)GetValue(SelectionModeProperty); set => SetValue(SelectionModeProperty, value); }
         public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
-        public ICommand SelectionChangedCommand { get => (ICommand)GetValue(SelectionChangedCommandProperty); set => SetValue(SelectionChangedCommandProperty, value); }
-        public object SelectionChangedCommandParameter { get => GetValue(SelectionChangedCommandParameterProperty); set => SetValue(SelectionChangedCommandParameterProperty, value); }
         public bool IsGrouped { get => (bool)GetValue(IsGroupedProperty); set => SetValue(IsGroupedProperty, value); }
         public DataTemplate GroupHeaderTemplate { get => (DataTemplate)GetValue(GroupHeaderTemplateProperty); set => SetValue(GroupHeaderTemplateProperty, value); }
-        public int RemainingItemsThreshold { get => (int)GetValue(RemainingItemsThresholdProperty); set => SetValue(RemainingItemsThresholdProperty, value); }
 
         public event EventHandler<SelectionChangedEventArgs> SelectionChanged;
         public event EventHandler<ItemsViewScrolledEventArgs> Scrolled;
-        public event EventHandler RemainingItemsThresholdReached;
 
         internal override void OnItemsChanged(bool recreate = false) => _realizer.Reset(ItemsSource, IsGrouped, recreate);
 
@@ -668,21 +568,15 @@ namespace Xamarin.Forms
         {
             _headerElement = ListView.Realize(Header, HeaderTemplate);
             _footerElement = ListView.Realize(Footer, FooterTemplate);
-            _emptyElement = ListView.Realize(EmptyView, null);
             SyncChildren();
         }
 
-        private void SyncChildren()
-        {
-            var items = _realizer.Elements.ToList();
-            SetLogicalChildren(new[] { _headerElement }.Concat(items.Count == 0 ? new[] { _emptyElement } : items).Concat(new[] { _footerElement }));
-        }
+        private void SyncChildren() => SetLogicalChildren(new[] { _headerElement }.Concat(_realizer.Elements).Concat(new[] { _footerElement }));
 
         private void OnSelectedItemChanged(object oldValue, object newValue)
         {
             var previous = oldValue == null ? new object[0] : new[] { oldValue };
             var current = newValue == null ? new object[0] : new[] { newValue };
-            Commands.Execute(SelectionChangedCommand, SelectionChangedCommandParameter);
             SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(previous, current));
         }
 
@@ -699,7 +593,6 @@ namespace Xamarin.Forms
         public void ScrollTo(int index, int groupIndex = -1, ScrollToPosition position = ScrollToPosition.MakeVisible, bool animate = true) =>
             Scrolled?.Invoke(this, new ItemsViewScrolledEventArgs { FirstVisibleItemIndex = index });
 
-        internal void SendRemainingItemsThresholdReached() => RemainingItemsThresholdReached?.Invoke(this, EventArgs.Empty);
     }
 
     public abstract class TableSectionBase : BindableObject
@@ -856,7 +749,6 @@ namespace Xamarin.Forms
         public SwipeItems() { _items.CollectionChanged += (s, e) => CollectionChanged?.Invoke(this, e); }
         public SwipeItems(IEnumerable<ISwipeItem> swipeItems) : this() { foreach (var item in swipeItems) _items.Add(item); }
 
-        public SwipeMode Mode { get; set; }
         public IList<ISwipeItem> Items => this;
 
         public event NotifyCollectionChangedEventHandler CollectionChanged;

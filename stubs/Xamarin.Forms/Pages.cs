@@ -70,34 +70,10 @@ namespace Xamarin.Forms
         public Page Page { get; }
     }
 
-    public class PoppedToRootEventArgs : NavigationEventArgs
-    {
-        public PoppedToRootEventArgs(Page page, IEnumerable<Page> poppedPages) : base(page) { PoppedPages = poppedPages; }
-        public IEnumerable<Page> PoppedPages { get; }
-    }
-
-    public class ModalEventArgs : EventArgs
-    {
-        public ModalEventArgs(Page modal) { Modal = modal; }
-        public Page Modal { get; }
-    }
-
-    public class ModalPushingEventArgs : ModalEventArgs { public ModalPushingEventArgs(Page modal) : base(modal) { } }
-    public class ModalPushedEventArgs : ModalEventArgs { public ModalPushedEventArgs(Page modal) : base(modal) { } }
-    public class ModalPoppedEventArgs : ModalEventArgs { public ModalPoppedEventArgs(Page modal) : base(modal) { } }
-
-    public class ModalPoppingEventArgs : ModalEventArgs
-    {
-        public ModalPoppingEventArgs(Page modal) : base(modal) { }
-        public bool Cancel { get; set; }
-    }
-
     public class Page : VisualElement, IPaddingElement, IElementConfiguration<Page>
     {
         public static readonly BindableProperty TitleProperty = BindableProperty.Create(nameof(Title), typeof(string), typeof(Page));
         public static readonly BindableProperty IconImageSourceProperty = BindableProperty.Create(nameof(IconImageSource), typeof(ImageSource), typeof(Page));
-        public static readonly BindableProperty BackgroundImageSourceProperty = BindableProperty.Create(nameof(BackgroundImageSource), typeof(ImageSource), typeof(Page));
-        public static readonly BindableProperty IsBusyProperty = BindableProperty.Create(nameof(IsBusy), typeof(bool), typeof(Page), false);
         public static readonly BindableProperty PaddingProperty = BindableProperty.Create(nameof(Padding), typeof(Thickness), typeof(Page), default(Thickness),
             propertyChanged: (b, o, n) => ((Page)b).ArrangeChildren());
 
@@ -116,8 +92,6 @@ namespace Xamarin.Forms
 
         public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
         public ImageSource IconImageSource { get => (ImageSource)GetValue(IconImageSourceProperty); set => SetValue(IconImageSourceProperty, value); }
-        public ImageSource BackgroundImageSource { get => (ImageSource)GetValue(BackgroundImageSourceProperty); set => SetValue(BackgroundImageSourceProperty, value); }
-        public bool IsBusy { get => (bool)GetValue(IsBusyProperty); set => SetValue(IsBusyProperty, value); }
         public Thickness Padding { get => (Thickness)GetValue(PaddingProperty); set => SetValue(PaddingProperty, value); }
         public IList<ToolbarItem> ToolbarItems => _toolbarItems;
 
@@ -126,7 +100,6 @@ namespace Xamarin.Forms
 
         public event EventHandler Appearing;
         public event EventHandler Disappearing;
-        public event EventHandler LayoutChanged;
 
         protected virtual void OnAppearing() { }
         protected virtual void OnDisappearing() { }
@@ -141,7 +114,6 @@ namespace Xamarin.Forms
             Appearing?.Invoke(this, EventArgs.Empty);
             foreach (var page in VisiblePages.ToList())
                 page.SendAppearing();
-            Application.Current?.OnPageAppearing(this);
         }
 
         public void SendDisappearing()
@@ -153,7 +125,6 @@ namespace Xamarin.Forms
                 page.SendDisappearing();
             OnDisappearing();
             Disappearing?.Invoke(this, EventArgs.Empty);
-            Application.Current?.OnPageDisappearing(this);
         }
 
         // The child pages shown together with this page (a container's current page(s)).
@@ -175,7 +146,6 @@ namespace Xamarin.Forms
         protected override void OnSizeAllocated(double width, double height)
         {
             base.OnSizeAllocated(width, height);
-            LayoutChanged?.Invoke(this, EventArgs.Empty);
         }
 
         internal override void ArrangeChildren()
@@ -209,13 +179,8 @@ namespace Xamarin.Forms
     public class NavigationPage : Page
     {
         public static readonly BindableProperty HasBackButtonProperty = BindableProperty.CreateAttached("HasBackButton", typeof(bool), typeof(Page), true);
-        public static readonly BindableProperty HasNavigationBarProperty = BindableProperty.CreateAttached("HasNavigationBar", typeof(bool), typeof(Page), true);
-        public static readonly BindableProperty BackButtonTitleProperty = BindableProperty.CreateAttached("BackButtonTitle", typeof(string), typeof(Page), null);
-        public static readonly BindableProperty TitleIconImageSourceProperty = BindableProperty.CreateAttached("TitleIconImageSource", typeof(ImageSource), typeof(Page), null);
         public static readonly BindableProperty TitleViewProperty = BindableProperty.CreateAttached("TitleView", typeof(View), typeof(NavigationPage), null,
             propertyChanged: (b, o, n) => (b as Page)?.SetLogicalChildren(((Page)b).LogicalChildren.Where(c => c != o).Concat(new[] { (Element)n })));
-        public static readonly BindableProperty BarBackgroundColorProperty = BindableProperty.Create(nameof(BarBackgroundColor), typeof(Color), typeof(NavigationPage), Color.Default);
-        public static readonly BindableProperty BarTextColorProperty = BindableProperty.Create(nameof(BarTextColor), typeof(Color), typeof(NavigationPage), Color.Default);
         public static readonly BindableProperty CurrentPageProperty = BindableProperty.Create(nameof(CurrentPage), typeof(Page), typeof(NavigationPage));
         public static readonly BindableProperty RootPageProperty = BindableProperty.Create(nameof(RootPage), typeof(Page), typeof(NavigationPage));
 
@@ -224,8 +189,6 @@ namespace Xamarin.Forms
         public NavigationPage() { }
         public NavigationPage(Page root) { PushPage(root); }
 
-        public Color BarBackgroundColor { get => (Color)GetValue(BarBackgroundColorProperty); set => SetValue(BarBackgroundColorProperty, value); }
-        public Color BarTextColor { get => (Color)GetValue(BarTextColorProperty); set => SetValue(BarTextColorProperty, value); }
         public Page CurrentPage => (Page)GetValue(CurrentPageProperty);
         public Page RootPage => (Page)GetValue(RootPageProperty);
         public int StackDepth => _stack.Count;
@@ -233,16 +196,9 @@ namespace Xamarin.Forms
 
         public event EventHandler<NavigationEventArgs> Pushed;
         public event EventHandler<NavigationEventArgs> Popped;
-        public event EventHandler<NavigationEventArgs> PoppedToRoot;
 
         public static bool GetHasBackButton(Page page) => (bool)page.GetValue(HasBackButtonProperty);
         public static void SetHasBackButton(Page page, bool value) => page.SetValue(HasBackButtonProperty, value);
-        public static bool GetHasNavigationBar(BindableObject page) => (bool)page.GetValue(HasNavigationBarProperty);
-        public static void SetHasNavigationBar(BindableObject page, bool value) => page.SetValue(HasNavigationBarProperty, value);
-        public static string GetBackButtonTitle(BindableObject page) => (string)page.GetValue(BackButtonTitleProperty);
-        public static void SetBackButtonTitle(BindableObject page, string value) => page.SetValue(BackButtonTitleProperty, value);
-        public static ImageSource GetTitleIconImageSource(BindableObject bindable) => (ImageSource)bindable.GetValue(TitleIconImageSourceProperty);
-        public static void SetTitleIconImageSource(BindableObject bindable, ImageSource value) => bindable.SetValue(TitleIconImageSourceProperty, value);
         public static View GetTitleView(BindableObject bindable) => (View)bindable.GetValue(TitleViewProperty);
         public static void SetTitleView(BindableObject bindable, View value) => bindable.SetValue(TitleViewProperty, value);
 
@@ -301,14 +257,12 @@ namespace Xamarin.Forms
         {
             if (_stack.Count <= 1)
                 return Task.CompletedTask;
-            var popped = _stack.Skip(1).ToList();
             if (HasAppeared)
                 CurrentPage?.SendDisappearing();
             _stack.RemoveRange(1, _stack.Count - 1);
             Sync();
             if (HasAppeared)
                 CurrentPage?.SendAppearing();
-            PoppedToRoot?.Invoke(this, new PoppedToRootEventArgs(RootPage, popped));
             return Task.CompletedTask;
         }
 
@@ -411,18 +365,7 @@ namespace Xamarin.Forms
 
     public class TabbedPage : MultiPage<Page>
     {
-        public static readonly BindableProperty BarBackgroundColorProperty = BindableProperty.Create(nameof(BarBackgroundColor), typeof(Color), typeof(TabbedPage), Color.Default);
-        public static readonly BindableProperty BarTextColorProperty = BindableProperty.Create(nameof(BarTextColor), typeof(Color), typeof(TabbedPage), Color.Default);
-        public static readonly BindableProperty SelectedTabColorProperty = BindableProperty.Create(nameof(SelectedTabColor), typeof(Color), typeof(TabbedPage), Color.Default);
-        public static readonly BindableProperty UnselectedTabColorProperty = BindableProperty.Create(nameof(UnselectedTabColor), typeof(Color), typeof(TabbedPage), Color.Default);
-
-        public Color BarBackgroundColor { get => (Color)GetValue(BarBackgroundColorProperty); set => SetValue(BarBackgroundColorProperty, value); }
-        public Color BarTextColor { get => (Color)GetValue(BarTextColorProperty); set => SetValue(BarTextColorProperty, value); }
-        public Color SelectedTabColor { get => (Color)GetValue(SelectedTabColorProperty); set => SetValue(SelectedTabColorProperty, value); }
-        public Color UnselectedTabColor { get => (Color)GetValue(UnselectedTabColorProperty); set => SetValue(UnselectedTabColorProperty, value); }
     }
-
-    public enum FlyoutLayoutBehavior { Default, SplitOnLandscape, Split, Popover, SplitOnPortrait }
 
     public class BackButtonPressedEventArgs : EventArgs
     {
@@ -431,10 +374,7 @@ namespace Xamarin.Forms
 
     public class FlyoutPage : Page
     {
-        public static readonly BindableProperty IsPresentedProperty = BindableProperty.Create(nameof(IsPresented), typeof(bool), typeof(FlyoutPage), false, BindingMode.TwoWay,
-            propertyChanged: (b, o, n) => ((FlyoutPage)b).IsPresentedChanged?.Invoke(b, EventArgs.Empty));
-        public static readonly BindableProperty IsGestureEnabledProperty = BindableProperty.Create(nameof(IsGestureEnabled), typeof(bool), typeof(FlyoutPage), true);
-        public static readonly BindableProperty FlyoutLayoutBehaviorProperty = BindableProperty.Create(nameof(FlyoutLayoutBehavior), typeof(FlyoutLayoutBehavior), typeof(FlyoutPage), FlyoutLayoutBehavior.Default);
+        public static readonly BindableProperty IsPresentedProperty = BindableProperty.Create(nameof(IsPresented), typeof(bool), typeof(FlyoutPage), false, BindingMode.TwoWay);
 
         private Page _flyout, _detail;
 
@@ -475,10 +415,7 @@ namespace Xamarin.Forms
         }
 
         public bool IsPresented { get => (bool)GetValue(IsPresentedProperty); set => SetValue(IsPresentedProperty, value); }
-        public bool IsGestureEnabled { get => (bool)GetValue(IsGestureEnabledProperty); set => SetValue(IsGestureEnabledProperty, value); }
-        public FlyoutLayoutBehavior FlyoutLayoutBehavior { get => (FlyoutLayoutBehavior)GetValue(FlyoutLayoutBehaviorProperty); set => SetValue(FlyoutLayoutBehaviorProperty, value); }
 
-        public event EventHandler IsPresentedChanged;
         public event EventHandler<BackButtonPressedEventArgs> BackButtonPressed;
 
         internal override IEnumerable<Page> VisiblePages => new[] { _flyout, _detail }.Where(p => p != null);
@@ -539,7 +476,6 @@ namespace Xamarin.Forms
         }
 
         public IReadOnlyList<Page> ModalStack => _modalStack.ToList();
-        public IDictionary<string, object> Properties { get; } = new Dictionary<string, object>();
         public bool IsResourcesCreated => _resources != null;
 
         public ResourceDictionary Resources
@@ -565,15 +501,7 @@ namespace Xamarin.Forms
 
         private void OnResourcesChanged(ICollection<string> keys) => RefreshResources(keys);
 
-        public event EventHandler<Page> PageAppearing;
-        public event EventHandler<Page> PageDisappearing;
-        public event EventHandler<ModalPushingEventArgs> ModalPushing;
-        public event EventHandler<ModalPushedEventArgs> ModalPushed;
-        public event EventHandler<ModalPoppingEventArgs> ModalPopping;
-        public event EventHandler<ModalPoppedEventArgs> ModalPopped;
 
-        internal void OnPageAppearing(Page page) => PageAppearing?.Invoke(this, page);
-        internal void OnPageDisappearing(Page page) => PageDisappearing?.Invoke(this, page);
 
         private void Sync() => SetLogicalChildren(new[] { _mainPage }.Concat(_modalStack));
 
@@ -582,14 +510,12 @@ namespace Xamarin.Forms
         internal Task PushModal(Page modal)
         {
             if (modal == null) throw new ArgumentNullException(nameof(modal));
-            ModalPushing?.Invoke(this, new ModalPushingEventArgs(modal));
             if (_shown)
                 TopPage?.SendDisappearing();
             _modalStack.Add(modal);
             Sync();
             if (_shown)
                 modal.SendAppearing();
-            ModalPushed?.Invoke(this, new ModalPushedEventArgs(modal));
             return Task.CompletedTask;
         }
 
@@ -598,17 +524,12 @@ namespace Xamarin.Forms
             var modal = _modalStack.LastOrDefault();
             if (modal == null)
                 return Task.FromResult<Page>(null);
-            var args = new ModalPoppingEventArgs(modal);
-            ModalPopping?.Invoke(this, args);
-            if (args.Cancel)
-                return Task.FromResult<Page>(null);
             if (_shown)
                 modal.SendDisappearing();
             _modalStack.RemoveAt(_modalStack.Count - 1);
             Sync();
             if (_shown)
                 TopPage?.SendAppearing();
-            ModalPopped?.Invoke(this, new ModalPoppedEventArgs(modal));
             return Task.FromResult(modal);
         }
 
@@ -630,6 +551,5 @@ namespace Xamarin.Forms
         public void SendSleep() => OnSleep();
         public void SendResume() => OnResume();
 
-        public Task SavePropertiesAsync() => Task.CompletedTask;
     }
 }

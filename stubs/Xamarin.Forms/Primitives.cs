@@ -31,13 +31,8 @@ namespace Xamarin.Forms
         public static readonly Color Red = FromRgb(255, 0, 0);
         public static readonly Color Green = FromRgb(0, 128, 0);
         public static readonly Color Blue = FromRgb(0, 0, 255);
-        public static readonly Color Yellow = FromRgb(255, 255, 0);
-        public static readonly Color Orange = FromRgb(255, 165, 0);
         public static readonly Color Gray = FromRgb(128, 128, 128);
-        public static readonly Color LightGray = FromRgb(211, 211, 211);
-        public static readonly Color DarkGray = FromRgb(169, 169, 169);
         public static readonly Color IndianRed = FromRgb(205, 92, 92);
-        public static readonly Color Accent = FromRgb(51, 153, 255);
 
         private static double Clamp(double v) => v < 0 ? (v == -1 ? -1 : 0) : v > 1 ? 1 : v;
 
@@ -164,14 +159,6 @@ namespace Xamarin.Forms
         public override string ToString() => $"{X},{Y}";
     }
 
-    public struct Size
-    {
-        public Size(double width, double height) { Width = width; Height = height; }
-        public double Width { get; set; }
-        public double Height { get; set; }
-        public static readonly Size Zero = new Size();
-    }
-
     public class Easing
     {
         private readonly Func<double, double> _easingFunc;
@@ -179,11 +166,6 @@ namespace Xamarin.Forms
         public double Ease(double v) => _easingFunc(v);
 
         public static readonly Easing Linear = new Easing(x => x);
-        public static readonly Easing SinIn = new Easing(x => 1 - Math.Cos(x * Math.PI / 2));
-        public static readonly Easing SinOut = new Easing(x => Math.Sin(x * Math.PI / 2));
-        public static readonly Easing SinInOut = new Easing(x => -Math.Cos(Math.PI * x) / 2 + 0.5);
-        public static readonly Easing CubicIn = new Easing(x => x * x * x);
-        public static readonly Easing CubicOut = new Easing(x => Math.Pow(x - 1, 3) + 1);
         public static readonly Easing SpringIn = new Easing(x => x * x * (2.7 * x - 1.7));
         public static readonly Easing SpringOut = new Easing(x => (x - 1) * (x - 1) * (2.7 * (x - 1) + 1.7) + 1);
 
@@ -196,18 +178,6 @@ namespace Xamarin.Forms
     [TypeConverter(typeof(FontAttributesConverter))]
     public enum FontAttributes { None = 0, Bold = 1, Italic = 2 }
 
-    public struct Font
-    {
-        public string FontFamily { get; private set; }
-        public double FontSize { get; private set; }
-        public NamedSize NamedSize { get; private set; }
-        public FontAttributes FontAttributes { get; private set; }
-        public static Font Default => default;
-        public static Font SystemFontOfSize(double size, FontAttributes attributes = FontAttributes.None) => new Font { FontSize = size, FontAttributes = attributes };
-        public static Font SystemFontOfSize(NamedSize size, FontAttributes attributes = FontAttributes.None) => new Font { NamedSize = size, FontAttributes = attributes };
-        public static Font OfSize(string name, double size) => new Font { FontFamily = name, FontSize = size };
-    }
-
     public enum TextAlignment { Start, Center, End }
     public enum LineBreakMode { NoWrap, WordWrap, CharacterWrap, HeadTruncation, TailTruncation, MiddleTruncation }
     public enum TextType { Text, Html }
@@ -215,10 +185,8 @@ namespace Xamarin.Forms
     public enum StackOrientation { Vertical, Horizontal }
     public enum ScrollOrientation { Vertical, Horizontal, Both, Neither }
     public enum ScrollToPosition { MakeVisible, Start, Center, End }
-    public enum ScrollBarVisibility { Default, Always, Never }
     public enum Aspect { AspectFit, AspectFill, Fill }
     public enum SeparatorVisibility { Default, None }
-    public enum ListViewCachingStrategy { RetainElement, RecycleElement, RecycleElementAndDataTemplate }
     public enum SelectionMode { None, Single, Multiple }
     public enum ItemSizingStrategy { MeasureAllItems, MeasureFirstItem }
     public enum ItemsLayoutOrientation { Vertical, Horizontal }
@@ -227,10 +195,4 @@ namespace Xamarin.Forms
     public enum TableIntent { Menu, Settings, Form, Data }
     [Flags]
     public enum SwipeDirection { Right = 1, Left = 2, Up = 4, Down = 8 }
-    public enum SwipeMode { Reveal, Execute }
-    public enum ClearButtonVisibility { Never, WhileEditing }
-    public enum ReturnType { Default, Done, Go, Next, Search, Send }
-    public enum FlowDirection { MatchParent, LeftToRight, RightToLeft }
-    public enum WebNavigationEvent { Back = 1, Forward, NewPage, Refresh }
-    public enum WebNavigationResult { Success = 1, Cancel, Timeout, Failure }
 }
