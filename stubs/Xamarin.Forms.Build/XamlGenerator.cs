@@ -58,7 +58,7 @@ namespace Xamarin.Forms.Build
             var element = compilation.GetTypeByMetadataName("Xamarin.Forms.Element");
             var template = compilation.GetTypeByMetadataName("Xamarin.Forms.ElementTemplate");
             var rootType = Resolve(doc.Root, compilation);
-            var rootIsElement = element != null && (Derives(classSymbol, element) || Derives(rootType, element));
+            var rootIsElement = element != null && Derives(classSymbol ?? rootType, element);
 
             var fields = new List<(string Name, string Type)>();
             if (rootIsElement)
