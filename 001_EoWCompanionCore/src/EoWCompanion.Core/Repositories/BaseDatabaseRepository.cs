@@ -19,7 +19,7 @@ namespace EoWCompanion.Core.Repositories
         {
             _sqliteService = sqliteService;
             _database = database;
-            if(database != Database.Configuration && database != Database.Map)
+            if(database != Database.Map)
                 GetConnection().CreateTable<T>();
         }
 

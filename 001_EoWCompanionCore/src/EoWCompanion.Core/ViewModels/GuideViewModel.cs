@@ -10,7 +10,6 @@ using System.Reflection;
 using System.Text;
 using EoWCompanion.Core.DependencyServices;
 using EoWCompanion.Core.Model.Data;
-using EoWCompanion.Core.Repositories.Queries;
 using Xamarin.Forms;
 using EoWCompanion.Core.Resources;
 

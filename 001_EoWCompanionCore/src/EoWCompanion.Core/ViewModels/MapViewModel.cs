@@ -12,6 +12,7 @@ using System.Threading.Tasks;
 using Acr.UserDialogs;
 using EoWCompanion.Core.Extensions;
 using EoWCompanion.Core.Helpers;
+using EoWCompanion.Core.Model;
 using EoWCompanion.Core.Model.Data;
 using EoWCompanion.Core.Model.Messages;
 using EoWCompanion.Core.Model.Settings;

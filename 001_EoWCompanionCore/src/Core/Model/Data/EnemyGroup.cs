@@ -4,7 +4,6 @@ using EoWCompanion.Core.Extensions;
 using EoWCompanion.Core.Resources;
 using System.Linq;
 using System.Text;
-using EoWCompanion.Core.Model.Data.Interfaces;
 
 namespace EoWCompanion.Core.Model.Data
 {

@@ -3,8 +3,6 @@ using SQLite;
 using System.Collections.ObjectModel;
 using System.Linq;
 using EoWCompanion.Core.Helpers;
-using EoWCompanion.Core.Model.Data.Enums;
-using EoWCompanion.Core.Model.Interfaces;
 using EoWCompanion.Core.Model.Settings;
 
 namespace EoWCompanion.Core.Model.Data

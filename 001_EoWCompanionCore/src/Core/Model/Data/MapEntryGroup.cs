@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using System.Reflection;
 using EoWCompanion.Core.Resources;
-using EoWCompanion.Core.Model.Data.Interfaces;
 
 namespace EoWCompanion.Core.Model.Data
 {

@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Threading.Tasks;
 using EoWCompanion.Core.Repositories;
-using MvvmCross.Ioc;
+using MvvmCross.IoC;
 using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
 

@@ -10,7 +10,7 @@ using EoWCompanion.Core.Model.Messages;
 using EoWCompanion.Core.Model.Settings;
 using EoWCompanion.Core.Repositories;
 using MvvmCross.Commands;
-using MvvmCross.Ioc;
+using MvvmCross.IoC;
 using MvvmCross.Plugin.Messenger;
 using MvvmCross.ViewModels;
 using Newtonsoft.Json;

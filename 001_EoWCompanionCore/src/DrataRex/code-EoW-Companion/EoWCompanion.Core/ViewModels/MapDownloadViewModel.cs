@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Acr.UserDialogs;
 
 using EoWCompanion.Core.DependencyServices;
-using EoWCompanion.Core.Enums;
 using EoWCompanion.Core.Extensions;
 using EoWCompanion.Core.Model.Data;
 using EoWCompanion.Core.Model.Messages;

@@ -6,6 +6,7 @@ namespace EoWCompanion.Core.Model.Data
     using System.Text;
 
     using JetBrains.Annotations;
+    using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 
     using Newtonsoft.Json;
 

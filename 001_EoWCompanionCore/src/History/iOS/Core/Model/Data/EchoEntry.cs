@@ -1,7 +1,5 @@
-using EoWCompanion.Core.Model.Data.Interfaces;
 using SQLite;
 using System.Runtime.CompilerServices;
-using EoWCompanion.Core.Model.Interfaces;
 using EoWCompanion.Core.Resources;
 using System.Text;
 

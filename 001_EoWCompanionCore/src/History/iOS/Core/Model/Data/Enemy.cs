@@ -1,4 +1,3 @@
-using EoWCompanion.Core.Model.Data.Interfaces;
 using Newtonsoft.Json;
 using SQLite;
 using System.Runtime.CompilerServices;

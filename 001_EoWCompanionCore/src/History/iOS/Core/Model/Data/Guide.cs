@@ -1,7 +1,6 @@
 using EoWCompanion.Core.Extensions;
 using SQLite;
 using System.Runtime.CompilerServices;
-using EoWCompanion.Core.Model.Data.Interfaces;
 using System.Text;
 using EoWCompanion.Resources;
 using System.Globalization;

@@ -1,6 +1,5 @@
 using SQLite;
 using System.Runtime.CompilerServices;
-using EoWCompanion.Core.Model.Interfaces;
 using EoWCompanion.Core.Resources;
 
 namespace EoWCompanion.Core.Model.Data

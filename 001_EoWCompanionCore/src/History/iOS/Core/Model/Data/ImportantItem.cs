@@ -1,8 +1,6 @@
-using EoWCompanion.Core.Model.Data.Interfaces;
 using Newtonsoft.Json;
 using SQLite;
 using System.Runtime.CompilerServices;
-using EoWCompanion.Core.Model.Interfaces;
 using EoWCompanion.Core.Resources;
 using System.Text;
 

@@ -1,0 +1,9 @@
+namespace EoWCompanion.Core.DependencyServices
+{
+    public class CloudRecord<T>
+    {
+        public T Value { get; set; }
+
+        public ulong Timestamp { get; set; }
+    }
+}

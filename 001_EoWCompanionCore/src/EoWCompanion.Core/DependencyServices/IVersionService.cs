@@ -1,0 +1,11 @@
+namespace EoWCompanion.Core.DependencyServices
+{
+    public interface IVersionService
+    {
+        bool CanUseInAppPurchases();
+
+        string GetAppVersion();
+
+        string GetOSVersion();
+    }
+}

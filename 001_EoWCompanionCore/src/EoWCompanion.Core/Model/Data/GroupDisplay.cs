@@ -1,0 +1,9 @@
+namespace EoWCompanion.Core.Model.Data
+{
+    // stored as its ordinal in collectable_groups_display.display
+    public enum GroupDisplay
+    {
+        List,
+        Grouped
+    }
+}

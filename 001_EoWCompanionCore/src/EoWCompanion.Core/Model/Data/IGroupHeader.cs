@@ -1,0 +1,7 @@
+namespace EoWCompanion.Core.Model.Data
+{
+    public interface IGroupHeader
+    {
+        string HeaderKey { get; }
+    }
+}

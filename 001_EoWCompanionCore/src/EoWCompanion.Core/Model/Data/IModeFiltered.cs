@@ -1,0 +1,7 @@
+namespace EoWCompanion.Core.Model.Data
+{
+    public interface IModeFiltered
+    {
+        string Mode { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace EoWCompanion.Core.Model.Data
+{
+    public enum WarningIconState
+    {
+        None,
+        Warning,
+        Error
+    }
+}

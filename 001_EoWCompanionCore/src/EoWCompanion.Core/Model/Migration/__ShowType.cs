@@ -1,0 +1,9 @@
+namespace EoWCompanion.Core.Model.Migration
+{
+    public enum __ShowType
+    {
+        All,
+        Undone,
+        Done
+    }
+}

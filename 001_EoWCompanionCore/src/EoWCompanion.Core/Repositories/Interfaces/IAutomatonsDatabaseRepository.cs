@@ -1,0 +1,9 @@
+using EoWCompanion.Core.Model.Data;
+
+namespace EoWCompanion.Core.Repositories
+{
+    public interface IAutomatonsDatabaseRepository : IDatabaseRepository<Automaton>
+    {
+        void ResetCache();
+    }
+}

@@ -1,0 +1,6 @@
+namespace EoWCompanion.Core.Repositories
+{
+    public interface IBaseKeySearchableDataDatabaseRepository<TPrimary> : IDatabaseRepository<TPrimary>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using EoWCompanion.Core.Model.Data;
+
+namespace EoWCompanion.Core.Repositories
+{
+    public interface IMapOutdatedDatabaseRepository : IDatabaseRepository<MapOutdated> { }
+}

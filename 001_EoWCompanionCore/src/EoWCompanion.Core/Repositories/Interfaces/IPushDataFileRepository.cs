@@ -1,0 +1,12 @@
+using EoWCompanion.Core.Model.Data;
+
+namespace EoWCompanion.Core.Repositories
+{
+    public interface IPushDataFileRepository
+    {
+        PushData[] GetAll();
+        int Count();
+        void RemoveData(PushData data);
+        void ModifyData(PushData data);
+    }
+}

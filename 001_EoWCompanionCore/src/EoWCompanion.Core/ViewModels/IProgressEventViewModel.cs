@@ -1,0 +1,9 @@
+namespace EoWCompanion.Core.ViewModels
+{
+    public interface IProgressEventViewModel
+    {
+        void RegisterDataPropertyChanged();
+
+        void UnregisterDataPropertyChanged();
+    }
+}

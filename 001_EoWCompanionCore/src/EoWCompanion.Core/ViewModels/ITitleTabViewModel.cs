@@ -1,0 +1,8 @@
+namespace EoWCompanion.Core.ViewModels
+{
+    // a tab whose title the root page shows
+    public interface ITitleTabViewModel
+    {
+        string ParentTitle { get; }
+    }
+}
