@@ -13,14 +13,8 @@ using iOSSpecific = Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 
 namespace EoWCompanion.Core.Pages
 {
-    [MvxMasterDetailPagePresentation(WrapInNavigationPage = true, Position = MasterDetailPosition.Detail)]
     public partial class UsedSoftwarePage : MvxContentPage<UsedSoftwareViewModel>, IDisposable
     {
-        public UsedSoftwarePage() : base()
-        {
-            InitializeComponent();
-        }
-
         private void InitializeComponent()
         {
             var resources = new ResourceDictionary();
@@ -36,11 +30,11 @@ namespace EoWCompanion.Core.Pages
 
             Resources = resources;
 
-            Title = Translation.UsedSoftwarePage_Title;
+            Title = AppResources.UsedSoftwarePage_Title;
             SetDynamicResource(BackgroundColorProperty, "DarkBackgroundColor");
 
             CustomTitle = new CustomTitleView();
-            CustomTitle.Title = Translation.UsedSoftwarePage_Title;
+            CustomTitle.Title = AppResources.UsedSoftwarePage_Title;
             CustomTitle.Type = CustomTitleView.SearchType.None;
             NavigationPage.SetTitleView(this, CustomTitle);
 

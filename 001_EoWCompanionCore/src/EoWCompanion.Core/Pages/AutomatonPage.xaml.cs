@@ -1,12 +1,10 @@
 using EoWCompanion.Core.ViewModels;
-using EoWCompanion.Core.Views;
 
 namespace EoWCompanion.Core.Pages
 {
     using DLToolkit.Forms.Controls;
     using EoWCompanion.Core.Controls;
     using EoWCompanion.Core.Extensions;
-    using EoWCompanion.Core.Media;
     using EoWCompanion.Resources;
     using FFImageLoading.Forms;
     using MvvmCross.Forms.Presenters.Attributes;

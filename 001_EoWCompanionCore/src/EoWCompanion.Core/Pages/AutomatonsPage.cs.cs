@@ -9,10 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace EoWCompanion.Core.Pages
 {
-    [MvxMasterDetailPagePresentation(
-        MasterDetailPosition.Detail,
-        Position = MasterDetailPosition.Detail, WrapInNavigationPage = true)]
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AutomatonPage : MvxContentPage<AutomatonsViewModel>, IDisposable
     {
         private DataTemplate CreateAutomatonPartTemplate()

@@ -8,15 +8,8 @@ using Xamarin.Forms.Xaml;
 
 namespace EoWCompanion.Core.Pages
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
-	[MvxMasterDetailPagePresentation(MasterDetailPosition.Detail, WrapInNavigationPage = true)]
 	public partial class InAppPurchasingPage : MvxContentPage<InAppPurchasingViewModel>
 	{
-		public InAppPurchasingPage()
-		{
-			InitializeComponent();
-		}
-
 		private static string Translate(string key)
 		{
 			return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);

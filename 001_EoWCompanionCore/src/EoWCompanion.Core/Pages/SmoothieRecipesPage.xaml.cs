@@ -12,23 +12,8 @@ using MvvmCross.Forms.Views;
 
 namespace EoWCompanion.Core.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [MvxMasterDetailPagePresentation(Position = MasterDetailPosition.Detail, WrapInNavigationPage = true)]
     public partial class SmoothiesRecipePage : MvxContentPage<SmoothieRecipesViewModel>, IDisposable
     {
-        public SmoothiesRecipePage()
-        {
-            this.BindingContext = this.ViewModel;
-            MessagingCenter.Subscribe<TabbedPage, int>(this, "ClearAll", (a, b) =>
-            {
-                foreach (SmoothieRecipe smoothie in ViewModel.SmoothiesRecipes)
-                {
-                    smoothie.IsDone = false;
-                }
-
-                ViewModel.Save();
-            });
-        }
         DataTemplate LoadDataTemplate()
         {
             return new DataTemplate(() =>

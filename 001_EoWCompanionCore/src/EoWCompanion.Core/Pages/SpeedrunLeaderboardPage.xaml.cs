@@ -5,7 +5,6 @@ using EoWCompanion.Core.Model.Settings;
 using EoWCompanion.Core.Services;
 using EoWCompanion.Core.ViewModels;
 using MvvmCross;
-using MvvmCross.Binding.BindingContext;
 using MvvmCross.Forms.Presenters.Attributes;
 using MvvmCross.Forms.Views;
 using MvvmCross.Plugin.Messenger;

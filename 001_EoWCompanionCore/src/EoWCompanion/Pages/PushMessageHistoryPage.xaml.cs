@@ -13,7 +13,7 @@ using static EoWCompanion.Core.Model.Messages.AppEvent;
 namespace EoWCompanion.Core.Pages
 {
     [MvxMasterDetailPagePresentation(WrapInNavigationPage = true, Position = MasterDetailPosition.Detail)]
-    public partial class PushMessageHistoryPage : IDisposable
+    public partial class PushMessageHistoryPage : MvvmCross.Forms.Views.MvxContentPage<PushMessageHistoryViewModel>, IDisposable
     {
         private readonly IDeviceInfoService _deviceInfo;
         private readonly IMvxMessenger _messenger;

@@ -18,7 +18,7 @@ using Xamarin.Essentials;
 
 namespace EoWCompanion.Core.Pages
 {
-    [MvxTabbedPagePresentation(TabbedPosition = TabbedPosition.Tab, WrapInNavigationPage = false)]
+    [MvxTabbedPagePresentation(Position = TabbedPosition.Tab, WrapInNavigationPage = false)]
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CollectableGroupingPage : MvxContentPage<CollectableGroupingViewModel>, IDisposable
     {

@@ -12,8 +12,6 @@ using EoWCompanion.Core.ViewModels;
 
 namespace EoWCompanion.Core.Pages
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
-	[MvxMasterDetailPagePresentation(MasterDetailPosition.Detail, Position = MasterDetailPosition.Detail, WrapInNavigationPage = true)]
 	public partial class SmoothiesRecipePage : MvxContentPage<SmoothieRecipesViewModel>, IDisposable
 	{
 		public class SmoothieRecipeIngredient : Grid

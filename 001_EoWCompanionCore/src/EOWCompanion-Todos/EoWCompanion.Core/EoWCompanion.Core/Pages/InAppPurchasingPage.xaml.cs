@@ -8,8 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace EoWCompanion.Core.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [MvxMasterDetailPagePresentation(Position = MasterDetailPosition.Detail, WrapInNavigationPage = true)]
     public partial class InAppPurchasingPage : MvxContentPage<InAppPurchasingViewModel>
     {
         private DataTemplate CreateProductTemplate()
@@ -95,11 +93,6 @@ namespace EoWCompanion.Core.Pages
 
                 return grid;
             });
-        }
-
-        private static string Translate(string key)
-        {
-            return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
         }
 
         private static double GetPlatformWidth()

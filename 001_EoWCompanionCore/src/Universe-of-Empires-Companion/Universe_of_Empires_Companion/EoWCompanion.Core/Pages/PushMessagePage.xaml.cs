@@ -10,7 +10,7 @@ namespace EoWCompanion.Core.Pages
 {
   [MvxMasterDetailPagePresentation(WrapInNavigationPage = true, Position = MasterDetailPosition.Detail)]
   [XamlCompilation(XamlCompilationOptions.Compile)]
-  public partial class PushMessagePage : IDisposable
+  public partial class PushMessagePage : MvvmCross.Forms.Views.MvxContentPage<PushMessageViewModel>, IDisposable
   {
     private readonly IDeviceInfoService _deviceInfo;
 
