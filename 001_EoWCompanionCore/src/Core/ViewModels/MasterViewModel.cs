@@ -117,7 +117,7 @@ namespace EoWCompanion.Core.ViewModels
 
 			messenger.Subscribe<AppEvent>((e) =>
 			{
-				if (e.Event == AppEvent.OccuredEvent.Migration
+				if (e.Event == AppEvent.OccuredEvent.MigrationCompleted
 					|| e.Event == AppEvent.OccuredEvent.PushDataChanged
 					|| e.Event == AppEvent.OccuredEvent.DownloadedMapsChanged)
 				{

@@ -100,7 +100,7 @@ namespace EoWCompanion.Core.ViewModels
 				await _migrationService.Migrate();
 				_messenger.Publish(new AppEvent(this, AppEvent.OccuredEvent.MigrationCompleted));
 				_progressDialog.Title = AppResources.ProgressDialog_RestoringPurchases;
-				await _inAppPurchaseService.RestoreUnlockAsync(notify: true);
+				await _inAppPurchaseService.RestoreUnlockAsync(silent: false);
 				await this._navigationService.Close(this);
 				await (_appStart as AppStart).NavigateToAppContent();
 			}

@@ -10,7 +10,7 @@ namespace EoWCompanion.Core.Helpers
 
   public static class ChecklistHelper
   {
-    public static async Task<(MapEntry[] AllEntries, Dictionary<CollectableGroupsDisplay, List<MapEntry>>  DisplayContent)> PrepareChecklistContent(IAppSettings settings, IMapEntryDatabaseRepository mapEntryDatabaseRepository, ICollectableGroupsDisplayDatabaseRepository collectableGroupsDisplayDatabaseRepository, ICollectableGroupsDatabaseRepository collectableGroupsDatabaseRepository)
+    public static async Task<(MapEntry[] data, Dictionary<CollectableGroupsDisplay, List<MapEntry>>  entriesInGroupsDict)> PrepareChecklistContent(IAppSettings settings, IMapEntryDatabaseRepository mapEntryDatabaseRepository, ICollectableGroupsDisplayDatabaseRepository collectableGroupsDisplayDatabaseRepository, ICollectableGroupsDatabaseRepository collectableGroupsDatabaseRepository)
     {
       while (!settings.AppSettingsFullyInitialized)
       {

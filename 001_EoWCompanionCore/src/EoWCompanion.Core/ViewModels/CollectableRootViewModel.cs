@@ -12,7 +12,7 @@ using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
 using NLog;
 using Xamarin.Forms;
-using EoWCompanion.Core.Controls.CustomTitleView;
+using static EoWCompanion.Core.Controls.CustomTitleView;
 using EoWCompanion.Core.Helpers;
 using EoWCompanion.Core.Model.Data;
 using EoWCompanion.Core.Model.Messages;

@@ -1,5 +1,5 @@
 using Acr.UserDialogs;
-using EoWCompanion.Core.Controls.CustomTitleView;
+using static EoWCompanion.Core.Controls.CustomTitleView;
 using EoWCompanion.Core.DependencyServices;
 using EoWCompanion.Core.Model.Data;
 using EoWCompanion.Core.Resources;

@@ -520,7 +520,7 @@ namespace EoWCompanion.Core.ViewModels
                 _progressDialog.Title = AppResources.ProgressDialog_RestoringPurchases;
                 _progressDialog.Show();
 
-                _ = await _purchaseService.RestoreUnlockAsync(false, false);
+                await _purchaseService.RestoreUnlockAsync(false, false);
             }
             catch (Exception ex)
             {

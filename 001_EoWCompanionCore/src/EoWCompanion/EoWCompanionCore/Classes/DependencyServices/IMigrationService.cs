@@ -33,5 +33,9 @@ namespace EoWCompanion.Core.DependencyServices
             get;
             set;
         }
+
+        public String Title { get; set; }
+
+        public Action Method { get; set; }
     }
 }
