@@ -70,6 +70,7 @@ namespace DLToolkit.Forms.Controls
 			foreach (var watched in _watched)
 				watched.CollectionChanged -= OnCollectionChanged;
 			_watched.Clear();
+			recreate |= _columns != ColumnCount;
 			_columns = ColumnCount;
 			var old = recreate ? new Dictionary<object, FlowRow>() : _rows.GroupBy(r => r.Items[0], ReferenceEqualityComparer.Instance).ToDictionary(g => g.Key, g => g.First(), ReferenceEqualityComparer.Instance);
 			_rows = new List<FlowRow>();
