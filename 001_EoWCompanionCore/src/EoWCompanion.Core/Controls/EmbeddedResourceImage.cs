@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using EoWCompanion.Resources;
 using Xamarin.Forms;
@@ -6,12 +7,14 @@ using Xamarin.Forms;
 namespace EoWCompanion.Core.Controls
 {
     /// <summary>
-    /// An image embedded in the assembly of DissolutionLibraryType (by default EoWCompanion.Resources).
-    /// With ResolveImageType the path names an image type (e.g. "show_done", "heart-piece_done"), which resolves to
-    /// "{namespace of that type}.Images.{path}.png"; without it the path is the resource's full name.
+    /// An image embedded in the assembly of DissolutionLibraryType (by default EoWCompanion.Resources) as
+    /// "{namespace of that type}.Images.{path}". With ResolveImageType the path has no file type (e.g. "show_done"),
+    /// and the first image type the assembly holds is taken (.png, then .jpg).
     /// </summary>
     public class EmbeddedResourceImage : Image
     {
+        private static readonly string[] ImageTypes = { ".png", ".jpg" };
+
         public static readonly BindableProperty EmbeddedResourcePathProperty = BindableProperty.Create(nameof(EmbeddedResourcePath), typeof(string), typeof(EmbeddedResourceImage),
             propertyChanged: (b, o, n) => ((EmbeddedResourceImage)b).UpdateSource());
         public static readonly BindableProperty DissolutionLibraryTypeProperty = BindableProperty.Create(nameof(DissolutionLibraryType), typeof(Type), typeof(EmbeddedResourceImage), typeof(ResourceAccess),
@@ -33,9 +36,11 @@ namespace EoWCompanion.Core.Controls
                 return;
             }
 
-            var resourceName = ResolveImageType ? $"{libraryType.Namespace}.Images.{path}.png" : path;
             var assembly = libraryType.GetTypeInfo().Assembly;
-            Source = assembly.GetManifestResourceInfo(resourceName) != null ? ImageSource.FromResource(resourceName, assembly) : null;
+            var baseName = $"{libraryType.Namespace}.Images.{path}";
+            var names = ResolveImageType ? ImageTypes.Select(t => baseName + t) : new[] { baseName };
+            var resourceName = names.FirstOrDefault(n => assembly.GetManifestResourceInfo(n) != null);
+            Source = resourceName == null ? null : ImageSource.FromResource(resourceName, assembly);
         }
     }
 }
