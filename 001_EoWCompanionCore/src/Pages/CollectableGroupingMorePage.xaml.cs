@@ -3,8 +3,6 @@ using EoWCompanion.Core.Controls;
 using EoWCompanion.Core.Model.Data;
 using EoWCompanion.Core.Model.Messages;
 using EoWCompanion.Core.Model.Settings;
-using EoWCompanion.Core.Model.Settings.Enums;
-using EoWCompanion.Core.Resources.Constants;
 using EoWCompanion.Core.Services;
 using EoWCompanion.Core.ViewModels;
 using MvvmCross;

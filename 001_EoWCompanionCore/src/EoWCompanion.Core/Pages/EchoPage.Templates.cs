@@ -1,0 +1,11 @@
+namespace EoWCompanion.Core.Pages
+{
+    public partial class EchoPage
+    {
+        private sealed partial class ri
+        {
+            // the objects the template is loaded within: its DataTemplate and the page
+            internal object[] parentValues;
+        }
+    }
+}
