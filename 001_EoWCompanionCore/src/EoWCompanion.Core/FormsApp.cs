@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using EoWCompanion.Core.Converters;
 using EoWCompanion.Core.DependencyServices;
 using EoWCompanion.Core.Model.Messages;
 using EoWCompanion.Core.Model.Settings;
@@ -35,6 +36,13 @@ namespace EoWCompanion.Core
 			Resources.Add("ErrorColor", Color.FromHex("#D9534F"));
 			Resources.Add("DisableAllMapFilterColor", Color.FromHex("#D9534F"));
 			Resources.Add("EnableAllMapFilterColor", Color.FromHex("#5CB85C"));
+
+			// converters the pages look up
+			Resources.Add(nameof(FlowColumnWidthConverter), new FlowColumnWidthConverter());
+			Resources.Add(nameof(EmptyToVisibilityConverter), new EmptyToVisibilityConverter());
+			Resources.Add(nameof(NegateBooleanConverter), new NegateBooleanConverter());
+			Resources.Add(nameof(MapLevelColorConverter), new MapLevelColorConverter());
+			Resources.Add(nameof(MapEntryToEmbeddedResourceTypePathConverter), new MapEntryToEmbeddedResourceTypePathConverter());
 
 			// MvxApp applied the selected theme before this application existed
 			if (Mvx.IoCProvider.TryResolve<IThemeService>(out var themeService) && themeService != null && Mvx.IoCProvider.TryResolve<IAppSettings>(out var settings))
