@@ -1,11 +1,17 @@
 // Stand-in for Android.App.Application, Android.Content.Context and Java.IO.File: the application context and its data folders.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using Android.Content.PM;
+using Android.Content.Res;
 
 namespace Android.Content
 {
-	public class Context
+	// An activity copies the application's context: the same folders, package, package manager, assets and services.
+	public class Context : Java.Lang.Object
 	{
+		public const string NotificationService = "notification";
+
 		public Java.IO.File FilesDir { get; internal set; }
 		public Java.IO.File CacheDir { get; internal set; }
 		public string PackageName { get; set; }
@@ -14,6 +20,33 @@ namespace Android.Content
 		public string ApplicationLabel { get; set; }
 		public string VersionName { get; set; } = "1.0";
 		public string VersionCode { get; set; } = "1";
+
+		public Context ApplicationContext => Android.App.Application.Context;
+		public PackageManager PackageManager { get; internal set; }
+		public ContentResolver ContentResolver { get; internal set; }
+		public AssetManager Assets { get; internal set; }
+		public Resources Resources { get; internal set; }
+		internal Android.App.NotificationManager Notifications { get; set; }
+
+		public Java.Lang.Object GetSystemService(string name) => name == NotificationService ? Notifications : null;
+
+		// Nothing opens: the phone records what was started (the device prints it).
+		public void StartActivity(Intent intent) => Android.App.Application.Record("Intent: " + intent);
+
+		internal void CopyFrom(Context app)
+		{
+			FilesDir = app.FilesDir;
+			CacheDir = app.CacheDir;
+			PackageName = app.PackageName;
+			ApplicationLabel = app.ApplicationLabel;
+			VersionName = app.VersionName;
+			VersionCode = app.VersionCode;
+			PackageManager = app.PackageManager;
+			ContentResolver = app.ContentResolver;
+			Assets = app.Assets;
+			Resources = app.Resources;
+			Notifications = app.Notifications;
+		}
 	}
 }
 
@@ -23,6 +56,7 @@ namespace Android.App
 	{
 		private static readonly object Gate = new object();
 		private static Application _context;
+		private static readonly List<string> Requests = new List<string>();
 
 		// The application context; when the device has set up none, a new temporary data folder is used.
 		public static Android.Content.Context Context
@@ -39,8 +73,28 @@ namespace Android.App
 		{
 			var files = Directory.CreateDirectory(Path.GetFullPath(directory)).FullName;
 			var cache = Directory.CreateDirectory(Path.Combine(files, "cache")).FullName;
+			var app = new Application { FilesDir = new Java.IO.File(files), CacheDir = new Java.IO.File(cache), PackageName = packageName, Assets = new AssetManager(),
+				Resources = new Resources(), ContentResolver = new Android.Content.ContentResolver(files), Notifications = new Android.App.NotificationManager() };
+			app.PackageManager = new PackageManager(app);
 			lock (Gate)
-				return _context = new Application { FilesDir = new Java.IO.File(files), CacheDir = new Java.IO.File(cache), PackageName = packageName };
+				return _context = app;
+		}
+
+		// For the device: what the app asked the phone's system to do (start an activity, enable a component) since the last call, and forgets it.
+		public static string[] TakeRequests()
+		{
+			lock (Requests)
+			{
+				var taken = Requests.ToArray();
+				Requests.Clear();
+				return taken;
+			}
+		}
+
+		internal static void Record(string request)
+		{
+			lock (Requests)
+				Requests.Add(request);
 		}
 	}
 }

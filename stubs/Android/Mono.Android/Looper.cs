@@ -15,13 +15,14 @@ namespace Android.OS
 		private readonly object _gate = new object();
 		private readonly SortedList<(long Due, long Seq), Action> _queue = new SortedList<(long, long), Action>();
 		private readonly Stopwatch _clock = Stopwatch.StartNew();
-		private long _seq;
-		private bool _running, _quit;
+		private long _seq, _lastBusy;
+		private bool _running, _quit, _idleHandled = true;
 
 		private Looper() => Thread = Thread.CurrentThread;
 
 		public static Looper MainLooper => _main;
 		public Thread Thread { get; }
+		public MessageQueue Queue { get; } = new MessageQueue();
 		public bool IsCurrentThread => Thread == Thread.CurrentThread;
 
 		public static Looper MyLooper() => _current;
@@ -87,6 +88,16 @@ namespace Android.OS
 			}
 		}
 
+		// For the device: how long the looper has been idle (nothing ran, not even an idle handler); zero while it is busy.
+		public TimeSpan IdleTime
+		{
+			get
+			{
+				lock (_gate)
+					return IdleLocked() ? TimeSpan.FromMilliseconds(_clock.ElapsedMilliseconds - _lastBusy) : TimeSpan.Zero;
+			}
+		}
+
 		// For the device: waits until the looper is idle; false when the time ran out first.
 		public bool WaitForIdle(TimeSpan timeout)
 		{
@@ -120,26 +131,34 @@ namespace Android.OS
 			}
 		}
 
+		// The next due message; when none is due, the idle handlers run once (as on Android, again only after another message).
 		private bool Next(out Action action)
 		{
 			lock (_gate)
 			{
 				_running = false;
+				_lastBusy = _clock.ElapsedMilliseconds;
 				Monitor.PulseAll(_gate);
 				while (!_quit)
 				{
-					if (_queue.Count > 0)
+					var wait = _queue.Count > 0 ? _queue.Keys[0].Due - _clock.ElapsedMilliseconds : -1;
+					if (_queue.Count > 0 && wait <= 0)
 					{
-						var wait = _queue.Keys[0].Due - _clock.ElapsedMilliseconds;
-						if (wait <= 0)
-						{
-							action = _queue.Values[0];
-							_queue.RemoveAt(0);
-							_running = true;
-							return true;
-						}
-						Monitor.Wait(_gate, TimeSpan.FromMilliseconds(wait));
+						action = _queue.Values[0];
+						_queue.RemoveAt(0);
+						_running = true;
+						_idleHandled = false;
+						return true;
 					}
+					if (!_idleHandled && Queue.HasIdleHandlers)
+					{
+						_idleHandled = true;
+						_running = true;
+						action = Queue.RunIdleHandlers;
+						return true;
+					}
+					if (wait > 0)
+						Monitor.Wait(_gate, TimeSpan.FromMilliseconds(wait));
 					else
 						Monitor.Wait(_gate);
 				}
@@ -175,6 +194,43 @@ namespace Android.OS
 			}
 
 			public override SynchronizationContext CreateCopy() => this;
+		}
+	}
+
+	// The looper's queue, here only for its idle handlers: they run when the queue has no due message; one that returns false is removed.
+	public sealed class MessageQueue
+	{
+		private readonly List<IIdleHandler> _idleHandlers = new List<IIdleHandler>();
+
+		public interface IIdleHandler
+		{
+			bool QueueIdle();
+		}
+
+		internal bool HasIdleHandlers
+		{
+			get
+			{
+				lock (_idleHandlers)
+					return _idleHandlers.Count > 0;
+			}
+		}
+
+		public void AddIdleHandler(IIdleHandler handler)
+		{
+			lock (_idleHandlers)
+				_idleHandlers.Add(handler);
+		}
+
+		internal void RunIdleHandlers()
+		{
+			IIdleHandler[] handlers;
+			lock (_idleHandlers)
+				handlers = _idleHandlers.ToArray();
+			foreach (var handler in handlers)
+				if (!handler.QueueIdle())
+					lock (_idleHandlers)
+						_idleHandlers.Remove(handler);
 		}
 	}
 
