@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.Loader;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using MvvmCross.Base;
@@ -132,7 +133,7 @@ namespace MvvmCross.Navigation
 			return await result;
 		}
 
-		private List<(Regex, Type)> Routes() => _routes ??= AppDomain.CurrentDomain.GetAssemblies()
+		private List<(Regex, Type)> Routes() => _routes ??= AppDomain.CurrentDomain.GetAssemblies().Where(a => AssemblyLoadContext.GetLoadContext(a) == AssemblyLoadContext.GetLoadContext(GetType().Assembly))
 			.SelectMany(a => a.GetCustomAttributes(typeof(MvxNavigationAttribute), false).Cast<MvxNavigationAttribute>())
 			.Select(a => (new Regex(a.UrlRegex, RegexOptions.IgnoreCase), a.ViewModelOrFacade)).ToList();
 	}

@@ -97,11 +97,13 @@ namespace Xamarin.Forms.Platform.Android
 			base.OnPause();
 		}
 
-		// The top page (modal, else the main page) handles back first; when it doesn't, the activity finishes.
+		// An open flyout menu closes; else the top page (modal, else the main page) handles back; when it doesn't, the activity finishes.
 		public override void OnBackPressed()
 		{
 			var top = _application?.ModalStack.LastOrDefault() ?? _application?.MainPage;
-			if (top == null || !top.SendBackButtonPressed())
+			if (top is FlyoutPage flyout && flyout.IsPresented)
+				flyout.IsPresented = false;
+			else if (top == null || !top.SendBackButtonPressed())
 				base.OnBackPressed();
 		}
 	}

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Loader;
 using System.Text;
 using System.Xml;
 using System.Xml.Linq;
@@ -164,6 +165,8 @@ namespace Xamarin.Forms.Xaml
                 try
                 {
                     context.Scope.RegisterName(name, obj);
+                    if (obj is Element named && named.StyleId == null)
+                        named.StyleId = name;
                 }
                 catch (ArgumentException e)
                 {
@@ -918,7 +921,7 @@ namespace Xamarin.Forms.Xaml
                     yield return named;
             }
             yield return _assembly;
-            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
+            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies().Where(a => AssemblyLoadContext.GetLoadContext(a) == AssemblyLoadContext.GetLoadContext(_assembly)))
                 yield return assembly;
             foreach (var reference in _assembly.GetReferencedAssemblies())
             {

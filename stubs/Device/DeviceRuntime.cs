@@ -1,0 +1,246 @@
+// The phone's side inside the app's load context: Android's main thread (the main looper), the launcher activity's life cycle,
+// and the commands, each run on the main thread and followed by a wait until the app is quiet.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Runtime.Loader;
+using System.Threading;
+using System.Xml.Linq;
+using Acr.UserDialogs;
+using Android.App;
+using Android.OS;
+using Xamarin.Essentials;
+
+namespace AndroidDevice
+{
+	public static class DeviceRuntime
+	{
+		private const string DefaultPackage = "com.zalvavex.eowcompanion";
+
+		// Quiet: the main looper has run nothing for this long (the loading page polls every 200 ms); waits end after the timeout.
+		private static readonly TimeSpan SettleTime = TimeSpan.FromMilliseconds(300);
+		private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(60);
+
+		private static Thread _thread;
+		private static Looper _looper;
+		private static Activity _activity;
+		private static Exception _crash;
+		private static List<string> _requests = new List<string>();
+
+		public static void Start(string dataDirectory)
+		{
+			var head = AssemblyLoadContext.GetLoadContext(typeof(DeviceRuntime).Assembly).LoadFromAssemblyName(new AssemblyName("EoWCompanion.Droid"));
+			var launcher = Types(head).FirstOrDefault(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true)
+				?? throw new InvalidOperationException("EoWCompanion.Droid has no [Activity(MainLauncher = true)].");
+			var manifest = Path.Combine(Path.GetDirectoryName(head.Location), "AndroidManifest.xml");
+			var root = File.Exists(manifest) ? XDocument.Load(manifest).Root : null;
+			XNamespace android = "http://schemas.android.com/apk/res/android";
+			var app = Application.UseDataDirectory(dataDirectory, root?.Attribute("package")?.Value ?? DefaultPackage);
+			app.ApplicationLabel = root?.Element("application")?.Attribute(android + "label")?.Value ?? launcher.GetCustomAttribute<ActivityAttribute>().Label;
+			app.VersionName = root?.Attribute(android + "versionName")?.Value ?? app.VersionName;
+			app.VersionCode = root?.Attribute(android + "versionCode")?.Value ?? app.VersionCode;
+
+			using (var ready = new ManualResetEventSlim())
+			{
+				_thread = new Thread(() =>
+				{
+					Looper.PrepareMainLooper();
+					_looper = Looper.MyLooper();
+					ready.Set();
+					try
+					{
+						Looper.Loop();
+					}
+					catch (Exception e)
+					{
+						_crash = e;
+					}
+				}) { Name = "main", IsBackground = true };
+				_thread.Start();
+				ready.Wait();
+			}
+			OnMain(() =>
+			{
+				_activity = (Activity)Activator.CreateInstance(launcher);
+				_activity.PerformCreate(null);
+				_activity.PerformStart();
+				_activity.PerformResume();
+				return null;
+			});
+			Settle();
+		}
+
+		public static string Run(string line)
+		{
+			line = line.Trim();
+			var space = line.IndexOf(' ');
+			var command = (space < 0 ? line : line.Substring(0, space)).ToLowerInvariant();
+			var argument = space < 0 ? string.Empty : line.Substring(space + 1).Trim();
+			if (command == "quit")
+			{
+				Quit();
+				return "ok: the phone is off";
+			}
+			if (command == "screen")
+				return Answer(null);
+			if (command.Length == 0)
+				return string.Empty;
+			if (!Commands.Known(command))
+				return "error: unknown command " + command + " (screen, tap TEXT, type NAME TEXT, toggle NAME, back, answer TEXT, menu, quit)";
+			_requests = new List<string>();
+			var result = OnMain(() => command == "back" ? Back() : Commands.Execute(command, argument));
+			Settle();
+			return Answer(result);
+		}
+
+		public static object Call(string typeName, string member, object[] args)
+		{
+			var type = Types(AssemblyLoadContext.GetLoadContext(typeof(DeviceRuntime).Assembly).Assemblies).FirstOrDefault(t => t.FullName == typeName)
+				?? throw new ArgumentException("No type " + typeName + " in the app.");
+			object result = null;
+			Exception error = null;
+			OnMain(() =>
+			{
+				try
+				{
+					var property = type.GetProperty(member, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static);
+					var field = type.GetField(member, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static);
+					if ((property != null || field != null) && args.Length == 0)
+					{
+						result = property != null ? property.GetValue(null) : field.GetValue(null);
+						return null;
+					}
+					var method = type.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static)
+						.First(m => m.Name == member && m.GetParameters().Count(p => !p.IsOptional) <= args.Length && m.GetParameters().Length >= args.Length);
+					var values = method.GetParameters().Select((p, i) => i >= args.Length ? p.DefaultValue
+						: args[i] is string s && p.ParameterType != typeof(string) && p.ParameterType != typeof(object)
+							? p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, s) : Convert.ChangeType(s, p.ParameterType)
+							: args[i]).ToArray();
+					result = method.Invoke(null, values);
+				}
+				catch (Exception e)
+				{
+					error = e is TargetInvocationException t ? t.InnerException : e;
+				}
+				return null;
+			});
+			if (error != null)
+				ExceptionDispatchInfo.Capture(error).Throw();
+			Settle();
+			return result;
+		}
+
+		public static void Quit()
+		{
+			if (_crash == null && _thread.IsAlive)
+			{
+				OnMain(() =>
+				{
+					if (!_activity.IsDestroyed)
+						Close();
+					_looper.Quit();
+					return null;
+				});
+				_thread.Join(Timeout);
+			}
+		}
+
+		// The app on top handles back; when it lets the activity finish, Android closes it.
+		private static string Back()
+		{
+			if (_activity.IsDestroyed)
+				return "error: the app is closed";
+			_activity.OnBackPressed();
+			if (!_activity.IsFinishing)
+				return "ok: back";
+			Close();
+			return "ok: back closed the app";
+		}
+
+		private static void Close()
+		{
+			_activity.PerformPause();
+			_activity.PerformStop();
+			_activity.PerformDestroy();
+		}
+
+		// The result line of the command (none for screen), the screen, and what the app asked the phone to do meanwhile.
+		private static string Answer(string result)
+		{
+			var screen = OnMain(() => _activity.IsDestroyed ? "the app is closed" : Screen.Describe());
+			_requests.AddRange(PhoneActions.TakeRequests().Concat(Application.TakeRequests()));
+			var lines = new List<string>();
+			if (result != null)
+				lines.Add(result);
+			lines.Add(screen);
+			lines.AddRange(_requests.Select(r => "phone: " + r));
+			return string.Join("\n", lines.Where(l => l.Length > 0));
+		}
+
+		// Runs ACTION on the main thread and returns its result; a crash of the app (an exception on the main thread) is the answer then.
+		private static string OnMain(Func<string> action)
+		{
+			if (_crash != null || !_thread.IsAlive)
+				return Crashed();
+			if (_looper.IsCurrentThread)
+				return action();
+			string result = null;
+			using (var done = new ManualResetEventSlim())
+			{
+				new Handler(_looper).Post(() =>
+				{
+					try
+					{
+						result = action();
+					}
+					finally
+					{
+						done.Set();
+					}
+				});
+				var end = DateTime.UtcNow + Timeout;
+				while (!done.Wait(20))
+				{
+					if (!_thread.IsAlive)
+						return Crashed();
+					if (DateTime.UtcNow > end)
+						return "error: the app did not answer within " + Timeout.TotalSeconds + " s (the main thread is blocked)";
+				}
+			}
+			return result;
+		}
+
+		private static string Crashed() => _crash == null ? "the phone is off" : "crash: the app stopped: " + _crash;
+
+		// Waits until the main looper has been idle for the settle time (or the app crashed, or the timeout passed).
+		private static void Settle()
+		{
+			var end = DateTime.UtcNow + Timeout;
+			while (_crash == null && _thread.IsAlive && _looper.IdleTime < SettleTime && DateTime.UtcNow < end)
+				Thread.Sleep(10);
+		}
+
+		private static IEnumerable<Type> Types(params Assembly[] assemblies) => Types((IEnumerable<Assembly>)assemblies);
+
+		private static IEnumerable<Type> Types(IEnumerable<Assembly> assemblies)
+		{
+			foreach (var assembly in assemblies.ToList())
+			{
+				Type[] types;
+				try
+				{
+					types = assembly.GetTypes();
+				}
+				catch (ReflectionTypeLoadException e)
+				{
+					types = e.Types.Where(t => t != null).ToArray();
+				}
+				foreach (var type in types)
+					yield return type;
+			}
+		}
+	}
+}
