@@ -187,6 +187,10 @@ namespace Xamarin.Forms
         }
     }
 
+    public class ImageCell : TextCell
+    {
+    }
+
     [ContentProperty(nameof(View))]
     public class ViewCell : Cell
     {

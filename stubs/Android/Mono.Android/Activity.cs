@@ -131,6 +131,7 @@ namespace Android.OS
 		public static class VERSION
 		{
 			public static BuildVersionCodes SdkInt => BuildVersionCodes.R;
+			public static string Release => "11";
 		}
 	}
 }

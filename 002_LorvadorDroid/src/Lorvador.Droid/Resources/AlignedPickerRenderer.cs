@@ -9,6 +9,8 @@ using Xamarin.Forms.Platform.Android;
 using AndroidView = Android.Widget.TextView;
 using TextAlignment = Xamarin.Forms.TextAlignment;
 
+[assembly: ExportRenderer(typeof(AlignedPicker), typeof(EoWCompanion.Droid.Renderer.AlignedPickerRenderer))]
+
 namespace EoWCompanion.Droid.Renderer
 {
     public class AlignedPickerRenderer : Xamarin.Forms.Platform.Android.PickerRenderer

@@ -4,6 +4,8 @@ using Android.Widget;
 using Xamarin.Forms.Platform.Android;
 using Cell = Xamarin.Forms.Cell;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(Xamarin.Forms.ImageCell), typeof(EoWCompanion.Droid.Renderer.CustomImageCellRenderer))]
+
 namespace EoWCompanion.Droid.Renderer
 {
     public class CustomImageCellRenderer : ImageCellRenderer

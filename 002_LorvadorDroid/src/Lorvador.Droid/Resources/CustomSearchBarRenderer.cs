@@ -9,6 +9,8 @@ using NLog;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(SearchBar), typeof(EoWCompanion.Droid.Renderer.CustomSearchBarRenderer))]
+
 namespace EoWCompanion.Droid.Renderer
 {
     public class CustomSearchBarRenderer : SearchBarRenderer

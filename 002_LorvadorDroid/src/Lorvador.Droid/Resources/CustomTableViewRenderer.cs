@@ -7,6 +7,8 @@ using EoWCompanion.Core.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(CustomTableView), typeof(EoWCompanion.Droid.Renderer.CustomTableViewRenderer))]
+
 namespace EoWCompanion.Droid.Renderer
 {
     public class CustomTableViewRenderer : TableViewRenderer

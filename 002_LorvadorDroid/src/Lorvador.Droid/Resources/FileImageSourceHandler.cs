@@ -1,14 +1,14 @@
 using Android.Content;
 using Android.Graphics;
 
-using EoWCompanion.Core.Helper;
+using EoWCompanion.Core.Helpers;
 
 using System.Threading.Tasks;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
-[assembly: ExportImageSourceHandler(typeof(FileImageSource), typeof(FileImageSourceHandler))]
+[assembly: ExportImageSourceHandler(typeof(FileImageSource), typeof(EoWCompanion.Droid.Renderer.FileImageSourceHandler))]
 namespace EoWCompanion.Droid.Renderer
 {
     public class FileImageSourceHandler : IImageSourceHandler

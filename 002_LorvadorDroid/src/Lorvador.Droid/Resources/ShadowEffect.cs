@@ -12,6 +12,9 @@ using Xamarin.Forms.Platform.Android;
 
 using AShadowEffect = EoWCompanion.Core.Effects.ShadowEffect;
 
+[assembly: ResolutionGroupName("EoWCompanion")]
+[assembly: ExportEffect(typeof(EoWCompanion.Droid.Effects.ShadowEffect), "ShadowEffect")]
+
 namespace EoWCompanion.Droid.Effects
 {
     public class ShadowEffect : PlatformEffect

@@ -1,11 +1,13 @@
 using System;
 using Android.Content;
 using EoWCompanion.Core.Controls;
-using EoWCompanion.Core.Helper;
+using EoWCompanion.Core.Helpers;
 using NLog;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Color = Android.Graphics.Color;
+
+[assembly: ExportRenderer(typeof(TintedImageButton), typeof(EoWCompanion.Droid.Renderer.TintedImageButtonRenderer))]
 
 namespace EoWCompanion.Droid.Renderer
 {

@@ -16,6 +16,8 @@ using Xamarin.Forms.Platform.Android;
 
 using XFPlatformAndroid = Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(TintedImage), typeof(EoWCompanion.Droid.Renderer.TintedImageRenderer))]
+
 namespace EoWCompanion.Droid.Renderer
 {
     public class TintedImageRenderer : Xamarin.Forms.Platform.Android.ViewRenderer<TintedImage, Android.Widget.ImageView>

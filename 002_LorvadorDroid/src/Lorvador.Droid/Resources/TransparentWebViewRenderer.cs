@@ -4,6 +4,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using AG = Android.Graphics;
 
+[assembly: ExportRenderer(typeof(EoWCompanion.Core.Controls.OfflineWebView), typeof(EoWCompanion.Droid.Renderer.TransparentWebViewRenderer))]
+
 namespace EoWCompanion.Droid.Renderer
 {
     public class TransparentWebViewRenderer : WebViewRenderer

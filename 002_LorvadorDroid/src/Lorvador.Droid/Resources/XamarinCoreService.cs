@@ -9,7 +9,7 @@ using Android.Net;
 using Android.Provider;
 
 using EoWCompanion.Core.DependencyServices;
-using EoWCompanion.Core.Helper;
+using EoWCompanion.Core.Helpers;
 
 using Firebase;
 using Firebase.Messaging;
@@ -23,7 +23,6 @@ using NLog;
 using Plugin.CurrentActivity;
 using Plugin.InAppBilling;
 
-using EoWCompanion.Core.Model.Common;
 using EoWCompanion.Core.Model.Data;
 using EoWCompanion.Core.Model.Settings;
 

@@ -9,7 +9,8 @@ namespace EoWCompanion.Core.DependencyServices
     public enum Feature
     {
         ChangeAppIcon,
-        DeviceSearchIndex
+        DeviceSearchIndex,
+        IAP
     }
 
     public interface ICoreService
