@@ -11,7 +11,6 @@ using Android.App;
 using Android.Content;
 using Android.OS;
 using Android.Views;
-using Android.Widget;
 using Xamarin.Forms.Internals;
 using AView = Android.Views.View;
 
@@ -111,7 +110,6 @@ namespace Xamarin.Forms.Platform.Android
 	public static class Platform
 	{
 		private static readonly ConditionalWeakTable<Element, object> Renderers = new ConditionalWeakTable<Element, object>();
-		private static readonly ConditionalWeakTable<Element, AView> NativeViews = new ConditionalWeakTable<Element, AView>();
 
 		public static IVisualElementRenderer GetRenderer(VisualElement element) => Renderers.TryGetValue(element, out var renderer) ? renderer as IVisualElementRenderer : null;
 
@@ -158,9 +156,10 @@ namespace Xamarin.Forms.Platform.Android
 					Render(child);
 			}
 
+			// An element with effects and no exported renderer gets the stock one (a label's shows its text on a text view).
 			private void CreateRenderer(Element element)
 			{
-				var type = Registrar.GetHandlerType(element.GetType());
+				var type = Registrar.GetHandlerType(element.GetType()) ?? (element.Effects.Count == 0 ? null : element is Label ? typeof(LabelRenderer) : element is View ? typeof(DefaultRenderer) : null);
 				if (type == null)
 					return;
 				if (element is VisualElement visual && typeof(IVisualElementRenderer).IsAssignableFrom(type))
@@ -173,20 +172,19 @@ namespace Xamarin.Forms.Platform.Android
 				{
 					var renderer = (CellRenderer)Create(type);
 					Renderers.AddOrUpdate(element, renderer);
-					NativeViews.AddOrUpdate(element, renderer.GetCell(cell, null, null, _activity));
+					renderer.GetCell(cell, null, null, _activity);
 				}
+			}
+
+			// The native view effects attach to: the renderer's control (its first child), else the renderer's own view.
+			private static AView NativeView(Element element)
+			{
+				var view = element is VisualElement visual ? GetRenderer(visual)?.View : null;
+				return (view as ViewGroup)?.GetChildAt(0) ?? view;
 			}
 
 			private object Create(Type type) =>
 				type.GetConstructor(new[] { typeof(Context) }) != null ? Activator.CreateInstance(type, _activity) : Activator.CreateInstance(type);
-
-			// The element's native view: its renderer's control, else the stock view for it (a label's is a text view).
-			private AView NativeView(Element element)
-			{
-				if (Renderers.TryGetValue(element, out var renderer) && renderer is IVisualElementRenderer visual)
-					return (visual.View as ViewGroup)?.GetChildAt(0) ?? visual.View;
-				return NativeViews.GetValue(element, e => e is Label label ? new TextView(_activity) { Text = label.Text } : new AView(_activity));
-			}
 		}
 	}
 }

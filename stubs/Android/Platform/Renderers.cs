@@ -84,6 +84,37 @@ namespace Xamarin.Forms.Platform.Android
 	}
 
 	// The stock renderers: each makes its native control for a new element and shows the element's text on it.
+	public class LabelRenderer : ViewRenderer<Label, TextView>
+	{
+		public LabelRenderer(Context context) : base(context)
+		{
+		}
+
+		protected override void OnElementChanged(ElementChangedEventArgs<Label> e)
+		{
+			base.OnElementChanged(e);
+			if (e.NewElement != null && Control == null)
+				SetNativeControl(new TextView(Context));
+			if (Control != null)
+				Control.Text = e.NewElement?.Text;
+		}
+	}
+
+	// A view without a renderer of its own: a plain native view.
+	internal sealed class DefaultRenderer : ViewRenderer<View, AView>
+	{
+		public DefaultRenderer(Context context) : base(context)
+		{
+		}
+
+		protected override void OnElementChanged(ElementChangedEventArgs<View> e)
+		{
+			base.OnElementChanged(e);
+			if (e.NewElement != null && Control == null)
+				SetNativeControl(new AView(Context));
+		}
+	}
+
 	public class PickerRenderer : ViewRenderer<Picker, TextView>
 	{
 		public PickerRenderer(Context context) : base(context)
