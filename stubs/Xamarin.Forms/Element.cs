@@ -581,8 +581,13 @@ namespace Xamarin.Forms
         {
             Inner.Element = Element;
             Inner.SendAttached();
+            base.SendAttached();
         }
 
-        internal override void SendDetached() => Inner.SendDetached();
+        internal override void SendDetached()
+        {
+            Inner.SendDetached();
+            base.SendDetached();
+        }
     }
 }
