@@ -87,6 +87,14 @@ namespace AndroidDevice
 							Item(cell, depth, nodes);
 					}
 					return;
+				case Layout segments when Property(segments, "SelectedSegment") is int selected:
+					var options = new List<Node>();
+					foreach (var option in segments.LogicalChildren)
+						Walk(option, depth, options);
+					nodes.Add(new Node { Element = segments, Line = "segments: " + string.Join(" | ", options.Select((o, i) => i == selected ? $"[{o.Text}]" : o.Text)), Depth = depth });
+					options.ForEach(o => o.Line = null);
+					nodes.AddRange(options);
+					return;
 				default:
 					var line = LineOf(element, out var text);
 					if (line != null || text != null)
