@@ -35,7 +35,11 @@ namespace EoWCompanion.Droid.DependencyServices
         public Boolean RestorePurchasesRequired()
         {
             var required = Preferences.Get(RestorePurchasesKey, false);
-            Preferences.Set(RestorePurchasesKey, false);
+            if (required)
+            {
+                Preferences.Set(RestorePurchasesKey, false);
+            }
+
             return required;
         }
 

@@ -20,7 +20,8 @@ namespace AndroidDevice
 	{
 		private const string DefaultPackage = "com.zalvavex.eowcompanion";
 
-		// Quiet: the main looper has run nothing for this long (the loading page polls every 200 ms); waits end after the timeout.
+		// Quiet: for this long the main looper has run nothing and no work of the thread pool has run (the loading page polls every 200 ms
+		// from the thread pool); waits end after the timeout.
 		private static readonly TimeSpan SettleTime = TimeSpan.FromMilliseconds(300);
 		private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(60);
 
@@ -215,12 +216,23 @@ namespace AndroidDevice
 
 		private static string Crashed() => _crash == null ? "the phone is off" : "crash: the app stopped: " + _crash;
 
-		// Waits until the main looper has been idle for the settle time (or the app crashed, or the timeout passed).
+		// Waits until the app is quiet (or it crashed, or the timeout passed).
 		private static void Settle()
 		{
 			var end = DateTime.UtcNow + Timeout;
-			while (_crash == null && _thread.IsAlive && _looper.IdleTime < SettleTime && DateTime.UtcNow < end)
+			var poolWork = ThreadPool.CompletedWorkItemCount;
+			var poolQuietSince = DateTime.UtcNow;
+			while (_crash == null && _thread.IsAlive && DateTime.UtcNow < end)
+			{
+				if (ThreadPool.CompletedWorkItemCount != poolWork || ThreadPool.PendingWorkItemCount > 0)
+				{
+					poolWork = ThreadPool.CompletedWorkItemCount;
+					poolQuietSince = DateTime.UtcNow;
+				}
+				else if (_looper.IdleTime >= SettleTime && DateTime.UtcNow - poolQuietSince >= SettleTime)
+					return;
 				Thread.Sleep(10);
+			}
 		}
 
 		private static IEnumerable<Type> Types(params Assembly[] assemblies) => Types((IEnumerable<Assembly>)assemblies);

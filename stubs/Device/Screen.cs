@@ -130,7 +130,8 @@ namespace AndroidDevice
 			switch (element)
 			{
 				case Label label:
-					return string.IsNullOrEmpty(text = label.Text) ? null : "text: " + text;
+					text = label.TextType == TextType.Html ? PlainText(label.Text) : label.Text;
+					return string.IsNullOrEmpty(text) ? null : "text: " + text;
 				case Button button:
 					text = string.IsNullOrEmpty(button.Text) ? Source(button.ImageSource) : button.Text;
 					return "button: " + text + Disabled(button);
