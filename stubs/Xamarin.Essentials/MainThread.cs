@@ -9,11 +9,13 @@ namespace Xamarin.Essentials
 	{
 		public static bool IsMainThread => Looper.MainLooper?.IsCurrentThread ?? false;
 
-		// With no main looper running (nothing plays the phone), the action runs at once.
+		// With no main looper (nothing plays the phone), the action runs at once; once the main looper has quit (the app is closed), it is dropped.
 		public static void BeginInvokeOnMainThread(Action action)
 		{
-			if (IsMainThread || Looper.MainLooper == null || !new Handler(Looper.MainLooper).Post(action))
+			if (IsMainThread || Looper.MainLooper == null)
 				action();
+			else
+				new Handler(Looper.MainLooper).Post(action);
 		}
 
 		public static Task InvokeOnMainThreadAsync(Action action) => InvokeOnMainThreadAsync(() => { action(); return true; });

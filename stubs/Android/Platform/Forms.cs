@@ -21,18 +21,14 @@ namespace Xamarin.Forms
 		public static bool IsInitialized { get; private set; }
 		public static Context Context { get; private set; }
 
-		// The main thread is the looper's; Device.OpenUri starts a view intent; every export and dependency of the app's assemblies is registered.
+		// The main thread is the looper's (once it has quit, posts to it are dropped); Device.OpenUri starts a view intent; every export and dependency of the app's assemblies is registered.
 		public static void Init(Context activity, Bundle bundle)
 		{
 			Context = activity;
 			Device.RuntimePlatform = Device.Android;
 			var main = Looper.MainLooper;
-			Device.MainThreadInvoker = action =>
-			{
-				if (main == null || !new Handler(main).Post(action))
-					action();
-			};
-			Device.IsInvokeRequiredHook = () => main != null && !main.IsCurrentThread;
+			Device.MainThreadInvoker = action => new Handler(main).Post(action);
+			Device.IsInvokeRequiredHook = () => !main.IsCurrentThread;
 			Device.OpenUriHook = uri => activity.StartActivity(new Intent(Intent.ActionView).SetData(global::Android.Net.Uri.Parse(uri.AbsoluteUri)));
 			Registrar.RegisterAll(AppAssemblies(activity.GetType().Assembly).ToArray());
 			IsInitialized = true;
