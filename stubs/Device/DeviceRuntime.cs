@@ -30,6 +30,8 @@ namespace AndroidDevice
 		private static Activity _activity;
 		private static Exception _crash;
 		private static List<string> _requests = new List<string>();
+		// pool threads the host (e.g. a test runner) keeps busy before the app starts; their work is not the app's
+		private static int _poolFloor;
 
 		public static void Start(string dataDirectory)
 		{
@@ -44,6 +46,7 @@ namespace AndroidDevice
 			app.VersionName = root?.Attribute(android + "versionName")?.Value ?? app.VersionName;
 			app.VersionCode = root?.Attribute(android + "versionCode")?.Value ?? app.VersionCode;
 
+			_poolFloor = BusyPoolThreads();
 			using (var ready = new ManualResetEventSlim())
 			{
 				_thread = new Thread(() =>
@@ -224,7 +227,7 @@ namespace AndroidDevice
 			var poolQuietSince = DateTime.UtcNow;
 			while (_crash == null && _thread.IsAlive && DateTime.UtcNow < end)
 			{
-				if (ThreadPool.CompletedWorkItemCount != poolWork || ThreadPool.PendingWorkItemCount > 0)
+				if (ThreadPool.PendingWorkItemCount > 0 || (ThreadPool.CompletedWorkItemCount != poolWork && BusyPoolThreads() > _poolFloor))
 				{
 					poolWork = ThreadPool.CompletedWorkItemCount;
 					poolQuietSince = DateTime.UtcNow;
@@ -233,6 +236,13 @@ namespace AndroidDevice
 					return;
 				Thread.Sleep(10);
 			}
+		}
+
+		private static int BusyPoolThreads()
+		{
+			ThreadPool.GetMaxThreads(out var max, out _);
+			ThreadPool.GetAvailableThreads(out var available, out _);
+			return max - available;
 		}
 
 		private static IEnumerable<Type> Types(params Assembly[] assemblies) => Types((IEnumerable<Assembly>)assemblies);
