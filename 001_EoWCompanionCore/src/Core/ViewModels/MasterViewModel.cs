@@ -156,6 +156,9 @@ namespace EoWCompanion.Core.ViewModels
 				if (_collectableGroupsDatabaseRepository.GetEntryCount() > 0)
 					menu.Add(GetMenuItem<CollectableRootViewModel>("Checklist.png", AppResources.CollectableRootPage_Title));
 
+				if (_enemyDatabaseRepository.GetEntryCount() > 0)
+					menu.Add(GetMenuItem<EnemyRootViewModel>("Enemies.png", AppResources.EnemyRootPage_Title));
+
 				menu.Add(GetMenuItem<EchoesViewModel>("Tab_echo.png", AppResources.EchoesPage_Title));
 				menu.Add(GetMenuItem<AutomatonsViewModel>("Automatons.png", AppResources.AutomatonsPage_Title));
 				menu.Add(GetMenuItem<ItemsViewModel>("Items.png", AppResources.ItemsPage_Title));
@@ -171,6 +174,11 @@ namespace EoWCompanion.Core.ViewModels
 						menu.Add(GetMenuItem<SpeedrunViewModel>("Speedrun.png", AppResources.SpeedrunPage_Title));
 					menu.Add(GetMenuItem<SpeedrunLeaderboardRootViewModel>("SpeedrunLeaderboard.png", AppResources.SpeedrunLeaderboardRootPage_Title));
 				}
+
+				menu.Add(GetMenuItem<AmiibosViewModel>("Amiibos.png", AppResources.ResourceManager.GetString("AmiibosPage_Title")));
+
+				if (_tipsAndTricksDatabaseRepository.GetEntryCount() > 0)
+					menu.Add(GetMenuItem<TipsAndTricksViewModel>("TipsAndTricks.png", AppResources.TipsAndTricksPage_Title));
 
 				menu.Add(GetMenuItem<StatisticViewModel>("Statistics.png", AppResources.StatisticPage_Title));
 
