@@ -160,6 +160,20 @@ namespace EoWCompanion.Tests
             return ioc.Resolve(Type(phone, name));
         }
 
+        // Every element of the app's tree: its pages, their views and the realized cells.
+        public static List<object> Elements(Phone phone)
+        {
+            var elements = new List<object>();
+            void Walk(dynamic element)
+            {
+                elements.Add(element);
+                foreach (var child in element.LogicalChildren)
+                    Walk(child);
+            }
+            Walk(phone.Call("Xamarin.Forms.Application", "Current"));
+            return elements;
+        }
+
         public static object ViewModelOf(object page) => page.GetType().GetInterface("IMvxPage")?.GetProperty("ViewModel").GetValue(page);
 
         // The pages the app shows: the presenter's tree, the flyout's menu and the tabs of tabbed pages.
