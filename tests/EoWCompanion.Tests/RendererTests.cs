@@ -7,11 +7,13 @@ namespace EoWCompanion.Tests
 {
     public class RendererTests
     {
-        // The menu's tinted icons and the amiibos' search bar and shadowed group headers get the head's renderers and effect.
+        // The menu's tinted icons and the amiibos' search bar and shadowed group headers get the head's renderers and effect;
+        // the app's core service is the head's.
         [Fact]
         public void ShownPagesGetTheHeadsRenderersAndShadowEffect()
         {
             using var phone = TestApp.StartFresh();
+            Assert.Equal("EoWCompanion.Droid.DependencyServices.CoreService", App.Resolve(phone, "EoWCompanion.Core.DependencyServices.ICoreService").GetType().FullName);
             phone.Run("menu");
             phone.Run("tap Amiibos");
             var elements = App.Elements(phone);
