@@ -25,5 +25,17 @@ namespace EoWCompanion.Tests
             phone.Run("tap Save");
             return phone;
         }
+
+        // Unlocks what the product com.zalvavex.eowcompanion.SHORTID unlocks, the app's own way: the store holds a purchase of it
+        // (the test's call), the user restores it on the purchases page, and the app starts anew (the menu is built at the start).
+        public static void Unlock(Phone phone, string shortId)
+        {
+            phone.Call("Plugin.InAppBilling.CrossInAppBilling", "SetPurchaseForTests", "com.zalvavex.eowcompanion." + shortId);
+            phone.Run("menu");
+            phone.Run("tap Purchases");
+            Assert.Contains("Your purchases have been restored.", phone.Run("tap Restore purchases"));
+            phone.Run("answer OK");
+            phone.Restart();
+        }
     }
 }

@@ -7,34 +7,14 @@ using Xamarin.Forms.Xaml;
 
 namespace EoWCompanion.Core.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [MvxTabbedPagePresentation(TabbedPosition.Tab, WrapInNavigationPage = false)]
     public partial class InAppPurchasingSubscriptionPage : MvxContentPage<InAppPurchasingSubscriptionViewModel>
     {
-        public InAppPurchasingSubscriptionPage()
-        {
-            InitializeComponent();
-        }
-
 		void Handle_Tapped(object sender, System.EventArgs e)
 		{
 			if (BindingContext is SelectablePurchasableProduct selectablePurchasableProduct)
 			{
 				selectablePurchasableProduct.IsSelected = true;
 			}
-		}
-
-		public override void ViewWillAppear(bool animated)
-        {
-            base.ViewWillAppear(animated);
-            if (!ApiKeys.HaveNoAds)
-            {
-                ViewModel.CheckIfAlreadyPurchased();
-            }
-        }
-
-		protected override void OnBindingContextChanged()
-		{
 		}
 
 		DataTemplate CreateProductSelectionTemplate(BindableObject entryGrid)

@@ -8,8 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace EoWCompanion.Core.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [MvxTabbedPagePresentation(TabbedPosition.Tab, WrapInNavigationPage = false)]
     public partial class InAppPurchasingSubscriptionPage : MvxContentPage<InAppPurchasingSubscriptionViewModel>
     {
         private object CreateSubscriptionTemplate()
@@ -75,7 +73,7 @@ namespace EoWCompanion.Core.Pages
             var productsStack = new ItemsStack();
             productsStack.SetBinding(ItemsStack.ItemsSourceProperty, "Products");
             productsStack.SetValue(StackLayout.SpacingProperty, 0d);
-            productsStack.SetValue(ItemsStack.ItemTemplateProperty, new DataTemplate(CreateProductTemplate));
+            productsStack.SetValue(ItemsStack.ItemTemplateProperty, CreateProductSelectionTemplate(entryGrid));
             Grid.SetRow(productsStack, 3);
             Grid.SetColumn(productsStack, 1);
             entryGrid.Children.Add(productsStack);

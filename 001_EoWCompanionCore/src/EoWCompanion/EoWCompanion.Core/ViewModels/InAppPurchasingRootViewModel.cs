@@ -233,7 +233,7 @@ namespace EoWCompanion.Core.ViewModels
                 }
                 
                 await Task.Delay(100);
-                await _navigationService.Navigate<InAppPurchasingRedeemCodeViewModel>(); 
+                await _navigationService.Navigate<InAppPurchasingRedeemCodeViewModel, InAppPurchasingRootViewModel>(this);
             }
         }
 
