@@ -163,6 +163,11 @@ namespace AndroidDevice
 				case MenuItem item:
 					return "swipe: " + (text = item.Text);
 			}
+			// A map (Mapsui's control): its ground, viewport and zoom, then each feature it shows (a tap on either taps the map there).
+			if (Property(element, "Viewport") != null)
+				return "map: " + (text = element.ToString());
+			if (Property(element, "Feature") is object feature)
+				return "feature: " + (text = feature.ToString());
 			// The app's own controls: a text or an image source of their own.
 			if (element.GetType().Assembly == typeof(Element).Assembly)
 				return null;
