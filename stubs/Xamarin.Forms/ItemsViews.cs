@@ -409,8 +409,9 @@ namespace Xamarin.Forms
 
         private void UpdateHeaderFooter()
         {
-            _headerElement = Realize(Header, HeaderTemplate);
-            _footerElement = Realize(Footer, FooterTemplate);
+            // a ListView shows no header (footer) while it has none, whatever its template
+            _headerElement = Header == null ? null : Realize(Header, HeaderTemplate);
+            _footerElement = Footer == null ? null : Realize(Footer, FooterTemplate);
             SyncChildren();
         }
 
