@@ -138,7 +138,7 @@ namespace AndroidDevice
 				case ImageButton button:
 					return "button: " + (text = Source(button.Source)) + Disabled(button);
 				case Image image:
-					return string.IsNullOrEmpty(text = Source(image.Source)) ? null : "image: " + text;
+					return string.IsNullOrEmpty(text = Source(image.Source)) ? null : "image: " + (text = OwnName(image) ?? text);
 				case InputView input:
 					var kind = input is SearchBar ? "search" : input is Editor ? "editor" : "entry";
 					text = input.Placeholder;
@@ -195,6 +195,13 @@ namespace AndroidDevice
 
 		private static string Source(ImageSource source) =>
 			source is FileImageSource file ? file.File : source is UriImageSource uri ? uri.Uri?.ToString() : source is FontImageSource font ? font.Glyph : source == null ? null : "(image)";
+
+		// An image the app's own control loads from a stream (a database or resource image) is named by the control's own text (e.g. its image name).
+		private static string OwnName(Image image) =>
+			image.Source is StreamImageSource && image.GetType().Assembly != typeof(Element).Assembly
+				? image.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly).Where(p => p.PropertyType == typeof(string))
+					.Select(p => p.GetValue(image) as string).FirstOrDefault(n => !string.IsNullOrEmpty(n))
+				: null;
 
 		private static string Named(string kind, string name) => string.IsNullOrEmpty(name) ? kind : kind + " " + name;
 
