@@ -28,6 +28,7 @@ namespace EoWCompanion.Tests
             Assert.Contains("| Amiibos", menu);
             Assert.Contains("| Tips & tricks", menu);
             Assert.Contains("Speedrun | 🔒 Locked", menu);
+            Assert.Contains("(InAppPurchasingRootPage)", phone.Run("tap Speedrun"));
         }
 
         [Fact]
@@ -103,14 +104,14 @@ namespace EoWCompanion.Tests
         }
 
         // Each page of the build whose view model the navigation service opens without a parameter (as the menu and the start do),
-        // through the app's own navigation service on the main thread; a locked one leads to the purchases. The tab pages and the
-        // pages that take a parameter are opened by the pages that hand them one: their errors count as those pages' errors.
+        // through the app's own navigation service on the main thread, all pages unlocked. The tab pages and the pages that take a
+        // parameter are opened by the pages that hand them one: their errors count as those pages' errors.
         [Fact]
         public void EveryPageOpensThroughTheNavigationService()
         {
             using var phone = TestApp.StartFresh();
+            TestApp.Unlock(phone, "allpages");
             dynamic navigation = App.Resolve(phone, "MvvmCross.Navigation.IMvxNavigationService");
-            var locked = ((IEnumerable<string>)App.Type(phone, "EoWCompanion.Resources.Metadata").GetMethod("GetDefaultLockedViewModels").Invoke(null, null)).ToList();
             var pages = App.Type(phone, "EoWCompanion.Core.FormsApp").Assembly.GetTypes()
                 .Where(t => !t.IsAbstract && t.BaseType is { IsGenericType: true } && t.BaseType.Namespace == "MvvmCross.Forms.Views")
                 .Where(t => !t.GetCustomAttributes(true).Any(a => a.GetType().Name == "MvxTabbedPagePresentationAttribute" && $"{((dynamic)a).Position}" == "Tab"))
@@ -130,10 +131,7 @@ namespace EoWCompanion.Tests
                     phone.Call("Xamarin.Forms.Device", "BeginInvokeOnMainThread", new Action(() => shown = navigation.Navigate(viewModel)));
 
                     Assert.True(shown.IsCompletedSuccessfully, viewModel.Name + ": " + shown.Exception);
-                    if (locked.Contains(viewModel.Name))
-                        Assert.Contains(App.ShownPages(phone), p => App.ViewModelOf(p)?.GetType().Name == "InAppPurchasingRootViewModel");
-                    else
-                        Assert.True(shown.Result, viewModel.Name + " was not shown");
+                    Assert.True(shown.Result, viewModel.Name + " was not shown");
                     Assert.True(errors.ToString().Length == 0, viewModel.Name + ": " + errors);
                     var screen = phone.Screen();
                     Assert.DoesNotContain("crash:", screen);
@@ -172,23 +170,6 @@ namespace EoWCompanion.Tests
             }
             Walk(phone.Call("Xamarin.Forms.Application", "Current"));
             return elements;
-        }
-
-        public static object ViewModelOf(object page) => page.GetType().GetInterface("IMvxPage")?.GetProperty("ViewModel").GetValue(page);
-
-        // The pages the app shows: the presenter's tree, the flyout's menu and the tabs of tabbed pages.
-        public static List<object> ShownPages(Phone phone)
-        {
-            var pages = new List<object>();
-            foreach (dynamic page in (IEnumerable<object>)Resolve(phone, "MvvmCross.Presenters.IMvxViewPresenter").CurrentPageTree)
-            {
-                pages.Add(page);
-                if (page.GetType().GetProperty("Flyout") != null && page.Flyout != null)
-                    pages.Add(page.Flyout);
-                if (page.GetType().GetProperty("Children") != null)
-                    pages.AddRange((IEnumerable<object>)page.Children);
-            }
-            return pages;
         }
     }
 }
