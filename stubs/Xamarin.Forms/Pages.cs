@@ -348,7 +348,7 @@ namespace Xamarin.Forms
 
         private void OnChildrenChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            SetLogicalChildren(_children);
+            SetLogicalChildren(_children.Cast<Element>().Concat(LogicalChildren.Where(c => !(c is Page))));
             if (_current == null || !_children.Contains(_current))
                 CurrentPage = _children.FirstOrDefault();
             PagesChanged?.Invoke(this, e);
