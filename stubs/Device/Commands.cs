@@ -89,12 +89,12 @@ namespace AndroidDevice
 			return $"ok: tapped \"{node.Text ?? text}\" (nothing reacts to it)";
 		}
 
-		// type NAME TEXT: NAME is the entry's name or placeholder ("quoted" when it has spaces); the text is typed key by key, then confirmed.
+		// type NAME TEXT: NAME is the entry's name (or the label beside it) or placeholder ("quoted" when it has spaces); the text is typed key by key, then confirmed.
 		private static string Type(string argument)
 		{
 			var name = argument.StartsWith("\"") && argument.IndexOf('"', 1) > 0 ? argument.Substring(1, argument.IndexOf('"', 1) - 1) : argument.Split(' ')[0];
 			var text = argument.Substring(Math.Min(argument.Length, name.Length + (argument.StartsWith("\"") ? 2 : 0))).TrimStart();
-			var input = Screen.Nodes().Select(n => n.Element).OfType<InputView>().FirstOrDefault(i => Same(i.StyleId, name) || Same(i.Placeholder, name));
+			var input = Screen.Nodes().Select(n => n.Element).OfType<InputView>().FirstOrDefault(i => Same(Screen.Name(i), name) || Same(i.Placeholder, name));
 			if (input == null)
 				return $"error: no entry named \"{name}\" is shown";
 			if (!input.IsEnabled)

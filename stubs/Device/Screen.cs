@@ -71,6 +71,7 @@ namespace AndroidDevice
 					{
 						nodes.Add(new Node { Element = tabbed, Line = "tabs: " + string.Join(" | ", tabbed.Children.Select(c => c == tabbed.CurrentPage ? $"[{c.Title}]" : c.Title)), Depth = depth });
 						nodes.AddRange(tabbed.Children.Select(c => new Node { Element = c, Text = c.Title, Tabs = tabbed, Depth = depth }));
+						Walk(NavigationPage.GetTitleView(tabbed), depth, nodes);
 						Walk(tabbed.CurrentPage, depth, nodes);
 						return;
 					}
@@ -176,10 +177,10 @@ namespace AndroidDevice
 		private static object Property(object target, string name) =>
 			target.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance, null, null, Type.EmptyTypes, null)?.GetValue(target);
 
-		// The x:Name of an element; for a switch or check box without one, the text of the label beside it.
+		// The x:Name of an element; for a switch, check box or entry without one (and without a placeholder), the text of the label beside it.
 		public static string Name(View view)
 		{
-			if (!string.IsNullOrEmpty(view.StyleId) || !(view is Switch || view is CheckBox))
+			if (!string.IsNullOrEmpty(view.StyleId) || !(view is Switch || view is CheckBox || view is InputView input && string.IsNullOrEmpty(input.Placeholder)))
 				return view.StyleId;
 			for (var e = (Element)view; e.Parent != null && !(e is Page); e = e.Parent)
 			{
