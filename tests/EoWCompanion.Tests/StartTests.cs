@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.Loader;
-using System.Threading;
 using System.Threading.Tasks;
 using AndroidDevice;
 using EoWCompanion.Core.Model.Migration;
@@ -31,22 +30,12 @@ namespace EoWCompanion.Tests
             Assert.Contains("(InAppPurchasingRootPage)", phone.Run("tap Speedrun"));
         }
 
+        // (the fifth start's thank-you page: ThankYouTests)
         [Fact]
-        public void LaterStartsSkipTermsAndPrivacyAndTheFifthThanksOnce()
+        public void SecondStartShowsNeitherTermsNorPrivacy()
         {
             using var phone = TestApp.StartFresh();
             phone.Restart();
-            Assert.Contains("(MapDownloadPage)", phone.Screen());
-            phone.Restart();
-            phone.Restart();
-
-            phone.Restart();
-            phone.WaitFor("(ThankYouPage)");
-            Assert.Contains("(MapDownloadPage)", phone.Run("tap Close"));
-
-            // the loading page opens the thank-you page a second after the app's content
-            phone.Restart();
-            Thread.Sleep(1500);
             Assert.Contains("(MapDownloadPage)", phone.Screen());
         }
 
