@@ -32,6 +32,7 @@ namespace EoWCompanion.Core.Pages
             _messenger = Mvx.IoCProvider.Resolve<IMvxMessenger>();
 
             InitializeComponent();
+            DataListView.FlowColumnTemplate = LoadDataTemplate();
 
             AppearingLogic();
         }
