@@ -71,6 +71,7 @@ namespace AndroidDevice
 					{
 						nodes.Add(new Node { Element = tabbed, Line = "tabs: " + string.Join(" | ", tabbed.Children.Select(c => c == tabbed.CurrentPage ? $"[{c.Title}]" : c.Title)), Depth = depth });
 						nodes.AddRange(tabbed.Children.Select(c => new Node { Element = c, Text = c.Title, Tabs = tabbed, Depth = depth }));
+						Walk(NavigationPage.GetTitleView(tabbed), depth, nodes);
 						Walk(tabbed.CurrentPage, depth, nodes);
 						return;
 					}
@@ -151,7 +152,7 @@ namespace AndroidDevice
 					text = radio.Content?.ToString();
 					return $"radio {text}: " + (radio.IsChecked ? "checked" : "unchecked");
 				case Picker picker:
-					return $"{Named("picker", Name(picker) ?? picker.Title)}: \"{picker.SelectedItem}\" [{string.Join(" | ", picker.Items)}]";
+					return $"{Named("picker", Name(picker) ?? picker.Title)}: \"{(picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : picker.SelectedItem)}\" [{string.Join(" | ", picker.Items)}]";
 				case Slider slider:
 					return $"{Named("slider", Name(slider))}: {slider.Value}";
 				case ActivityIndicator indicator:
@@ -163,6 +164,11 @@ namespace AndroidDevice
 				case MenuItem item:
 					return "swipe: " + (text = item.Text);
 			}
+			// A map (Mapsui's control): its ground, viewport and zoom, then each feature it shows (a tap on either taps the map there).
+			if (Property(element, "Viewport") != null)
+				return "map: " + (text = element.ToString());
+			if (Property(element, "Feature") is object feature)
+				return "feature: " + (text = feature.ToString());
 			// The app's own controls: a text or an image source of their own.
 			if (element.GetType().Assembly == typeof(Element).Assembly)
 				return null;
