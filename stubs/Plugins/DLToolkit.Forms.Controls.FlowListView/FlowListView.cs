@@ -16,7 +16,7 @@ namespace DLToolkit.Forms.Controls
 
 	// Each row is a ViewCell with a Grid of columns; a column is made from FlowColumnTemplate (a DataTemplate or DataTemplateSelector)
 	// with its item as BindingContext. The number of columns: the width divided by FlowColumnMinWidth when both are known, else FlowColumnCount.
-	// Grouped (IsGroupingEnabled), each group of FlowItemsSource has its header from GroupHeaderTemplate (BindingContext: the group) and its own rows.
+	// Grouped (IsGroupingEnabled), each group of FlowItemsSource has its header from GroupHeaderTemplate (BindingContext: the group of rows, whose Key is the source's group) and its own rows.
 	// The rows follow INotifyCollectionChanged of the source and of its groups. Each column sits in a ContentView whose TapGestureRecognizer
 	// is the tap on the item (FlowItemTappedCommand with the item).
 	public class FlowListView : ListView
@@ -128,14 +128,6 @@ namespace DLToolkit.Forms.Controls
 				Rebuild();
 		}
 
-		// A group's header cell is made for the group of rows; its BindingContext is the source's group.
-		protected override void OnChildAdded(Element child)
-		{
-			base.OnChildAdded(child);
-			if (child.BindingContext is FlowGroup group)
-				child.BindingContext = group.Source;
-		}
-
 		// The cell of a row (the ListView has no ItemTemplate: it asks for a default cell).
 		protected override Cell CreateDefault(object item)
 		{
@@ -186,6 +178,7 @@ namespace DLToolkit.Forms.Controls
 			public FlowGroup(object source) => Source = source;
 
 			public object Source { get; }
+			public object Key => Source;
 			public List<FlowRow> Rows { get; set; } = new List<FlowRow>();
 
 			public IEnumerator GetEnumerator() => Rows.GetEnumerator();
