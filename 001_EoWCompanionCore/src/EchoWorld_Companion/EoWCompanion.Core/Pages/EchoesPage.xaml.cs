@@ -32,6 +32,9 @@ namespace EoWCompanion.Core.Pages
             _messenger = Mvx.IoCProvider.Resolve<IMvxMessenger>();
 
             InitializeComponent();
+            // the echo card (ri) and the group header with its done switch, in place of the .xaml's older templates
+            DataListView.FlowColumnTemplate = new DataTemplate(() => new ri { parentValues = new object[] { this } }.LoadDataTemplate());
+            DataListView.GroupHeaderTemplate = (DataTemplate)LoadDataTemplate();
             AppearingLogic();
         }
 
