@@ -348,7 +348,7 @@ namespace Xamarin.Forms
 
         private void OnChildrenChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            SetLogicalChildren(_children);
+            SetLogicalChildren(_children.Concat(new Element[] { NavigationPage.GetTitleView(this) }));
             if (_current == null || !_children.Contains(_current))
                 CurrentPage = _children.FirstOrDefault();
             PagesChanged?.Invoke(this, e);
