@@ -72,6 +72,7 @@ namespace AndroidDevice
 						nodes.Add(new Node { Element = tabbed, Line = "tabs: " + string.Join(" | ", tabbed.Children.Select(c => c == tabbed.CurrentPage ? $"[{c.Title}]" : c.Title)), Depth = depth });
 						nodes.AddRange(tabbed.Children.Select(c => new Node { Element = c, Text = c.Title, Tabs = tabbed, Depth = depth }));
 						Walk(tabbed.CurrentPage, depth, nodes);
+						Walk(NavigationPage.GetTitleView(tabbed), depth, nodes);
 						return;
 					}
 					break;
