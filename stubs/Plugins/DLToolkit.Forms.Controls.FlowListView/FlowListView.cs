@@ -16,7 +16,7 @@ namespace DLToolkit.Forms.Controls
 
 	// Each row is a ViewCell with a Grid of columns; a column is made from FlowColumnTemplate (a DataTemplate or DataTemplateSelector)
 	// with its item as BindingContext. The number of columns: the width divided by FlowColumnMinWidth when both are known, else FlowColumnCount.
-	// Grouped (IsGroupingEnabled), each group of FlowItemsSource has its header from GroupHeaderTemplate (BindingContext: the group of rows, whose Key is the source's group) and its own rows.
+	// Grouped (IsGroupingEnabled), each group of FlowItemsSource has its header from GroupHeaderTemplate (BindingContext: a group of rows whose Key is the source's group) and its own rows.
 	// The rows follow INotifyCollectionChanged of the source and of its groups. Each column sits in a ContentView whose TapGestureRecognizer
 	// is the tap on the item (FlowItemTappedCommand with the item).
 	public class FlowListView : ListView
