@@ -71,6 +71,13 @@ namespace EoWCompanion.Core.Pages
                 MainThread.BeginInvokeOnMainThread(() => DataListView.FlowScrollTo(entry, Xamarin.Forms.ScrollToPosition.Start, false));
             };
 
+            // a tapped entry opens its popup
+            DataListView.FlowItemTappedCommand = new Command<MapEntry>(entry =>
+            {
+                ViewModel.SelectedEntry = entry;
+                ViewModel.ShowEntryPopup = true;
+            });
+
             ViewModel.PropertyChanged += (s, e) =>
             {
                 if (e.PropertyName == nameof(ViewModel.GroupEntries))

@@ -65,6 +65,13 @@ namespace EoWCompanion.Core.Pages
 					DataListView.FlowScrollTo(entry, ScrollToPosition.Start, false);
 				});
 			};
+
+			// a tapped entry opens its popup
+			DataListView.FlowItemTappedCommand = new Command<MapEntry>(entry =>
+			{
+				ViewModel.SelectedEntry = entry;
+				ViewModel.ShowEntryPopup = true;
+			});
 		}
 
 		void AppearingLogic()

@@ -1,4 +1,5 @@
 using EoWCompanion.Core.Controls;
+using EoWCompanion.Core.Model.Data;
 using EoWCompanion.Core.Model.Messages;
 using EoWCompanion.Core.Model.Settings;
 using EoWCompanion.Core.Services;
@@ -66,6 +67,13 @@ namespace EoWCompanion.Core.Pages
 					DataListView.FlowScrollTo(entry, ScrollToPosition.Start, false);
 				});
 			};
+
+			// a tapped entry opens its popup
+			DataListView.FlowItemTappedCommand = new Command<MapEntry>(entry =>
+			{
+				ViewModel.SelectedEntry = entry;
+				ViewModel.ShowEntryPopup = true;
+			});
 		}
 
 		private void AppearingLogic()

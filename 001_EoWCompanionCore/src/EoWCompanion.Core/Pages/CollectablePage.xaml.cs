@@ -1,6 +1,7 @@
 using DLToolkit.Forms.Controls;
 using EoWCompanion.Core.Controls;
 using EoWCompanion.Core.Model.Data;
+using EoWCompanion.Core.Resources;
 using EoWCompanion.Core.ViewModels;
 using MvvmCross.Forms.Views;
 using Plugin.Segmented.Control;
@@ -21,7 +22,13 @@ namespace EoWCompanion.Core.Pages
             this.SetBinding(TitleProperty, nameof(CollectableViewModel.TabTitle));
             this.SetBinding(IconImageSourceProperty, nameof(CollectableViewModel.Icon));
 
-            DataListView = new ExtendedFlowListView();
+            DataListView = new ExtendedFlowListView
+            {
+                HasUnevenRows = true,
+                FlowColumnTemplate = new DataTemplate(CreateEntryView),
+                HeaderTemplate = CreateTitleTemplate(),
+                FooterTemplate = CreateCaptionTemplate()
+            };
             DataListView.SetBinding(FlowListView.FlowItemsSourceProperty, nameof(CollectableViewModel.Data));
             DataListView.SetBinding(ListView.HeaderProperty, nameof(CollectableViewModel.Header));
             DataListView.SetBinding(ListView.FooterProperty, nameof(CollectableViewModel.Footer));
@@ -66,7 +73,7 @@ namespace EoWCompanion.Core.Pages
             regionLabel.SetBinding(Label.TextProperty, SelectedEntryPath(nameof(MapEntry.Region)));
             regionLabel.SetBinding(IsVisibleProperty, SelectedEntryPath(nameof(MapEntry.HasRegion)));
 
-            var additionalDataLabel = new Label();
+            var additionalDataLabel = new Label { TextType = TextType.Html };
             additionalDataLabel.SetBinding(Label.TextProperty, SelectedEntryPath(nameof(MapEntry.AdditionalData)));
             additionalDataLabel.SetBinding(IsVisibleProperty, SelectedEntryPath(nameof(MapEntry.HasAdditionalData)));
 
@@ -85,13 +92,13 @@ namespace EoWCompanion.Core.Pages
             var guideButton = new Button();
             guideButton.SetBinding(Button.CommandProperty, nameof(CollectableViewModel.OpenGuideCommand));
             guideButton.SetBinding(Button.CommandParameterProperty, nameof(CollectableViewModel.SelectedEntry));
-            guideButton.SetBinding(Button.TextProperty, SelectedEntryPath(nameof(MapEntry.Guide)));
+            guideButton.Text = AppResources.GuideSelectionPage_Title;
 
-            var mapButton = new Button();
+            var mapButton = new Button { Text = AppResources.MapPage_Title };
             mapButton.SetBinding(Button.CommandProperty, nameof(CollectableViewModel.NavigateToMapCommand));
             mapButton.SetBinding(Button.CommandParameterProperty, nameof(CollectableViewModel.SelectedEntry));
 
-            PopupCloseButton = new CommandGrid();
+            PopupCloseButton = new CommandGrid { Children = { new Label { Text = AppResources.ResourceManager.GetString("CollectablePage_Popup_Settings_Button_Close") } } };
             PopupCloseButton.SetBinding(CommandGrid.CommandProperty, nameof(CollectableViewModel.HideMapEntryCommand));
 
             PopupScrollView = new ScrollView
@@ -129,17 +136,35 @@ namespace EoWCompanion.Core.Pages
             entryPopupOverlay.Children.Add(PopupFrame);
 
             /* Settings popup */
-            SettingsPopupCloseButton = new CommandGrid();
+            SettingsPopupCloseButton = new CommandGrid { Children = { new Label { Text = AppResources.ResourceManager.GetString("CollectablePage_Popup_Settings_Button_Close") } } };
             SettingsPopupCloseButton.SetBinding(CommandGrid.CommandProperty, nameof(CollectableViewModel.HideSettingsCommand));
 
             var settingsPopupOverlay = new Grid();
             settingsPopupOverlay.SetBinding(IsVisibleProperty, nameof(CollectableViewModel.ShowSettingsPopup));
 
-            var showDoneControl = new SegmentedControl();
+            var showDoneControl = new SegmentedControl
+            {
+                Children =
+                {
+                    new SegmentedControlOption { Text = AppResources.MapFilterEntry_show_done_All },
+                    new SegmentedControlOption { Text = AppResources.MapFilterEntry_show_done_Undone },
+                    new SegmentedControlOption { Text = AppResources.MapFilterEntry_show_done_Done }
+                }
+            };
             showDoneControl.SetBinding(SegmentedControl.SelectedSegmentProperty, nameof(CollectableViewModel.ShowDoneIndex));
 
-            var sortOrderControl = new SegmentedControl();
+            var sortOrderControl = new SegmentedControl
+            {
+                Children =
+                {
+                    new SegmentedControlOption { Text = "A-Z" },
+                    new SegmentedControlOption { Text = "Z-A" }
+                }
+            };
             sortOrderControl.SetBinding(SegmentedControl.SelectedSegmentProperty, nameof(CollectableViewModel.SortOrderIndex));
+
+            var resetButton = new Button { Text = AppResources.ResourceManager.GetString("CollectablePage_Popup_Settings_Button_Reset") };
+            resetButton.SetBinding(Button.CommandProperty, nameof(CollectableViewModel.ResetSettingsCommand));
 
             FilterPopupScrollView = new ScrollView
             {
@@ -148,7 +173,8 @@ namespace EoWCompanion.Core.Pages
                     Children =
                     {
                         showDoneControl,
-                        sortOrderControl
+                        sortOrderControl,
+                        resetButton
                     }
                 }
             };
@@ -175,6 +201,29 @@ namespace EoWCompanion.Core.Pages
             rootGrid.Children.Add(settingsPopupOverlay);
 
             Content = rootGrid;
+        }
+
+        // an entry of the list: its image, name and description, and whether it is collected
+        private static View CreateEntryView()
+        {
+            var image = new Image { WidthRequest = 48, HeightRequest = 48 };
+            image.SetBinding(Image.SourceProperty, nameof(MapEntry.Image));
+
+            var nameLabel = new Label { FontAttributes = FontAttributes.Bold };
+            nameLabel.SetBinding(Label.TextProperty, nameof(MapEntry.Name));
+
+            var descriptionLabel = new Label { FontSize = 12 };
+            descriptionLabel.SetBinding(Label.TextProperty, nameof(MapEntry.Description));
+
+            var doneCheckBox = new CheckBox();
+            doneCheckBox.SetBinding(CheckBox.IsCheckedProperty, nameof(MapEntry.IsDone));
+
+            return new Frame
+            {
+                Margin = 8,
+                Padding = 10,
+                Content = new StackLayout { Children = { image, nameLabel, descriptionLabel, doneCheckBox } }
+            };
         }
     }
 }

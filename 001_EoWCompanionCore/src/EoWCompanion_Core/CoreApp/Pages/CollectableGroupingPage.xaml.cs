@@ -13,6 +13,7 @@ using MvvmCross.Plugin.Messenger;
 using EoWCompanion.Core.ViewModels;
 using EoWCompanion.Core.Services;
 using EoWCompanion.Core.Model.Settings;
+using EoWCompanion.Core.Model.Data;
 using EoWCompanion.Core.Model.Messages;
 using Xamarin.Essentials;
 
@@ -62,6 +63,13 @@ namespace EoWCompanion.Core.Pages
             {
                 MainThread.BeginInvokeOnMainThread(() => DataListView.FlowScrollTo(entry, ScrollToPosition.Start, false));
             };
+
+            // a tapped entry opens its popup
+            DataListView.FlowItemTappedCommand = new Command<MapEntry>(entry =>
+            {
+                ViewModel.SelectedEntry = entry;
+                ViewModel.ShowEntryPopup = true;
+            });
 
             ViewModel.PropertyChanged += (s, e) =>
             {

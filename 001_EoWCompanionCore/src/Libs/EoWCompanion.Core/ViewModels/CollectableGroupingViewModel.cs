@@ -283,7 +283,7 @@ namespace EoWCompanion.Core.ViewModels
             });
 
             SearchCommand = new MvxCommand<bool>(OnSearchCommandExecute);
-            OpenGuideCommand = new MvxAsyncCommand<MapEntry>(OnOpenGuideCommandExecute);
+            OpenGuideCommand = new MvxAsyncCommand<MapEntry>(OnOpenGuideCommandExecute, entry => entry?.Guide != null);
 
             NavigateToMapCommand = new MvxAsyncCommand<MapEntry>(OnNavigateToMapCommandExecute);
             HideMapEntryCommand = new MvxCommand(OnHideMapEntryCommandExecute);
