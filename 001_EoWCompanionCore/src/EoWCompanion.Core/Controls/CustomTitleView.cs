@@ -8,7 +8,7 @@ namespace EoWCompanion.Core.Controls
     /// <summary>
     /// The title bar of a page (NavigationPage.TitleView): title and details, a search bar unless the type is None,
     /// a settings button and a left button, each shown when its command is set.
-    /// The search runs (with SearchCommandParameter) as the user types and when the user confirms the search.
+    /// The text typed goes to SearchText; the search runs (with SearchCommandParameter) when the user confirms it.
     /// </summary>
     public class CustomTitleView : ContentView, IDisposable
     {
@@ -101,10 +101,6 @@ namespace EoWCompanion.Core.Controls
                 return;
 
             SearchText = e.NewTextValue;
-
-            var command = SearchCommand;
-            if (command != null && command.CanExecute(SearchCommandParameter))
-                command.Execute(SearchCommandParameter);
         }
     }
 }
