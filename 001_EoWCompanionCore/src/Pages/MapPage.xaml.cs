@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
 using FFImageLoading.Forms;
 using NLog;
@@ -43,6 +44,15 @@ namespace EoWCompanion.Core.Pages {
 			_deviceInfo = Mvx.IoCProvider.Resolve<IDeviceInfoService>();
 			_messenger = Mvx.IoCProvider.Resolve<IMvxMessenger>();
 			
+			// the templates of the filter popup and the level selector
+			Resources = new ResourceDictionary {
+				{ "DefaultMapFilterEntryDataTemplate", CreateMapFilterTemplate() },
+				{ "SpecialMapFilterEntryDataTemplate", CreateFilterEntryTemplate() },
+				{ "RegionMapFilterEntryDataTemplate", CreateMapFilterEntryTemplate() },
+				{ "SetAllFilterEntryDataTemplate", new DataTemplate(new MapFilterGroupTemplate(this).LoadDataTemplate) },
+				{ "MapFilterGroupingTemplate", CreateMapFilterGroupingTemplate() },
+				{ "MapLevelTemplate", CreateMapLevelTemplate() }
+			};
 			InitializeComponent();
 			_userMarkerButtons = new [] {
 				FirstUserMarkerButton,

@@ -15,8 +15,6 @@ using Xamarin.Forms.Xaml;
 
 namespace EoWCompanion.Core.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [MvxMasterDetailPagePresentation(MasterDetailPosition.Detail, WrapInNavigationPage = true, Position = MasterDetailPosition.Detail)]
 	public partial class MapPage : MvxContentPage<MapViewModel>, IDisposable
     {
         private static DataTemplate CreateMapFilterEntryTemplate()

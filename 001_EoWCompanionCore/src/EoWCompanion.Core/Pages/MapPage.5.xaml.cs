@@ -8,11 +8,9 @@ using MvvmCross;
 using EoWCompanion.Core.Extensions;
 using FFImageLoading.Transformations;
 using EoWCompanion.Core.Model.Data;
-using EoWCompanion.Core.Factories;
 using BruTile.MbTiles;
 using Mapsui.Layers;
 using System.Drawing;
-using EoWCompanion.Core.StyleSheets;
 using Point = Xamarin.Forms.Point;
 using SkiaSharp.Views.Forms;
 using EoWCompanion.Core.Controls;
@@ -28,8 +26,6 @@ using NetTopologySuite.Geometries;
 
 namespace EoWCompanion.Core.Pages
 {
- 	[MvxMasterDetailPagePresentation(MasterDetailPosition.Detail, WrapInNavigationPage = true, Position = MasterDetailPosition.Detail)]
-	[XamlCompilationAttribute(XamlCompilationOptions.Compile)]
 	public partial class MapPage : MvxContentPage<MapViewModel>, IDisposable
 	{
 		private DataTemplate CreateMapFilterTemplate()

@@ -9,15 +9,8 @@ using Xamarin.Forms.Xaml;
 
 namespace EoWCompanion.Core.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [MvxMasterDetailPagePresentation(Position = MasterDetailPosition.Detail, WrapInNavigationPage = true)]
     public partial class MapPage : MvxContentPage<MapViewModel>, IDisposable
     {
-        public MapPage()
-        {
-            InitializeComponent();
-        }
-
         private DataTemplate CreateMapFilterGroupingTemplate()
         {
             return new DataTemplate(() =>

@@ -51,7 +51,7 @@ namespace EoWCompanion.Core.Model.Data
 
         public string Name => AppResources.ResourceManager.GetString("MapFilterEntry_" + Key, AppResources.Culture) ?? Key;
 
-        public string Icon => Key;
+        public string Icon => Key + ".png";
 
         public string[] TranslatedValues => PossibleValues?
             .Select(v => AppResources.ResourceManager.GetString("MapFilterEntry_" + Key + "_" + v, AppResources.Culture) ?? v)

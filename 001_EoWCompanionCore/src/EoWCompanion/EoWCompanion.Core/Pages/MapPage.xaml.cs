@@ -18,12 +18,9 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using MapControl = Mapsui.UI.Forms.MapControl;
-using EoWCompanion.Core.Model.Data.DBLocal;
 
 namespace EoWCompanion.Core.Pages
 {
-    [MvxMasterDetailPagePresentation(Position = MasterDetailPosition.Detail, WrapInNavigationPage = true)]
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MapPage : MvxContentPage<MapViewModel>, IDisposable
     {
         private static DataTemplate CreateFilterEntryTemplate()
