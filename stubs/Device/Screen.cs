@@ -71,6 +71,7 @@ namespace AndroidDevice
 					{
 						nodes.Add(new Node { Element = tabbed, Line = "tabs: " + string.Join(" | ", tabbed.Children.Select(c => c == tabbed.CurrentPage ? $"[{c.Title}]" : c.Title)), Depth = depth });
 						nodes.AddRange(tabbed.Children.Select(c => new Node { Element = c, Text = c.Title, Tabs = tabbed, Depth = depth }));
+						Walk(NavigationPage.GetTitleView(tabbed), depth, nodes);
 						Walk(tabbed.CurrentPage, depth, nodes);
 						return;
 					}
@@ -138,7 +139,7 @@ namespace AndroidDevice
 				case ImageButton button:
 					return "button: " + (text = Source(button.Source)) + Disabled(button);
 				case Image image:
-					return string.IsNullOrEmpty(text = Source(image.Source)) ? null : "image: " + text;
+					return string.IsNullOrEmpty(text = Source(image.Source)) ? null : "image: " + (text = OwnName(image) ?? text);
 				case InputView input:
 					var kind = input is SearchBar ? "search" : input is Editor ? "editor" : "entry";
 					text = input.Placeholder;
@@ -151,7 +152,7 @@ namespace AndroidDevice
 					text = radio.Content?.ToString();
 					return $"radio {text}: " + (radio.IsChecked ? "checked" : "unchecked");
 				case Picker picker:
-					return $"{Named("picker", Name(picker) ?? picker.Title)}: \"{picker.SelectedItem}\" [{string.Join(" | ", picker.Items)}]";
+					return $"{Named("picker", Name(picker) ?? picker.Title)}: \"{(picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : picker.SelectedItem)}\" [{string.Join(" | ", picker.Items)}]";
 				case Slider slider:
 					return $"{Named("slider", Name(slider))}: {slider.Value}";
 				case ActivityIndicator indicator:
@@ -200,6 +201,13 @@ namespace AndroidDevice
 
 		private static string Source(ImageSource source) =>
 			source is FileImageSource file ? file.File : source is UriImageSource uri ? uri.Uri?.ToString() : source is FontImageSource font ? font.Glyph : source == null ? null : "(image)";
+
+		// An image the app's own control loads from a stream (a database or resource image) is named by the control's own text (e.g. its image name).
+		private static string OwnName(Image image) =>
+			image.Source is StreamImageSource && image.GetType().Assembly != typeof(Element).Assembly
+				? image.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly).Where(p => p.PropertyType == typeof(string))
+					.Select(p => p.GetValue(image) as string).FirstOrDefault(n => !string.IsNullOrEmpty(n))
+				: null;
 
 		private static string Named(string kind, string name) => string.IsNullOrEmpty(name) ? kind : kind + " " + name;
 
