@@ -40,7 +40,7 @@ namespace EoWCompanion.Tests
         {
             using var phone = StartOnMap();
             var results = phone.Run("type Search Stamp Stand");
-            Assert.Equal(2, results.Split('\n').Count(l => l.StartsWith("item: [image: (image)] | Stamp Stand |")));
+            Assert.Equal(2, results.Split('\n').Count(l => l.StartsWith("item: [image: stamp] | Stamp Stand |")));
 
             var popup = phone.Run("tap Stamp Stand");
             Assert.Contains("switch Done: off", popup);
