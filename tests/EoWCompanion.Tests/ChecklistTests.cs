@@ -54,18 +54,22 @@ namespace EoWCompanion.Tests
         }
 
         [Fact]
-        public void SettingsShowDoneEntriesUntilReset()
+        public void SettingsSortAndShowDoneEntriesUntilReset()
         {
             using var phone = OpenChecklist(TestApp.StartFresh());
             phone.Run("toggle " + River);
             phone.Run("tap Settings.png");
+            var screen = phone.Run("tap Z-A");
+            Assert.True(screen.IndexOf(River) < screen.IndexOf(Ledge));
+
             phone.Run("tap Done");
-            var screen = phone.Run("tap Close");
+            screen = phone.Run("tap Close");
             Assert.Contains(River, screen);
             Assert.DoesNotContain(Ledge, screen);
 
             Assert.Contains("segments: All | Not done | [Done]", phone.Run("tap Settings.png"));
-            Assert.Contains(Ledge, phone.Run("tap Reset"));
+            screen = phone.Run("tap Reset");
+            Assert.True(screen.IndexOf(Ledge) >= 0 && screen.IndexOf(Ledge) < screen.IndexOf(River));
         }
 
         // A grouped tab: groups by region; its header ticks the whole group once confirmed; ungrouped on request.
