@@ -82,7 +82,8 @@ namespace EoWCompanion.Tests
             Assert.Contains("text: 0 / 3", screen);
 
             Assert.Contains("dialog", phone.Run("toggle Suthorn"));
-            Assert.Contains("text: 2 / 3", phone.Run("answer Yes"));
+            phone.Run("answer Yes");
+            phone.WaitFor("text: 2 / 3");
 
             phone.Run("tap Settings.png");
             phone.Run("toggle Group entries");
