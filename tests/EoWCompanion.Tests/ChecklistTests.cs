@@ -18,17 +18,19 @@ namespace EoWCompanion.Tests
         }
 
         [Fact]
-        public void TicksPersistAcrossARestart()
+        public void TicksPersistAcrossARestartAndShowOnTheMap()
         {
-            using var phone = OpenChecklist(TestApp.StartFresh());
-            var screen = phone.Screen();
+            using var phone = TestApp.StartFresh();
+            phone.Run("tap Download");
+            phone.WaitFor("feature: Heart Piece | heart-piece |");
+            var screen = OpenChecklist(phone).Screen();
             Assert.Contains("tabs: [Heart pieces] | Might crystals | Quests | Echoes | More", screen);
             Assert.Contains("text: 0 / 5", screen);
 
             phone.Run("toggle " + Ledge);
-            phone.Run("tap " + Rift);
-            screen = phone.Run("toggle " + Rift);
-            Assert.Contains("switch " + Rift + ": on", screen);
+            phone.Run("tap " + River);
+            screen = phone.Run("toggle " + River);
+            Assert.Contains("switch " + River + ": on", screen);
             Assert.Contains("text: 2 / 5", screen);
             Assert.Contains("text: 40.00%", screen);
 
@@ -36,8 +38,29 @@ namespace EoWCompanion.Tests
             screen = OpenChecklist(phone).Screen();
             Assert.Contains("text: 2 / 5", screen);
             Assert.Contains("[checkbox " + Ledge + ": checked]", screen);
-            Assert.Contains("[checkbox " + Rift + ": checked]", screen);
-            Assert.Contains("[checkbox " + River + ": unchecked]", screen);
+            Assert.Contains("[checkbox " + River + ": checked]", screen);
+            Assert.Contains("[checkbox " + Rift + ": unchecked]", screen);
+
+            phone.Run("menu");
+            phone.Run("tap Map");
+            screen = phone.WaitFor("heart-piece_done");
+            Assert.Contains("feature: Heart Piece | heart-piece_done | -4200000, -1500000", screen);
+            Assert.Contains("feature: Heart Piece | heart-piece_done | 1200000, -2500000", screen);
+            Assert.Contains("feature: Heart Piece | heart-piece | 1500000, 3000000", screen);
+        }
+
+        // The map popup's checklist button opens the entry's display group, here through the More tab.
+        [Fact]
+        public void MapEntryOpensItsChecklistTab()
+        {
+            using var phone = TestApp.StartFresh();
+            phone.Run("tap Download");
+            phone.WaitFor("feature: Climbing Band");
+            phone.Run("tap Climbing Band");
+            phone.Run("tap In a chest on top of the cliffs of Eldin.");
+            var screen = phone.Run("tap Checklist.png");
+            Assert.Contains("tabs: Heart pieces | Might crystals | Quests | Echoes | [Treasures]", screen);
+            Assert.Contains("item: Climbing Band | In a chest on top of the cliffs of Eldin.", screen);
         }
 
         [Fact]
