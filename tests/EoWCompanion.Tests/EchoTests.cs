@@ -7,24 +7,32 @@ namespace EoWCompanion.Tests
     {
         private const string Octorok = "Spits rocks at enemies from the water.";
         private const string Trampoline = "Bounces you up high.";
+        private const string Crow = "Harmless bird that greets people in the morning.";
 
         [Fact]
-        public void EchoesMarkedDoneAreCountedAndSurviveARestart()
+        public void EchoesMarkedDoneAreCountedSurviveARestartAndShowDoneOnTheMap()
         {
-            using var phone = OpenEchoes(TestApp.StartFresh());
+            using var phone = TestApp.StartFresh();
+            phone.Run("tap Download");
+            phone.WaitFor("feature: Octoroks | echo |");
+            OpenEchoes(phone);
             Assert.Contains("item: Objects | [switch Objects: off]", phone.Screen());
             Assert.Contains("text: 00 / 13", phone.Screen());
 
             phone.Run("toggle " + Octorok);
-            phone.Run("toggle " + Trampoline);
+            phone.Run("toggle " + Crow);
             Assert.Contains("text: 02 / 13", phone.WaitFor("02 / 13"));
 
             phone.Restart();
+            var map = phone.WaitFor("feature: Octoroks | echo_done |");
+            Assert.Contains("feature: Crow | echo_done |", map);
+            Assert.Contains("feature: Boulder | echo |", map);
+
             var echoes = OpenEchoes(phone).Screen();
             Assert.Contains("text: 02 / 13", echoes);
             Assert.Contains($"[switch {Octorok}: on]", echoes);
-            Assert.Contains($"[switch {Trampoline}: on]", echoes);
-            Assert.Contains("[switch Ancient stone Guardian. Useful for making new paths.: off]", echoes);
+            Assert.Contains($"[switch {Crow}: on]", echoes);
+            Assert.Contains($"[switch {Trampoline}: off]", echoes);
         }
 
         [Fact]
