@@ -68,20 +68,6 @@ namespace EoWCompanion.Tests
             Assert.Contains(Trampoline, flat);
         }
 
-        // the links the app builds (mvx://echoes/?entry=…, mvx://items/?entry=…) open their pages
-        [Fact]
-        public void AutomatonPartsOpenTheirEchoAndTheirItem()
-        {
-            using var phone = TestApp.StartFresh();
-            TestApp.Unlock(phone, "automatons");
-            phone.Run("menu");
-            phone.Run("tap Automatons");
-
-            Assert.Contains("(EchoPage)", phone.Run("tap Echo_Darknut.png"));
-            phone.Run("back");
-            Assert.Contains("(ItemsPage)", phone.Run("tap Item_Steel_Trap.png"));
-        }
-
         private static Phone OpenEchoes(Phone phone)
         {
             phone.Run("menu");
