@@ -220,7 +220,8 @@ namespace AndroidDevice
 		private static string Crashed() => _crash == null ? "the phone is off" : "crash: the app stopped: " + _crash;
 
 		// Waits until the app is quiet (or it crashed, or the timeout passed). A main thread that only ticks is quiet too: a running clock
-		// posts a short update about every 100 ms (in the last 100 looks, 10 ms apart: 8 runs or more, busy in 5 looks at most).
+		// posts a short update about every 100 ms (in the last 100 looks, 10 ms apart: 8 runs or more, busy in 5 looks at most). A screen
+		// with a running activity indicator is not quiet.
 		private static void Settle()
 		{
 			var end = DateTime.UtcNow + Timeout;
@@ -242,7 +243,12 @@ namespace AndroidDevice
 				}
 				else if ((idle >= SettleTime || (idle > TimeSpan.Zero && looks.Count == 100 && looks.Count(l => l.Ran) >= 8 && looks.Count(l => l.Busy) <= 5))
 					&& DateTime.UtcNow - poolQuietSince >= SettleTime)
-					return;
+				{
+					// a running activity indicator on the screen (the loading page's) says the app is still at work
+					if (OnMain(() => Screen.Nodes().Any(n => n.Element is Xamarin.Forms.ActivityIndicator { IsRunning: true }) ? "busy" : null) != "busy")
+						return;
+					poolQuietSince = DateTime.UtcNow;
+				}
 				Thread.Sleep(10);
 			}
 		}
