@@ -219,20 +219,29 @@ namespace AndroidDevice
 
 		private static string Crashed() => _crash == null ? "the phone is off" : "crash: the app stopped: " + _crash;
 
-		// Waits until the app is quiet (or it crashed, or the timeout passed).
+		// Waits until the app is quiet (or it crashed, or the timeout passed). A main thread that only ticks is quiet too: a running clock
+		// posts a short update about every 100 ms (in the last 100 looks, 10 ms apart: 8 runs or more, busy in 20 looks at most).
 		private static void Settle()
 		{
 			var end = DateTime.UtcNow + Timeout;
 			var poolWork = ThreadPool.CompletedWorkItemCount;
 			var poolQuietSince = DateTime.UtcNow;
+			var looks = new Queue<(bool Busy, bool Ran)>();
+			var lastIdle = TimeSpan.Zero;
 			while (_crash == null && _thread.IsAlive && DateTime.UtcNow < end)
 			{
+				var idle = _looper.IdleTime;
+				looks.Enqueue((idle == TimeSpan.Zero, idle < lastIdle));
+				lastIdle = idle;
+				if (looks.Count > 100)
+					looks.Dequeue();
 				if (ThreadPool.PendingWorkItemCount > 0 || (ThreadPool.CompletedWorkItemCount != poolWork && BusyPoolThreads() > _poolFloor))
 				{
 					poolWork = ThreadPool.CompletedWorkItemCount;
 					poolQuietSince = DateTime.UtcNow;
 				}
-				else if (_looper.IdleTime >= SettleTime && DateTime.UtcNow - poolQuietSince >= SettleTime)
+				else if ((idle >= SettleTime || (idle > TimeSpan.Zero && looks.Count == 100 && looks.Count(l => l.Ran) >= 8 && looks.Count(l => l.Busy) <= 20))
+					&& DateTime.UtcNow - poolQuietSince >= SettleTime)
 					return;
 				Thread.Sleep(10);
 			}
