@@ -413,6 +413,7 @@ namespace EoWCompanion.Core.ViewModels
                 PushToUndoStack(() =>
                 {
                     nextStep.IsActive = false;
+                    nextStep.Time = DEFAULT_TIME;
                     activeStep.IsActive = true;
                     activeStep.IsDone = false;
                     ScrollToStep?.Invoke(this, activeStep);
@@ -462,6 +463,7 @@ namespace EoWCompanion.Core.ViewModels
                         PushToUndoStack(() =>
                         {
                             nextStep.IsActive = false;
+                            nextStep.Time = DEFAULT_TIME;
                             step.IsActive = true;
                             step.IsDone = false;
                             ScrollToStep?.Invoke(this, step);
