@@ -220,7 +220,7 @@ namespace AndroidDevice
 		private static string Crashed() => _crash == null ? "the phone is off" : "crash: the app stopped: " + _crash;
 
 		// Waits until the app is quiet (or it crashed, or the timeout passed). A main thread that only ticks is quiet too: a running clock
-		// posts a short update about every 100 ms (in the last 100 looks, 10 ms apart: 8 runs or more, busy in 5 looks at most).
+		// posts a short update about every 100 ms (in the last 100 looks, 10 ms apart: 8 runs or more, busy in 20 looks at most).
 		private static void Settle()
 		{
 			var end = DateTime.UtcNow + Timeout;
@@ -240,7 +240,7 @@ namespace AndroidDevice
 					poolWork = ThreadPool.CompletedWorkItemCount;
 					poolQuietSince = DateTime.UtcNow;
 				}
-				else if ((idle >= SettleTime || (idle > TimeSpan.Zero && looks.Count == 100 && looks.Count(l => l.Ran) >= 8 && looks.Count(l => l.Busy) <= 5))
+				else if ((idle >= SettleTime || (idle > TimeSpan.Zero && looks.Count == 100 && looks.Count(l => l.Ran) >= 8 && looks.Count(l => l.Busy) <= 20))
 					&& DateTime.UtcNow - poolQuietSince >= SettleTime)
 					return;
 				Thread.Sleep(10);
