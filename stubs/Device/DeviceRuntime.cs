@@ -226,16 +226,19 @@ namespace AndroidDevice
 			var end = DateTime.UtcNow + Timeout;
 			var poolWork = ThreadPool.CompletedWorkItemCount;
 			var poolQuietSince = DateTime.UtcNow;
-			var looks = new Queue<(bool Busy, bool Ran)>();
+			var looks = new Queue<(bool Busy, bool Ran, int Pool)>();
 			var lastIdle = TimeSpan.Zero;
 			while (_crash == null && _thread.IsAlive && DateTime.UtcNow < end)
 			{
 				var idle = _looper.IdleTime;
-				looks.Enqueue((idle == TimeSpan.Zero, idle < lastIdle));
+				var pool = BusyPoolThreads();
+				looks.Enqueue((idle == TimeSpan.Zero, idle < lastIdle, pool));
 				lastIdle = idle;
 				if (looks.Count > 100)
 					looks.Dequeue();
-				if (ThreadPool.PendingWorkItemCount > 0 || (ThreadPool.CompletedWorkItemCount != poolWork && BusyPoolThreads() > _poolFloor))
+				// pool threads busy in each of the last 100 looks run long work (the clock's loop), not work that ends
+				var floor = looks.Count == 100 ? Math.Max(_poolFloor, looks.Min(l => l.Pool)) : _poolFloor;
+				if (ThreadPool.PendingWorkItemCount > 0 || (ThreadPool.CompletedWorkItemCount != poolWork && pool > floor))
 				{
 					poolWork = ThreadPool.CompletedWorkItemCount;
 					poolQuietSince = DateTime.UtcNow;
