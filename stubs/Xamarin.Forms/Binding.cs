@@ -70,7 +70,7 @@ namespace Xamarin.Forms
         private readonly List<(INotifyPropertyChanged Source, PropertyChangedEventHandler Handler)> _subscriptions = new List<(INotifyPropertyChanged, PropertyChangedEventHandler)>();
         private object _context;
         private object _leafOwner;
-        private bool _applied, _pushing, _detached;
+        private bool _applied, _pushing, _detached, _stale;
 
         public BindingExpression(BindableObject target, BindableProperty property, Binding binding)
         {
@@ -182,7 +182,7 @@ namespace Xamarin.Forms
 
         private void Reevaluate()
         {
-            if (_detached || _pushing)
+            if (_detached || (_stale = _pushing))
                 return;
             var mode = Mode;
             Evaluate(mode == BindingMode.OneWay || mode == BindingMode.TwoWay, mode == BindingMode.OneWay || mode == BindingMode.TwoWay);
@@ -217,6 +217,9 @@ namespace Xamarin.Forms
             {
                 _pushing = false;
             }
+            // the source changed the value again while taking it (e.g. a selection reset in its setter): the target follows
+            if (_stale)
+                Reevaluate();
         }
 
         internal static PropertyInfo FindProperty(Type type, string name)
