@@ -220,28 +220,31 @@ namespace AndroidDevice
 		private static string Crashed() => _crash == null ? "the phone is off" : "crash: the app stopped: " + _crash;
 
 		// Waits until the app is quiet (or it crashed, or the timeout passed). A main thread that only ticks is quiet too: a running clock
-		// posts a short update about every 100 ms (in the last 100 looks, 10 ms apart: 8 runs or more, busy in 5 looks at most). A screen
+		// posts a short update about every 100 ms (in the last 100 looks, 10 ms apart: 8 runs or more, busy in 20 looks at most). A screen
 		// with a running activity indicator is not quiet.
 		private static void Settle()
 		{
 			var end = DateTime.UtcNow + Timeout;
 			var poolWork = ThreadPool.CompletedWorkItemCount;
 			var poolQuietSince = DateTime.UtcNow;
-			var looks = new Queue<(bool Busy, bool Ran)>();
+			var looks = new Queue<(bool Busy, bool Ran, int Pool)>();
 			var lastIdle = TimeSpan.Zero;
 			while (_crash == null && _thread.IsAlive && DateTime.UtcNow < end)
 			{
 				var idle = _looper.IdleTime;
-				looks.Enqueue((idle == TimeSpan.Zero, idle < lastIdle));
+				var pool = BusyPoolThreads();
+				looks.Enqueue((idle == TimeSpan.Zero, idle < lastIdle, pool));
 				lastIdle = idle;
 				if (looks.Count > 100)
 					looks.Dequeue();
-				if (ThreadPool.PendingWorkItemCount > 0 || (ThreadPool.CompletedWorkItemCount != poolWork && BusyPoolThreads() > _poolFloor))
+				// pool threads busy in each of the last 100 looks run long work (the clock's loop), not work that ends
+				var floor = looks.Count == 100 ? Math.Max(_poolFloor, looks.Min(l => l.Pool)) : _poolFloor;
+				if (ThreadPool.PendingWorkItemCount > 0 || (ThreadPool.CompletedWorkItemCount != poolWork && pool > floor))
 				{
 					poolWork = ThreadPool.CompletedWorkItemCount;
 					poolQuietSince = DateTime.UtcNow;
 				}
-				else if ((idle >= SettleTime || (idle > TimeSpan.Zero && looks.Count == 100 && looks.Count(l => l.Ran) >= 8 && looks.Count(l => l.Busy) <= 5))
+				else if ((idle >= SettleTime || (idle > TimeSpan.Zero && looks.Count == 100 && looks.Count(l => l.Ran) >= 8 && looks.Count(l => l.Busy) <= 20))
 					&& DateTime.UtcNow - poolQuietSince >= SettleTime)
 				{
 					// a running activity indicator on the screen (the loading page's) says the app is still at work
