@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using EoWCompanion.Core.Controls;
 using EoWCompanion.Core.DependencyServices;
 using EoWCompanion.Core.Repositories;
 using EoWCompanion.Core.ViewModels;
@@ -19,6 +20,11 @@ namespace EoWCompanion.Core.Pages
         public SettingsPage()
         {
             InitializeComponent ();
+            this.CustomTitle.SetBinding(CustomTitleView.LeftButtonCommandProperty, nameof(SettingsViewModel.OpenSystemSettingsCommand));
+            ChangeIconCell.SetBinding(SettingsCommandView.CommandProperty, nameof(SettingsViewModel.ChangeAppIconCommand));
+            ActiveModeCell.SetBinding(SettingsCommandView.CommandProperty, nameof(SettingsViewModel.ChangeActiveModeCommand));
+            MapLevelSelectorCell.SetBinding(SettingsCommandView.CommandProperty, nameof(SettingsViewModel.ChangeMapLevelSelectorCommand));
+            ModeSaveSyncCell.SetBinding(SettingsCommandView.CommandProperty, nameof(SettingsViewModel.ModeSaveSyncCommand));
 
             var cloudSyncService = Mvx.IoCProvider.Resolve<ICloudSyncService>();
             if (!cloudSyncService.SupportCloudSync)
