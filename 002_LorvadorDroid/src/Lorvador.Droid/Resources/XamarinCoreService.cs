@@ -236,6 +236,8 @@ namespace EoWCompanion.Droid.DependencyServices
                     var isAvailableAtStore = CrossCurrentActivity.Current.Activity?.PackageManager?.GetInstallerPackageName(Android.App.Application.Context.PackageName ?? string.Empty) != "com.amazon.venezia";
                     var isAvailableOnOldAndroidVersion = (int)Android.OS.Build.VERSION.SdkInt < 25;
                     return isAvailableAtStore && !isAvailableOnOldAndroidVersion;
+                case Feature.ChangeAppIcon:
+                    return true;
                 default:
                     return false;
             }
