@@ -65,7 +65,10 @@ namespace EoWCompanion.Resources
 
         public static string[] FullySupportedLanguages { get; } = { "en" };
 
-        public static string[] PartialSupportedLanguages { get; } = { };
+        /// <summary>
+        /// Languages the user may choose whose texts are not all translated: a text missing in the language is shown in English.
+        /// </summary>
+        public static string[] PartialSupportedLanguages { get; } = { "de", "fr" };
 
         public static string[] SupportedLanguages { get; } = FullySupportedLanguages.Concat(PartialSupportedLanguages).ToArray();
 
