@@ -2,6 +2,7 @@
 // and the commands, each run on the main thread and followed by a wait until the app is quiet.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -46,6 +47,8 @@ namespace AndroidDevice
 			app.VersionName = root?.Attribute(android + "versionName")?.Value ?? app.VersionName;
 			app.VersionCode = root?.Attribute(android + "versionCode")?.Value ?? app.VersionCode;
 
+			// a new process speaks the phone's language, not the one an earlier start chose
+			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = null;
 			_poolFloor = BusyPoolThreads();
 			using (var ready = new ManualResetEventSlim())
 			{
