@@ -27,7 +27,7 @@ namespace AndroidDevice
 		private static string Tap(string text)
 		{
 			var nodes = Screen.Nodes();
-			var node = nodes.FirstOrDefault(n => Same(n.Text, text)) ?? nodes.FirstOrDefault(n => Same(n.Element?.StyleId, text))
+			var node = nodes.Where(n => Same(n.Text, text)).OrderBy(n => Reacts(n) ? 0 : 1).FirstOrDefault() ?? nodes.FirstOrDefault(n => Same(n.Element?.StyleId, text))
 				?? nodes.FirstOrDefault(n => n.Text != null && n.Text.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0);
 			if (node == null)
 			{
@@ -87,6 +87,15 @@ namespace AndroidDevice
 				}
 			}
 			return $"ok: tapped \"{node.Text ?? text}\" (nothing reacts to it)";
+		}
+
+		// A heading and a row may show the same text: the tap goes to the one that reacts to it.
+		private static bool Reacts(Node node)
+		{
+			for (var e = node.Element; e != null && !(e is Page); e = e.Parent)
+				if (e is Button || e is ImageButton || e is MenuItem || e is Cell || (e as View)?.GestureRecognizers.Count > 0 || e.Parent is CollectionView)
+					return true;
+			return node.Tabs != null;
 		}
 
 		// type NAME TEXT: NAME is the entry's name or placeholder ("quoted" when it has spaces); the text is typed key by key, then confirmed.

@@ -151,7 +151,7 @@ namespace AndroidDevice
 					text = radio.Content?.ToString();
 					return $"radio {text}: " + (radio.IsChecked ? "checked" : "unchecked");
 				case Picker picker:
-					return $"{Named("picker", Name(picker) ?? picker.Title)}: \"{picker.SelectedItem}\" [{string.Join(" | ", picker.Items)}]";
+					return $"{Named("picker", Name(picker) ?? picker.Title)}: \"{(picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : picker.SelectedItem)}\" [{string.Join(" | ", picker.Items)}]";
 				case Slider slider:
 					return $"{Named("slider", Name(slider))}: {slider.Value}";
 				case ActivityIndicator indicator:
