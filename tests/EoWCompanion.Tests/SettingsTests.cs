@@ -5,12 +5,30 @@ using Xunit;
 
 namespace EoWCompanion.Tests
 {
+    // Settings (menu → Settings) and the pages it opens; progress is shown by the checklist's first tab (heart pieces).
     public class SettingsTests
     {
+        private const string Ledge = "On a ledge above the Suthorn Forest; stack beds to climb up.";
+        private const string Rift = "Inside the rift in the Suthorn Forest.";
+
         private static string OpenSettings(Phone phone)
         {
             phone.Run("menu");
             return phone.Run("tap Settings");
+        }
+
+        private static string OpenChecklist(Phone phone)
+        {
+            phone.Run("menu");
+            return phone.Run("tap Checklist");
+        }
+
+        // Settings → TITLE, then the choice CHOICE of its action sheet.
+        private static string Choose(Phone phone, string title, string choice)
+        {
+            OpenSettings(phone);
+            phone.Run("tap " + title);
+            return phone.Run("answer " + choice);
         }
 
         [Fact]
@@ -39,11 +57,76 @@ namespace EoWCompanion.Tests
         }
 
         [Fact]
+        public void SaveSlotKeepsItsOwnTicks()
+        {
+            using var phone = TestApp.StartFresh();
+            OpenChecklist(phone);
+            phone.Run("toggle " + Ledge);
+
+            Assert.Contains("text: Slot 2", Choose(phone, "Save slot", "Slot 2"));
+            var screen = OpenChecklist(phone);
+            Assert.Contains("text: 0 / 5", screen);
+            Assert.Contains("[checkbox " + Ledge + ": unchecked]", screen);
+
+            Choose(phone, "Save slot", "Slot 1");
+            Assert.Contains("[checkbox " + Ledge + ": checked]", OpenChecklist(phone));
+        }
+
+        // Deleting the checklist's progress empties it for the active mode and slot only, once confirmed.
+        [Fact]
+        public void DeleteProgressEmptiesTheChecklistOfTheActiveMode()
+        {
+            using var phone = TestApp.StartFresh();
+            OpenChecklist(phone);
+            phone.Run("toggle " + Ledge);
+            Choose(phone, "Mode", "Hero mode");
+            OpenChecklist(phone);
+            phone.Run("toggle " + Rift);
+
+            OpenSettings(phone);
+            Assert.Contains("[Delete checklist progress | Delete all | Cancel]", phone.Run("tap Delete progress"));
+            phone.Run("answer Delete checklist progress");
+            phone.Run("answer No");
+            Assert.Contains("[checkbox " + Rift + ": checked]", OpenChecklist(phone));
+
+            Choose(phone, "Delete progress", "Delete checklist progress");
+            phone.Run("answer Yes");
+            Assert.Contains("text: 0 / 5", OpenChecklist(phone));
+
+            Choose(phone, "Mode", "Normal");
+            var screen = OpenChecklist(phone);
+            Assert.Contains("[checkbox " + Ledge + ": checked]", screen);
+            Assert.Contains("text: 1 / 5", screen);
+        }
+
+        [Fact]
+        public void ModeSaveSyncCopiesTheTicksToTheOtherMode()
+        {
+            using var phone = TestApp.StartFresh();
+            OpenChecklist(phone);
+            phone.Run("toggle " + Ledge);
+            Choose(phone, "Mode", "Hero mode");
+            Assert.Contains("[checkbox " + Ledge + ": unchecked]", OpenChecklist(phone));
+            Choose(phone, "Mode", "Normal");
+
+            var screen = phone.Run("tap Copy progress between modes");
+            Assert.Contains("picker: \"Normal\" [Normal | Hero mode]", screen);
+            Assert.Contains("picker: \"Hero mode\" [Normal | Hero mode]", screen);
+            Assert.Contains("The progress of \"Hero mode\" is replaced by the progress of \"Normal\"", phone.Run("tap Copy"));
+            Assert.Contains("(SettingsPage)", phone.Run("answer Yes"));
+
+            Choose(phone, "Mode", "Hero mode");
+            Assert.Contains("[checkbox " + Ledge + ": checked]", OpenChecklist(phone));
+        }
+
+        [Fact]
         public void CrossPlatformUploadGivesAnIdThatAnotherPhoneDownloads()
         {
             string id;
             using (var phone = TestApp.StartFresh())
             {
+                OpenChecklist(phone);
+                phone.Run("toggle " + Ledge);
                 OpenSettings(phone);
                 phone.Run("toggle Keep screen on");
                 phone.Run("tap Cross platform sync");
@@ -63,19 +146,20 @@ namespace EoWCompanion.Tests
                 phone.Run("type \"Sync ID\" " + id.ToLowerInvariant());
                 Assert.Contains("Your progress has been restored.", phone.Run("tap Download"));
                 Assert.Contains("switch Keep screen on: on", phone.Run("answer OK"));
+                Assert.Contains("[checkbox " + Ledge + ": checked]", OpenChecklist(phone));
             }
         }
 
         [Fact]
-        public void ExportThenImportOnAnotherPhoneBringsTheSettings()
+        public void ExportThenImportOnAnotherPhoneBringsTheTicksAndSettings()
         {
             string file;
             using (var phone = TestApp.StartFresh())
             {
+                OpenChecklist(phone);
+                phone.Run("toggle " + Ledge);
                 OpenSettings(phone);
                 phone.Run("toggle Keep screen on");
-                phone.Run("tap Mode");
-                phone.Run("answer Hero mode");
                 phone.Run("tap Export / import");
                 file = Regex.Match(phone.Run("tap Export"), @"phone: Share file: Export progress \| (\S+)").Groups[1].Value;
             }
@@ -94,7 +178,7 @@ namespace EoWCompanion.Tests
                 var screen = phone.Run("answer " + file);
                 Assert.Contains("(SettingsPage)", screen);
                 Assert.Contains("switch Keep screen on: on", screen);
-                Assert.Contains("text: Hero mode", screen);
+                Assert.Contains("[checkbox " + Ledge + ": checked]", OpenChecklist(phone));
             }
         }
     }
