@@ -100,6 +100,32 @@ namespace EoWCompanion.Tests
         }
 
         [Fact]
+        public void DeleteUserMarkersRemovesThemFromTheMap()
+        {
+            using var phone = TestApp.StartFresh();
+            phone.Run("tap Download");
+            phone.WaitFor("feature: Heart Piece");
+            foreach (var colour in new[] { "red", "blue" })
+            {
+                phone.Run("tap AddUserMarker.png");
+                phone.Run($"tap usermarker_{colour}.png");
+                phone.Run("tap eow-hyrule");
+            }
+
+            OpenSettings(phone);
+            Assert.Contains("[Red marker | Blue marker | Delete all | Cancel]", phone.Run("tap Delete user markers"));
+            phone.Run("answer Red marker");
+            phone.Run("menu");
+            var map = phone.Run("tap Map");
+            Assert.DoesNotContain("usermarker_red", map);
+            Assert.Contains("feature: Blue marker | usermarker_blue", map);
+
+            Choose(phone, "Delete user markers", "Delete all");
+            phone.Run("menu");
+            Assert.DoesNotContain("usermarker_", phone.Run("tap Map"));
+        }
+
+        [Fact]
         public void ModeSaveSyncCopiesTheTicksToTheOtherMode()
         {
             using var phone = TestApp.StartFresh();
