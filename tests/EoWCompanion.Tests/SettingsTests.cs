@@ -160,19 +160,26 @@ namespace EoWCompanion.Tests
                 Assert.Contains("(SettingsPage)", phone.Run("answer OK"));
             }
 
+            // the other phone has a tick of its own: the download asks first, then replaces it
             using (var phone = TestApp.StartFresh())
             {
+                OpenChecklist(phone);
+                phone.Run("toggle " + Rift);
                 Assert.Contains("switch Keep screen on: off", OpenSettings(phone));
                 phone.Run("tap Cross platform sync");
                 Assert.Contains("button: Download (disabled)", phone.Run("type \"Sync ID\" ab-12"));
                 phone.Run("type \"Sync ID\" zzzzz99999");
-                Assert.Contains("No progress data is stored under the ID ZZZZZ-99999.", phone.Run("tap Download"));
+                Assert.Contains("dialog Confirm", phone.Run("tap Download"));
+                Assert.Contains("No progress data is stored under the ID ZZZZZ-99999.", phone.Run("answer Yes"));
                 phone.Run("answer OK");
 
                 phone.Run("type \"Sync ID\" " + id.ToLowerInvariant());
-                Assert.Contains("Your progress has been restored.", phone.Run("tap Download"));
+                phone.Run("tap Download");
+                Assert.Contains("Your progress has been restored.", phone.Run("answer Yes"));
                 Assert.Contains("switch Keep screen on: on", phone.Run("answer OK"));
-                Assert.Contains("[checkbox " + Ledge + ": checked]", OpenChecklist(phone));
+                var screen = OpenChecklist(phone);
+                Assert.Contains("[checkbox " + Ledge + ": checked]", screen);
+                Assert.Contains("[checkbox " + Rift + ": unchecked]", screen);
             }
         }
 
