@@ -18,17 +18,19 @@ namespace EoWCompanion.Tests
         }
 
         [Fact]
-        public void TicksPersistAcrossARestart()
+        public void TicksPersistAcrossARestartAndShowOnTheMap()
         {
-            using var phone = OpenChecklist(TestApp.StartFresh());
-            var screen = phone.Screen();
+            using var phone = TestApp.StartFresh();
+            phone.Run("tap Download");
+            phone.WaitFor("feature: Heart Piece | heart-piece |");
+            var screen = OpenChecklist(phone).Screen();
             Assert.Contains("tabs: [Heart pieces] | Might crystals | Quests | Echoes | More", screen);
             Assert.Contains("text: 0 / 5", screen);
 
             phone.Run("toggle " + Ledge);
-            phone.Run("tap " + Rift);
-            screen = phone.Run("toggle " + Rift);
-            Assert.Contains("switch " + Rift + ": on", screen);
+            phone.Run("tap " + River);
+            screen = phone.Run("toggle " + River);
+            Assert.Contains("switch " + River + ": on", screen);
             Assert.Contains("text: 2 / 5", screen);
             Assert.Contains("text: 40.00%", screen);
 
@@ -36,8 +38,29 @@ namespace EoWCompanion.Tests
             screen = OpenChecklist(phone).Screen();
             Assert.Contains("text: 2 / 5", screen);
             Assert.Contains("[checkbox " + Ledge + ": checked]", screen);
-            Assert.Contains("[checkbox " + Rift + ": checked]", screen);
-            Assert.Contains("[checkbox " + River + ": unchecked]", screen);
+            Assert.Contains("[checkbox " + River + ": checked]", screen);
+            Assert.Contains("[checkbox " + Rift + ": unchecked]", screen);
+
+            phone.Run("menu");
+            phone.Run("tap Map");
+            screen = phone.WaitFor("heart-piece_done");
+            Assert.Contains("feature: Heart Piece | heart-piece_done | -4200000, -1500000", screen);
+            Assert.Contains("feature: Heart Piece | heart-piece_done | 1200000, -2500000", screen);
+            Assert.Contains("feature: Heart Piece | heart-piece | 1500000, 3000000", screen);
+        }
+
+        // The map popup's checklist button opens the entry's display group, here through the More tab.
+        [Fact]
+        public void MapEntryOpensItsChecklistTab()
+        {
+            using var phone = TestApp.StartFresh();
+            phone.Run("tap Download");
+            phone.WaitFor("feature: Climbing Band");
+            phone.Run("tap Climbing Band");
+            phone.Run("tap In a chest on top of the cliffs of Eldin.");
+            var screen = phone.Run("tap Checklist.png");
+            Assert.Contains("tabs: Heart pieces | Might crystals | Quests | Echoes | [Treasures]", screen);
+            Assert.Contains("item: Climbing Band | In a chest on top of the cliffs of Eldin.", screen);
         }
 
         [Fact]
@@ -54,18 +77,22 @@ namespace EoWCompanion.Tests
         }
 
         [Fact]
-        public void SettingsShowDoneEntriesUntilReset()
+        public void SettingsSortAndShowDoneEntriesUntilReset()
         {
             using var phone = OpenChecklist(TestApp.StartFresh());
             phone.Run("toggle " + River);
             phone.Run("tap Settings.png");
+            var screen = phone.Run("tap Z-A");
+            Assert.True(screen.IndexOf(River) < screen.IndexOf(Ledge));
+
             phone.Run("tap Done");
-            var screen = phone.Run("tap Close");
+            screen = phone.Run("tap Close");
             Assert.Contains(River, screen);
             Assert.DoesNotContain(Ledge, screen);
 
             Assert.Contains("segments: All | Not done | [Done]", phone.Run("tap Settings.png"));
-            Assert.Contains(Ledge, phone.Run("tap Reset"));
+            screen = phone.Run("tap Reset");
+            Assert.True(screen.IndexOf(Ledge) >= 0 && screen.IndexOf(Ledge) < screen.IndexOf(River));
         }
 
         // A grouped tab: groups by region; its header ticks the whole group once confirmed; ungrouped on request.
@@ -78,7 +105,8 @@ namespace EoWCompanion.Tests
             Assert.Contains("text: 0 / 3", screen);
 
             Assert.Contains("dialog", phone.Run("toggle Suthorn"));
-            Assert.Contains("text: 2 / 3", phone.Run("answer Yes"));
+            phone.Run("answer Yes");
+            phone.WaitFor("text: 2 / 3");
 
             phone.Run("tap Settings.png");
             phone.Run("toggle Group entries");
