@@ -9,7 +9,7 @@ namespace AndroidDevice
 {
 	internal static class Commands
 	{
-		public static bool Known(string command) => new[] { "tap", "type", "toggle", "back", "answer", "menu" }.Contains(command);
+		public static bool Known(string command) => new[] { "tap", "type", "toggle", "back", "answer", "menu", "push" }.Contains(command);
 
 		public static string Execute(string command, string argument)
 		{
@@ -92,8 +92,7 @@ namespace AndroidDevice
 		// type NAME TEXT: NAME is the entry's name (or the label beside it) or placeholder ("quoted" when it has spaces); the text is typed key by key, then confirmed.
 		private static string Type(string argument)
 		{
-			var name = argument.StartsWith("\"") && argument.IndexOf('"', 1) > 0 ? argument.Substring(1, argument.IndexOf('"', 1) - 1) : argument.Split(' ')[0];
-			var text = argument.Substring(Math.Min(argument.Length, name.Length + (argument.StartsWith("\"") ? 2 : 0))).TrimStart();
+			var (name, text) = Split(argument);
 			var input = Screen.Nodes().Select(n => n.Element).OfType<InputView>().FirstOrDefault(i => Same(Screen.Name(i), name) || Same(i.Placeholder, name));
 			if (input == null)
 				return $"error: no entry named \"{name}\" is shown";
@@ -112,6 +111,13 @@ namespace AndroidDevice
 				(input as Editor)?.SendCompleted();
 			input.Unfocus();
 			return $"ok: typed \"{text}\" into \"{name}\"";
+		}
+
+		// NAME TEXT: the first word, or the "quoted" words, and the rest.
+		public static (string Name, string Text) Split(string argument)
+		{
+			var name = argument.StartsWith("\"") && argument.IndexOf('"', 1) > 0 ? argument.Substring(1, argument.IndexOf('"', 1) - 1) : argument.Split(' ')[0];
+			return (name, argument.Substring(Math.Min(argument.Length, name.Length + (argument.StartsWith("\"") ? 2 : 0))).TrimStart());
 		}
 
 		private static string Toggle(string name)

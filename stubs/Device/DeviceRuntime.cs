@@ -1,5 +1,5 @@
 // The phone's side inside the app's load context: Android's main thread (the main looper), the launcher activity's life cycle,
-// and the commands, each run on the main thread and followed by a wait until the app is quiet.
+// and the commands, each run on the main thread (a push on a thread of Firebase's) and followed by a wait until the app is quiet.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,10 +8,12 @@ using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Runtime.Loader;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Xml.Linq;
 using Acr.UserDialogs;
 using Android.App;
 using Android.OS;
+using Firebase.Messaging;
 using Xamarin.Essentials;
 
 namespace AndroidDevice
@@ -25,6 +27,7 @@ namespace AndroidDevice
 		private static readonly TimeSpan SettleTime = TimeSpan.FromMilliseconds(300);
 		private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(60);
 
+		private static Assembly _head;
 		private static Thread _thread;
 		private static Looper _looper;
 		private static Activity _activity;
@@ -35,7 +38,7 @@ namespace AndroidDevice
 
 		public static void Start(string dataDirectory)
 		{
-			var head = AssemblyLoadContext.GetLoadContext(typeof(DeviceRuntime).Assembly).LoadFromAssemblyName(new AssemblyName("EoWCompanion.Droid"));
+			var head = _head = AssemblyLoadContext.GetLoadContext(typeof(DeviceRuntime).Assembly).LoadFromAssemblyName(new AssemblyName("EoWCompanion.Droid"));
 			var launcher = Types(head).FirstOrDefault(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true)
 				?? throw new InvalidOperationException("EoWCompanion.Droid has no [Activity(MainLauncher = true)].");
 			var manifest = Path.Combine(Path.GetDirectoryName(head.Location), "AndroidManifest.xml");
@@ -93,9 +96,9 @@ namespace AndroidDevice
 			if (command.Length == 0)
 				return string.Empty;
 			if (!Commands.Known(command))
-				return "error: unknown command " + command + " (screen, tap TEXT, type NAME TEXT, toggle NAME, back, answer TEXT, menu, quit)";
+				return "error: unknown command " + command + " (screen, tap TEXT, type NAME TEXT, toggle NAME, back, answer TEXT, menu, push TITLE TEXT, quit)";
 			_requests = new List<string>();
-			var result = OnMain(() => command == "back" ? Back() : Commands.Execute(command, argument));
+			var result = command == "push" ? Push(argument) : OnMain(() => command == "back" ? Back() : Commands.Execute(command, argument));
 			Settle();
 			return Answer(result);
 		}
@@ -150,6 +153,19 @@ namespace AndroidDevice
 				});
 				_thread.Join(Timeout);
 			}
+		}
+
+		// push TITLE TEXT: Google's push service delivers a data message (title, message) to the app's service for Firebase's
+		// MESSAGING_EVENT, on a thread of its own as Firebase does.
+		private static string Push(string argument)
+		{
+			var service = Types(_head).FirstOrDefault(t => t.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.Actions.Contains("com.google.firebase.MESSAGING_EVENT")));
+			if (service == null)
+				return "error: the app has no Firebase messaging service";
+			var (title, text) = Commands.Split(argument);
+			var message = new RemoteMessage(new Dictionary<string, string> { ["title"] = title, ["message"] = text });
+			Task.Run(() => ((FirebaseMessagingService)Activator.CreateInstance(service)).OnMessageReceived(message)).Wait();
+			return $"ok: pushed \"{title}\"";
 		}
 
 		// The app on top handles back; when it lets the activity finish, Android closes it.

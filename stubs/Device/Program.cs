@@ -1,5 +1,5 @@
 // The device program: dotnet run --project stubs/Device -- [--data DIR]. Starts the app, prints its first screen, then runs the
-// commands read from standard input (screen, tap TEXT, type NAME TEXT, toggle NAME, back, answer TEXT, menu, quit), one a line.
+// commands read from standard input (screen, tap TEXT, type NAME TEXT, toggle NAME, back, answer TEXT, menu, push TITLE TEXT, quit), one a line.
 using System;
 
 namespace AndroidDevice

@@ -1,4 +1,5 @@
-// Stand-in for Android.App.Activity and what comes with it: its attribute, life cycle, window, saved state, notifications and the OS version.
+// Stand-in for Android.App.Activity and what comes with it: its attribute, life cycle, window, saved state, notifications and the OS version;
+// services with their attribute and intent filter.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -68,6 +69,26 @@ namespace Android.App
 			IsDestroyed = true;
 			OnDestroy();
 		}
+	}
+
+	// [Service] declares a service; [IntentFilter] the actions the system starts it for (the device finds a service by them).
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class ServiceAttribute : Attribute
+	{
+	}
+
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class IntentFilterAttribute : Attribute
+	{
+		public IntentFilterAttribute(string[] actions) => Actions = actions;
+
+		public string[] Actions { get; }
+	}
+
+	// A service runs in the application's context.
+	public class Service : Context
+	{
+		public Service() => CopyFrom(Application.Context);
 	}
 
 	public enum NotificationImportance
