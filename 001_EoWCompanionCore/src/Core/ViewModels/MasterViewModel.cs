@@ -185,6 +185,7 @@ namespace EoWCompanion.Core.ViewModels
 					menu.Add(GetMenuItem<SponsorRootViewModel>("Sponsor.png", AppResources.SponsorRootPage_Title));
 				}
 
+				menu.Add(GetMenuItem<OnlineResourcesViewModel>("OnlineResources.png", AppResources.ResourceManager.GetString("OnlineResourcesPage_Title")));
 				menu.Add(GetMenuItem<HelpViewModel>("Help.png", AppResources.HelpPage_Title));
 				menu.Add(GetMenuItem<InformationViewModel>("Info.png", AppResources.InformationPage_Title, _versionService.GetAppVersion()));
 

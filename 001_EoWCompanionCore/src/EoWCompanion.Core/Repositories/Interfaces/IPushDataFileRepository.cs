@@ -6,6 +6,7 @@ namespace EoWCompanion.Core.Repositories
     {
         PushData[] GetAll();
         int Count();
+        void AddData(PushData data);
         void RemoveData(PushData data);
         void ModifyData(PushData data);
     }

@@ -1,0 +1,17 @@
+using EoWCompanion.Core.ViewModels;
+using MvvmCross.Forms.Presenters.Attributes;
+using MvvmCross.Forms.Views;
+using Xamarin.Forms.Xaml;
+
+namespace EoWCompanion.Core.Pages
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    [MvxMasterDetailPagePresentation(MasterDetailPosition.Detail, WrapInNavigationPage = true)]
+    public partial class LegalContentPage : MvxContentPage<LegalContentViewModel>
+    {
+        public LegalContentPage()
+        {
+            InitializeComponent();
+        }
+    }
+}
