@@ -71,7 +71,7 @@ INSERT INTO maps_outdated (file, md5) VALUES
 -- additional_data: JSON object of resource keys or texts; "map" is the target map of navigation markers.
 -- description of a navigation marker: either a DB_ key or the start position on the target map (JSON).
 -- map_filter_rule: assigned_to:{entry key} | requires_filter:{filter key} | {special filter key}:{value}.
--- guide: http(s) address or an app link (mvx://...).
+-- guide: http(s) address or an app link (mvx://..., e.g. the image viewer: image = a database image, caption = base64).
 CREATE TABLE map_entries (
     id INTEGER PRIMARY KEY AUTOINCREMENT,
     key TEXT,
@@ -142,7 +142,7 @@ INSERT INTO map_entries (key, name, map, map_group, type, mode, region, descript
     -- Suthorn Ruins (dungeon)
     ('mothula', 'DB_MAP_ENTRIES_MOTHULA_NAME', 'eow-suthorn-ruins', 'eow-suthorn-ruins', 'boss', 'normal;hero', NULL, 'DB_MAP_ENTRIES_MOTHULA_DESC', NULL, 0.0, 1500000.0, NULL, NULL, 'https://www.zeldadungeon.net/echoes-of-wisdom-walkthrough/suthorn-ruins/'),
     ('precious-treasure-suthorn-ruins', 'DB_MAP_ENTRIES_PRECIOUS_TREASURE_NAME', 'eow-suthorn-ruins', 'eow-suthorn-ruins', 'treasure-chest', 'normal;hero', NULL, NULL, NULL, -800000.0, 600000.0, NULL, NULL, NULL),
-    ('291520068', 'DB_MAP_ENTRIES_HEART_PIECE_NAME', 'eow-suthorn-ruins', 'eow-suthorn-ruins', 'heart-piece', 'normal;hero', NULL, 'DB_MAP_ENTRIES_HEART_PIECE_291520068_DESC', NULL, 900000.0, 300000.0, NULL, NULL, NULL),
+    ('291520068', 'DB_MAP_ENTRIES_HEART_PIECE_NAME', 'eow-suthorn-ruins', 'eow-suthorn-ruins', 'heart-piece', 'normal;hero', NULL, 'DB_MAP_ENTRIES_HEART_PIECE_291520068_DESC', NULL, 900000.0, 300000.0, NULL, NULL, 'mvx://imageviewer/?image=Guide_Suthorn_Ruins.jpg&caption=VGhlIGVhc3QgaGFsbCBvZiB0aGUgU3V0aG9ybiBSdWlucw=='),
     ('suthorn-ruins-exit', 'DB_MAP_ENTRIES_EXIT_NAME', 'eow-suthorn-ruins', 'eow-suthorn-ruins', 'exit', 'normal;hero', NULL, '{"Longitude":-4800000.0,"Latitude":-3000000.0,"Resolution":19567.88}', NULL, 0.0, -1800000.0, '{"map":"eow-hyrule"}', NULL, NULL);
 
 -- Lines: "key" is the map entry a line belongs to (bound_to_entry = 1: hidden while a search filters the entries).
