@@ -1,8 +1,5 @@
-using System;
-using System.IO;
 using System.Text.RegularExpressions;
 using AndroidDevice;
-using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace EoWCompanion.Tests
@@ -28,6 +25,7 @@ namespace EoWCompanion.Tests
 
             var link = Regex.Match(phone.Run("tap Share app"), "entry Your personal link: \"(https://www\\.zalvavex\\.com/eowcompanion/share/\\?ref=[0-9a-f-]{36})\"").Groups[1].Value;
             Assert.Contains("phone: Clipboard: " + link + "\n", phone.Run("tap Copy link") + "\n");
+            Assert.Contains("phone: Share text: EoW Companion | EoW Companion | EoW Companion | " + link, phone.Run("tap Share"));
 
             phone.Restart();
             phone.Run("menu");
