@@ -1,3 +1,6 @@
+using System;
+using System.Diagnostics;
+using System.IO;
 using System.Text.RegularExpressions;
 using AndroidDevice;
 using Xunit;
@@ -26,11 +29,27 @@ namespace EoWCompanion.Tests
             var link = Regex.Match(phone.Run("tap Share app"), "entry Your personal link: \"(https://www\\.zalvavex\\.com/eowcompanion/share/\\?ref=[0-9a-f-]{36})\"").Groups[1].Value;
             Assert.Contains("phone: Clipboard: " + link + "\n", phone.Run("tap Copy link") + "\n");
             Assert.Contains("phone: Share text: EoW Companion | EoW Companion | EoW Companion | " + link, phone.Run("tap Share"));
+        }
 
-            phone.Restart();
-            phone.Run("menu");
-            phone.Run("tap Information");
-            Assert.Contains(link, phone.Run("tap Share app"));
+        [Fact]
+        public void TheShareLinkStaysTheSameInTheNextRunOfThePhoneProgram()
+        {
+            var data = TestApp.NewDataFolder();
+            var link = ShareLinkOfARun(data);
+            Assert.NotEmpty(link);
+            Assert.Equal(link, ShareLinkOfARun(data));
+        }
+
+        private static string ShareLinkOfARun(string data)
+        {
+            var start = new ProcessStartInfo("dotnet", new[] { Path.Combine(AppContext.BaseDirectory, "Device.dll"), "--data", data })
+                { RedirectStandardInput = true, RedirectStandardOutput = true };
+            using var run = Process.Start(start);
+            run.StandardInput.Write("tap Accept\ntap Save\nmenu\ntap Information\ntap Share app\nquit\n");
+            run.StandardInput.Close();
+            var output = run.StandardOutput.ReadToEnd();
+            run.WaitForExit();
+            return Regex.Match(output, "ref=[0-9a-f-]{36}").Value;
         }
 
         [Fact]

@@ -389,8 +389,8 @@ namespace EoWCompanion.Core.ViewModels
     public string CurrentActiveMode => _modeDatabaseRepository.GetByKey(_settings.ActiveMode).Name;
 
     public bool ShowMapLevel => ShowMapLevelIcon || ShowMapLevelButtons;
-    public bool ShowMapLevelIcon => _settings.MapLevelSelector.HasFlag(MapLevelSelector.Icon) && MapCoreSetup.HasLevelNavigation;
-    public bool ShowMapLevelButtons => _settings.MapLevelSelector.HasFlag(MapLevelSelector.Buttons) && MapCoreSetup.HasLevelNavigation;
+    public bool ShowMapLevelIcon => _settings.MapLevelSelector.HasFlag(MapLevelSelector.Icon) && MapCoreSetup?.HasLevelNavigation == true;
+    public bool ShowMapLevelButtons => _settings.MapLevelSelector.HasFlag(MapLevelSelector.Buttons) && MapCoreSetup?.HasLevelNavigation == true;
 
     public bool MapLevelOrientationRight => _settings.MapLevelSelector.HasFlag(MapLevelSelector.Right);
 

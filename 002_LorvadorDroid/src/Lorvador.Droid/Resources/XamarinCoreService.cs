@@ -95,7 +95,7 @@ namespace EoWCompanion.Droid.DependencyServices
                         throw new ApplicationException("Missing UUID.");
                     }
 
-                    return new Java.Util.UUID(uuid.MostSignificantBits, deviceId.GetHashCode()).ToString();
+                    return new Java.Util.UUID(uuid.MostSignificantBits, deviceId.Aggregate(0, (hash, c) => hash * 31 + c)).ToString();
                 }
             }
             catch (Exception ex)
