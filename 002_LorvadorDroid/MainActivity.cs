@@ -2,6 +2,7 @@ using Android.App;
 using Android.OS;
 
 using EoWCompanion.Core;
+using EoWCompanion.Core.ViewModels;
 
 using MvvmCross.Forms.Platforms.Android.Views;
 
@@ -16,6 +17,15 @@ namespace EoWCompanion.Droid
         {
             CrossCurrentActivity.Current.Init(this, bundle);
             base.OnCreate(bundle);
+        }
+
+        // a view model that intercepts back navigation while it is dirty decides itself whether the page is left
+        public override void OnBackPressed()
+        {
+            if (FormsApp.GetCurrentActiveViewModel() is IInterceptNavigationViewModel viewModel && viewModel.InterceptBackNavigation && viewModel.IsDirty)
+                viewModel.ShouldNavigateBack();
+            else
+                base.OnBackPressed();
         }
     }
 }

@@ -71,6 +71,29 @@ namespace EoWCompanion.Tests
         }
 
         [Fact]
+        public void BackDuringARunningRunAsks_NoStays_YesLeaves()
+        {
+            using var phone = TestApp.StartFresh();
+            TestApp.Unlock(phone, "speedrun");
+            phone.Run("menu");
+            phone.Run("tap Speedrun");
+            phone.Run("tap Select run");
+            phone.Run("tap Start run");
+            Assert.Contains("dialog Confirm: Are you sure? | The run is still going. Leave it anyway? [Yes | No]", phone.Run("back"));
+            var stayed = phone.Run("answer No");
+            Assert.Contains("(SpeedrunPage)", stayed);
+            Thread.Sleep(200);
+            Assert.True(Seconds(Total(phone.Screen())) > Seconds(Total(stayed)));
+            phone.Run("back");
+            Assert.DoesNotContain("(SpeedrunPage)", phone.Run("answer Yes"));
+
+            // a run not started leaves without a question
+            phone.Run("menu");
+            phone.Run("tap Speedrun");
+            Assert.DoesNotContain("(SpeedrunPage)", phone.Run("back"));
+        }
+
+        [Fact]
         public void LeaderboardTabsListTheRunsInTimeOrderAndOpenThem()
         {
             using var phone = TestApp.StartFresh();
