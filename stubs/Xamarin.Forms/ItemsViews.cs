@@ -1,5 +1,5 @@
 // Stands in for Xamarin.Forms: DataTemplate, cells, ListView, CollectionView, TableView, SwipeView, menu and toolbar items.
-// Items views realize a cell/view per item from their template (eagerly) and keep them as logical children.
+// Items views realize a cell/view per item from their template (a ListView once it is laid out on screen) and keep them as logical children.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -352,6 +352,7 @@ namespace Xamarin.Forms
 
         private readonly ItemsRealizer _realizer;
         private Element _headerElement, _footerElement;
+        private bool _laidOut;
 
         public ListView()
         {
@@ -379,7 +380,20 @@ namespace Xamarin.Forms
         public event EventHandler<SelectedItemChangedEventArgs> ItemSelected;
         public event EventHandler<ScrolledEventArgs> Scrolled;
 
-        internal override void OnItemsChanged(bool recreate = false) => _realizer.Reset(ItemsSource, IsGroupingEnabled, recreate);
+        // As on Android, the rows are made when the list is first laid out on a shown page (the platform's frame), then follow the items.
+        internal override void OnItemsChanged(bool recreate = false)
+        {
+            if (_laidOut)
+                _realizer.Reset(ItemsSource, IsGroupingEnabled, recreate);
+        }
+
+        internal void SendLaidOut()
+        {
+            if (_laidOut)
+                return;
+            _laidOut = true;
+            OnItemsChanged(true);
+        }
 
         protected virtual Cell CreateDefault(object item) => new TextCell { Text = item?.ToString() };
 

@@ -142,8 +142,13 @@ namespace EoWCompanion.Tests
             screen = phone.Run("tap Bosses");
             Assert.Contains("tabs: Heart pieces | Might crystals | Quests | Echoes | [Bosses]", screen);
             Assert.Contains("item: Mothula | The boss of the Suthorn Ruins. | [switch Mothula: off]", screen);
+            phone.Run("toggle Mothula");
 
             Assert.Contains("tabs: [Heart pieces] | Might crystals | Quests | Echoes | More", phone.Run("tap Heart pieces"));
+
+            // the tick counts on the More tab straight after a restart
+            phone.Restart();
+            Assert.Contains("Bosses | 1 / 1", OpenChecklist(phone).Run("tap More"));
         }
     }
 }

@@ -110,7 +110,7 @@ namespace Xamarin.Forms.Platform.Android
 		public static IVisualElementRenderer GetRenderer(VisualElement element) => Renderers.TryGetValue(element, out var renderer) ? renderer as IVisualElementRenderer : null;
 
 		// A frame, drawn whenever the main thread has nothing left to do: the main page and modal pages get the screen's size,
-		// each element of a shown page gets the renderer exported for its type (OnElementChanged), and its effects are attached.
+		// a list on a shown page makes its rows, each element of a shown page gets the renderer exported for its type (OnElementChanged), and its effects are attached.
 		internal sealed class Frame : MessageQueue.IIdleHandler
 		{
 			private readonly Activity _activity;
@@ -140,6 +140,7 @@ namespace Xamarin.Forms.Platform.Android
 			{
 				if (element is Page page && !page.HasAppeared)
 					return;
+				(element as ListView)?.SendLaidOut();
 				if (!Renderers.TryGetValue(element, out _))
 					CreateRenderer(element);
 				foreach (var effect in element.Effects.Where(e => !e.IsAttached).ToList())
