@@ -75,6 +75,8 @@ namespace EoWCompanion.Core.ViewModels
 
         private void OnSearchCommandExecute()
         {
+            if (_allStrategies == null) return;
+
             try
             {
                 if (FormsApp.ApplicationLoaded)
