@@ -61,6 +61,7 @@ namespace EoWCompanion.Core.ViewModels
 		ITipsAndTricksDatabaseRepository _tipsAndTricksDatabaseRepository;
 		IPushDataFileRepository _pushDataFileRepository;
 		HashSet<string> _defaultLockedViewModels;
+		MvxSubscriptionToken _appEventToken;
 
 		public MasterViewModel(
 			IMvxMessenger messenger,
@@ -115,7 +116,7 @@ namespace EoWCompanion.Core.ViewModels
 				}
 			});
 
-			messenger.Subscribe<AppEvent>((e) =>
+			_appEventToken = messenger.Subscribe<AppEvent>((e) =>
 			{
 				if (e.Event == AppEvent.OccuredEvent.MigrationCompleted
 					|| e.Event == AppEvent.OccuredEvent.PushDataChanged
