@@ -680,7 +680,7 @@ namespace EoWCompanion.Core.Model.Settings
                         var localAmiiboTimestamp = GetProgressTimestamp(nameof(AmiiboProgress));
                         if (localAmiiboTimestamp > 0)
                         {
-                            await _cloudSyncService.StoreCloudRecord(nameof(AmiiboProgress), string.Empty, saveSlot, AmiiboProgress, localAmiiboTimestamp);
+                            await _cloudSyncService.StoreCloudRecord(nameof(AmiiboProgress), mode, saveSlot, AmiiboProgress, localAmiiboTimestamp);
                         }
                     });
                 }
