@@ -22,10 +22,9 @@ namespace EoWCompanion.Core.Pages
             __InitComponentRuntime();
 
             IAppSettings appSettings = Mvx.IoCProvider.Resolve<IAppSettings>();
-            var deviceMargins = On<iOS>().SafeAreaInsets();
-
-            Device.BeginInvokeOnMainThread(() =>
+            Action applyMargins = () =>
             {
+                var deviceMargins = On<iOS>().SafeAreaInsets();
                 ChecklistSummaryGrid.IsVisible = appSettings.ShowChecklistSummary;
 
                 if (!appSettings.RemoveAds)
@@ -69,7 +68,14 @@ namespace EoWCompanion.Core.Pages
                         });
                     }
                 }
-            });
+            };
+
+            Device.BeginInvokeOnMainThread(applyMargins);
+            PropertyChanged += (s, e) =>
+            {
+                if (e.PropertyName == Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page.SafeAreaInsetsProperty.PropertyName)
+                    Device.BeginInvokeOnMainThread(applyMargins);
+            };
         }
     }
 }
