@@ -25,6 +25,7 @@ namespace EoWCompanion.Core.ViewModels
 
             if (_formsPagePresenter.CurrentPageTree[2] is TabbedPage currentTabbedPage)
             {
+                currentTabbedPage.CurrentPageChanged -= OnTabbedPageCurrentPageChanged;
                 currentTabbedPage.CurrentPageChanged += OnTabbedPageCurrentPageChanged;
             }
         }
