@@ -32,6 +32,7 @@ namespace EoWCompanion.Core.ViewModels
 
             if (_formsPagePresenter.CurrentPageTree[2] is TabbedPage container)
             {
+                container.CurrentPageChanged -= OnTabbedPageCurrentPageChanged;
                 container.CurrentPageChanged += OnTabbedPageCurrentPageChanged;
             }
         }
