@@ -499,7 +499,7 @@ namespace EoWCompanion.Core.ViewModels
     private void SetMapEntryProgressForEchoes()
     {
       Dictionary<string, bool> progress = new Dictionary<string, bool>();
-      foreach (var entry in this.UngroupedData.Where(e => !String.IsNullOrEmpty(e.MapEntryKey)))
+      foreach (var entry in _allData.Where(e => !String.IsNullOrEmpty(e.MapEntryKey)))
       {
         if (!progress.ContainsKey(entry.MapEntryKey))
         {
