@@ -112,7 +112,10 @@ namespace EoWCompanion.Core.ViewModels
                 {
                     var bindingStringParts = placeholder.Split(':');
                     if (bindingStringParts.Length == 0 || string.IsNullOrEmpty(bindingStringParts[1]))
+                    {
+                        content = content.Replace($"\"{placeholder}\"", "\"\"");
                         continue;
+                    }
 
                     var resourceKey = bindingStringParts[1]?.Trim();
                     content = content.Replace($"\"{placeholder}\"", AppResources.ResourceManager.GetString(resourceKey));
