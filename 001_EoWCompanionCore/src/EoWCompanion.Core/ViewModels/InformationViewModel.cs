@@ -90,7 +90,7 @@ namespace EoWCompanion.Core.ViewModels
                 if (file != null && !string.IsNullOrEmpty(file.FullPath) && File.Exists(file.FullPath))
                 {
                     ZipHelper.LoadDataFromZipFile(file.FullPath);
-                    ResetNavigationStack();
+                    await ResetNavigationStack();
                 }
             }
             catch (Exception ex)
@@ -101,12 +101,12 @@ namespace EoWCompanion.Core.ViewModels
             }
         }
 
-        private void ResetNavigationStack()
+        private async Task ResetNavigationStack()
         {
             AppStart.UnregisterNavigationPageEvents();
             DataHelper.ResetProgressRepositoryCaches();
 
-            _navigationService.Navigate<LoadingContentViewModel>();
+            await _navigationService.Navigate<LoadingContentViewModel>();
 
             var currentNavigationPage = FormsApp.GetCurrentNavigationPage();
             if (currentNavigationPage != null)
