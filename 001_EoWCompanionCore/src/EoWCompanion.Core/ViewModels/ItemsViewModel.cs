@@ -217,7 +217,7 @@ namespace EoWCompanion.Core.ViewModels
                 if (FormsApp.ApplicationLoaded & showLoading)
                     _progressDialog.Show();
 
-                var data = _allData.AsEnumerable();
+                var data = (_allData ?? Array.Empty<ItemEntry>()).AsEnumerable();
                 data = data.Where(d => d.DoesMatch(Filter));
                 UngroupedData = data.ToArray();
 
