@@ -62,6 +62,24 @@ namespace EoWCompanion.Tests
             Assert.Contains("dialog Alert: Error | Nothing found for \"Lost Woods\". [OK]", alert);
         }
 
+        // with only search results shown, a done state search stays in the filter: the next filter change still shows the entries
+        [Fact]
+        public void AFilterChangeAfterADoneStateSearchKeepsTheEntries()
+        {
+            using var phone = StartOnMap();
+            phone.Run("tap Settings.png");
+            phone.Run("toggle Show only search results");
+            phone.Run("tap Save & close");
+            Assert.Contains("Nothing found for \"!undone\".", phone.Run("type Search !undone"));
+            phone.Run("answer OK");
+
+            phone.Run("tap Settings.png");
+            phone.Run("toggle Fairies");
+            var map = phone.Run("tap Save & close");
+            Assert.Contains("feature: Heart Piece | heart-piece | 1200000, -2500000", map);
+            Assert.DoesNotContain("| fairy |", map);
+        }
+
         [Fact]
         public void SwitchingAFilterOffAndSavingHidesItsEntriesAcrossARestart()
         {

@@ -68,6 +68,7 @@ namespace EoWCompanion.Core.ViewModels
     private string _addUserMarkerTooltip;
     private bool _showLoading; // Default is false
     private bool _isProgressLoading;
+    private Task _prepareTask = Task.CompletedTask;
 
     private MvxSubscriptionToken _progressChangedSubscriptionToken;
     private MvxSubscriptionToken _sleepModeSubscriptionToken;
@@ -569,7 +570,7 @@ namespace EoWCompanion.Core.ViewModels
 
     public override void Prepare(string parameter)
     {
-      Task.Run(() =>
+      _prepareTask = Task.Run(() =>
       {
         RegionFilters = _regionFilterDatabaseRepository.GetAll().ToArray();
 
@@ -586,6 +587,8 @@ namespace EoWCompanion.Core.ViewModels
       {
         try
         {
+          await _prepareTask;
+
           var currentMap = await _mapDatabaseRepository.GetFilteredFirstAsync(m => m.Key == _selectedMap && m.Mode.Contains(_settings.ActiveMode));
 
           if (!_settings.MapSettings.AvailableMaps.Contains(currentMap?.File) || !File.Exists(MapCoreSetup.TileDatabase))
@@ -864,6 +867,8 @@ namespace EoWCompanion.Core.ViewModels
                     currentMap = extensionMap;
                     currentMapExtension = extensionMap.Extension;
                 }
+                else
+                    break;
             }
 
             var currentDatabase = _databaseService.GetDatabasePath(DependencyServices.Database.Map, currentMap?.File);
@@ -919,6 +924,9 @@ namespace EoWCompanion.Core.ViewModels
 
         private void AddMapLevel(List<string> collection, Model.Data.Map activeMap, Model.Data.Map currentMap, Model.Data.Map[] allMaps)
         {
+            if (currentMap == null)
+                return;
+
             if (!string.IsNullOrEmpty(currentMap.LevelUp) && collection.All(e => e != currentMap.LevelUp))
             {
                 var upLevel = allMaps.FirstOrDefault(m => m.Key == currentMap.LevelUp && m.Mode.Contains(_settings.ActiveMode));
@@ -1048,7 +1056,7 @@ namespace EoWCompanion.Core.ViewModels
             }
 
             var displays = await _collectableGroupsDisplayDatabaseRepository.GetFilteredAsync(g => relevantGroups.Any(d => d.GroupKey == g.GroupKey));
-            var relevantGroup = displays?.OrderBy(g => g.GroupOrder).First();
+            var relevantGroup = displays?.OrderBy(g => g.GroupOrder).FirstOrDefault();
 
             if (relevantGroup == null)
             {
@@ -1202,7 +1210,7 @@ namespace EoWCompanion.Core.ViewModels
         private MapEntry[] ApplySearchFilterToMapEntries(IEnumerable<MapEntry> relevantMapEntries)
         {
             if (Filter == "!done" || Filter == "!undone")
-                relevantMapEntries = MapEntries.Where(MapEntryIsCollectable);
+                relevantMapEntries = relevantMapEntries.Where(MapEntryIsCollectable);
 
             return relevantMapEntries.Where(e => e.DoesMatch(Filter)).OrderByDescending(e => e.MatchCount(Filter) + (MapEntryIsCollectable(e) ? 1 : 0)).Take(64).ToArray();
         }
