@@ -145,6 +145,30 @@ namespace EoWCompanion.Tests
             Assert.Contains("[checkbox " + Ledge + ": checked]", OpenChecklist(phone));
         }
 
+        // a move onto the same mode keeps its ticks; one of a mode without progress leaves it as it is
+        [Fact]
+        public void ModeSaveSyncMoveOntoTheSameModeKeepsItsTicks()
+        {
+            using var phone = TestApp.StartFresh();
+            Choose(phone, "Mode", "Hero mode");
+            OpenChecklist(phone);
+            phone.Run("toggle " + Ledge);
+            Choose(phone, "Mode", "Normal");
+
+            phone.Run("tap Copy progress between modes");
+            Assert.DoesNotContain("picker: \"Normal\"", phone.Run("tap Hero mode"));
+            phone.Run("tap Move");
+            Assert.Contains("(SettingsPage)", phone.Run("answer Yes"));
+            Choose(phone, "Mode", "Hero mode");
+            Assert.Contains("[checkbox " + Ledge + ": checked]", OpenChecklist(phone));
+
+            OpenSettings(phone);
+            phone.Run("tap Copy progress between modes");
+            phone.Run("tap Normal");
+            phone.Run("tap Move");
+            Assert.Contains("(SettingsPage)", phone.Run("answer Yes"));
+        }
+
         [Fact]
         public void CrossPlatformUploadGivesAnIdThatAnotherPhoneDownloads()
         {

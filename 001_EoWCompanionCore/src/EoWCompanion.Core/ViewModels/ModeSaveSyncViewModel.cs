@@ -172,10 +172,11 @@ namespace EoWCompanion.Core.ViewModels
 						else
 							allSaveData.Add(targetModeKey, allSaveData[sourceModeKey]);
 
-						allSaveData[sourceModeKey] = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.IDictionary<string, bool>>
-						{
-							{_settings.ActiveSaveSlot, new System.Collections.Generic.Dictionary<string, bool>()}
-						};
+						if (sourceModeKey != targetModeKey)
+							allSaveData[sourceModeKey] = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.IDictionary<string, bool>>
+							{
+								{_settings.ActiveSaveSlot, new System.Collections.Generic.Dictionary<string, bool>()}
+							};
 					}
 					else
 					{
@@ -190,10 +191,11 @@ namespace EoWCompanion.Core.ViewModels
 								{_settings.ActiveSaveSlot, new System.Collections.Generic.Dictionary<string, bool>()}
 							});
 
-						allSaveData?.Add(sourceModeKey, new System.Collections.Generic.Dictionary<int, System.Collections.Generic.IDictionary<string, bool>>
-						{
-							{_settings.ActiveSaveSlot, new System.Collections.Generic.Dictionary<string, bool>()}
-						});
+						if (sourceModeKey != targetModeKey)
+							allSaveData?.Add(sourceModeKey, new System.Collections.Generic.Dictionary<int, System.Collections.Generic.IDictionary<string, bool>>
+							{
+								{_settings.ActiveSaveSlot, new System.Collections.Generic.Dictionary<string, bool>()}
+							});
 					}
 
 					var json = JsonConvert.SerializeObject(allSaveData, new BooleanJsonConverter());
@@ -251,7 +253,8 @@ namespace EoWCompanion.Core.ViewModels
 								{_settings.ActiveSaveSlot, new System.Collections.Generic.Dictionary<string, bool>()}
 							});
 
-						allSaveData?.Add(sourceModeKey, sourceData);
+						if (sourceModeKey != targetModeKey)
+							allSaveData?.Add(sourceModeKey, sourceData);
 					}
 
 					var json = JsonConvert.SerializeObject(allSaveData, new BooleanJsonConverter());
