@@ -84,7 +84,7 @@ namespace EoWCompanion.Core.Model.Data
                     {
                         this.OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs(nameof(this.IsDone)));
                     }
-                });
+                }, TaskScheduler.FromCurrentSynchronizationContext());
             }
         }
 
