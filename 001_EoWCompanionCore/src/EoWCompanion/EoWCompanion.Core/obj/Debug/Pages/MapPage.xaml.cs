@@ -16,6 +16,7 @@ namespace EoWCompanion.Core.Pages
                 var searchResultGrid = new Grid();
                 var nameScope = new NameScope();
                 NameScope.SetNameScope(searchResultGrid, nameScope);
+                nameScope.RegisterName("SearchResultGrid", searchResultGrid);
                 searchResultGrid.Margin = new Thickness(8);
                 searchResultGrid.RowSpacing = 0;
                 searchResultGrid.ColumnSpacing = 12;
