@@ -339,7 +339,7 @@ namespace EoWCompanion.Core.ViewModels
                     _progressDialog.Show();
                 }
 
-                var data = _allData.AsEnumerable();
+                var data = (_allData ?? Array.Empty<Automaton>()).AsEnumerable();
 
                 switch (ShowDoneIndex)
                 {
