@@ -11,6 +11,7 @@ namespace EoWCompanion.Core.Repositories
     {
         private static string _lastMode;
         private static List<MapLine> _mapLinesCache;
+        private static string _lastMap;
 
         private readonly IAppSettings _settings;
         private string _currentMap;
@@ -28,7 +29,7 @@ namespace EoWCompanion.Core.Repositories
 
         public override IEnumerable<MapLine> GetAll()
         {
-            if (_mapLinesCache != null && _lastMode == _settings.ActiveMode)
+            if (_mapLinesCache != null && _lastMode == _settings.ActiveMode && _lastMap == _currentMap)
             {
                 SetLineColors(_mapLinesCache);
                 return _mapLinesCache;
@@ -38,12 +39,13 @@ namespace EoWCompanion.Core.Repositories
             SetLineColors(list);
             _mapLinesCache = list;
             _lastMode = _settings.ActiveMode;
+            _lastMap = _currentMap;
             return list;
         }
 
         public override async Task<IEnumerable<MapLine>> GetAllAsync()
         {
-            if (_mapLinesCache != null && _lastMode == _settings.ActiveMode)
+            if (_mapLinesCache != null && _lastMode == _settings.ActiveMode && _lastMap == _currentMap)
             {
                 SetLineColors(_mapLinesCache);
                 return _mapLinesCache;
@@ -53,6 +55,7 @@ namespace EoWCompanion.Core.Repositories
             SetLineColors(list);
             _mapLinesCache = list;
             _lastMode = _settings.ActiveMode;
+            _lastMap = _currentMap;
             return list;
         }
 
