@@ -334,6 +334,11 @@ namespace EoWCompanion.Core.ViewModels
         {
             try
             {
+                if (_allData == null)
+                {
+                    return;
+                }
+
                 if (FormsApp.ApplicationLoaded && showLoading)
                 {
                     _progressDialog.Show();
@@ -399,15 +404,18 @@ namespace EoWCompanion.Core.ViewModels
                 var mode = _appSettings.ActiveMode;
                 var slotIndex = _appSettings.ActiveSaveSlot;
 
+                IDictionary<string, bool> slotProgress = null;
                 if (progressDictionary != null && progressDictionary.ContainsKey(mode))
                 {
                     if (progressDictionary[mode]?.ContainsKey(slotIndex) ?? false)
                     {
-                        foreach (var entry in _allData)
-                        {
-                            entry.IsDone = progressDictionary[mode][slotIndex].ContainsKey(entry.Key) && progressDictionary[mode][slotIndex][entry.Key];
-                        }
+                        slotProgress = progressDictionary[mode][slotIndex];
                     }
+                }
+
+                foreach (var entry in _allData)
+                {
+                    entry.IsDone = slotProgress != null && slotProgress.ContainsKey(entry.Key) && slotProgress[entry.Key];
                 }
             }
             finally
