@@ -70,7 +70,10 @@ namespace EoWCompanion.Droid.DependencyServices
             var path = GetDatabasePath(database, map);
             lock (_gate)
             {
-                Close(path);
+                foreach (var key in _connections.Keys.Concat(_asyncConnections.Keys).Distinct().Where(k => k == path || k.StartsWith(path + Path.DirectorySeparatorChar)).ToList())
+                {
+                    Close(key);
+                }
             }
 
             if (database == Database.MapDirectory)
