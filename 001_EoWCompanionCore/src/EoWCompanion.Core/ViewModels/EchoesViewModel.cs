@@ -327,6 +327,8 @@ namespace EoWCompanion.Core.ViewModels
 
     private void OnSearchCommandExecute(bool showLoading)
     {
+      if (_allData == null) return;
+
       try
       {
         if (FormsApp.ApplicationLoaded && showLoading)
