@@ -327,6 +327,8 @@ namespace EoWCompanion.Core.ViewModels
 
     private void OnSearchCommandExecute(bool showLoading)
     {
+      if (_allData == null) return;
+
       try
       {
         if (FormsApp.ApplicationLoaded && showLoading)
@@ -499,7 +501,7 @@ namespace EoWCompanion.Core.ViewModels
     private void SetMapEntryProgressForEchoes()
     {
       Dictionary<string, bool> progress = new Dictionary<string, bool>();
-      foreach (var entry in this.UngroupedData.Where(e => !String.IsNullOrEmpty(e.MapEntryKey)))
+      foreach (var entry in _allData.Where(e => !String.IsNullOrEmpty(e.MapEntryKey)))
       {
         if (!progress.ContainsKey(entry.MapEntryKey))
         {
