@@ -13,7 +13,7 @@ namespace EoWCompanion.Core.Pages {
     
     public partial class MapPage : MvxContentPage<MapViewModel>, IDisposable {
         
-        private sealed partial class tf {
+        private sealed partial class SelectionPopupTemplate {
 
             internal object LoadDataTemplate() {
                 var grid = new Grid();

@@ -8,7 +8,7 @@ namespace EoWCompanion.Core.Pages
 {
     public partial class EchoPage : MvxContentPage<EchoesViewModel>, IDisposable
     {
-        private sealed partial class ri
+        private sealed partial class EchoEntryTemplate
         {
             internal object LoadDataTemplate()
             {

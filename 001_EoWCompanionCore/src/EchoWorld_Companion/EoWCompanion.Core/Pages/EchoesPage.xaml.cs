@@ -33,7 +33,7 @@ namespace EoWCompanion.Core.Pages
 
             InitializeComponent();
             // the echo card (ri) and the group header with its done switch, in place of the .xaml's older templates
-            DataListView.FlowColumnTemplate = new DataTemplate(() => new ri { parentValues = new object[] { this } }.LoadDataTemplate());
+            DataListView.FlowColumnTemplate = new DataTemplate(() => new EchoEntryTemplate { parentValues = new object[] { this } }.LoadDataTemplate());
             DataListView.GroupHeaderTemplate = (DataTemplate)LoadDataTemplate();
             AppearingLogic();
         }

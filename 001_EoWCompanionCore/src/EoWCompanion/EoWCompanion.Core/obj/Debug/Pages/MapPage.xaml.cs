@@ -9,7 +9,7 @@ namespace EoWCompanion.Core.Pages
 {
     public partial class MapPage
     {
-        private sealed partial class te
+        private sealed partial class SearchResultTemplate
         {
             internal object LoadDataTemplate()
             {
