@@ -205,7 +205,7 @@ namespace EoWCompanion.Core.Pages
                             {
                                 new Label
                                 {
-                                    Text = (string)((IMarkupExtension)new TranslateExtension { Text = "AutomatonsPage_Label_Required" }).ProvideValue(null),
+                                    Text = (string)new TranslateExtension { Text = "AutomatonsPage_Label_Required" }.ProvideValue(null),
                                     FontAttributes = FontAttributes.Bold,
                                     FontSize = 12,
                                     LineBreakMode = LineBreakMode.TailTruncation,

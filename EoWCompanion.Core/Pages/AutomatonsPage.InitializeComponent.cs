@@ -20,7 +20,7 @@ namespace EoWCompanion.Core.Pages
         {
             string Translate(string key)
             {
-                return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+                return (string)new TranslateExtension { Text = key }.ProvideValue(null);
             }
 
             Color StaticColor(string key)

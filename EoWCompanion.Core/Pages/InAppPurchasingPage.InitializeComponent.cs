@@ -12,7 +12,7 @@ namespace EoWCompanion.Core.Pages
 	{
 		private static string Translate(string key)
 		{
-			return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+			return (string)new TranslateExtension { Text = key }.ProvideValue(null);
 		}
 
 		private void InitializeComponent()

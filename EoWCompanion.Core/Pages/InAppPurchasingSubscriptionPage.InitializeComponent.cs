@@ -30,7 +30,7 @@ namespace EoWCompanion.Core.Pages
             SubscriptionTermsBackground = termsBackground;
             SubscriptionTermsPopup = termsPopup;
 
-            Title = (string)((IMarkupExtension)new TranslateExtension { Text = "InAppPurchasingPage_Label_Subscriptions" }).ProvideValue(null);
+            Title = (string)new TranslateExtension { Text = "InAppPurchasingPage_Label_Subscriptions" }.ProvideValue(null);
             SetDynamicResource(VisualElement.BackgroundColorProperty, "DarkBackgroundColor");
             IconImageSource = "Tab_Subscription.png";
 
@@ -42,7 +42,7 @@ namespace EoWCompanion.Core.Pages
 
             var restoreButton = new Button
             {
-                Text = (string)((IMarkupExtension)new TranslateExtension { Text = "InAppPurchasingPage_Button_Restore" }).ProvideValue(null),
+                Text = (string)new TranslateExtension { Text = "InAppPurchasingPage_Button_Restore" }.ProvideValue(null),
                 HorizontalOptions = LayoutOptions.CenterAndExpand,
                 Margin = new Thickness(20, 5),
                 WidthRequest = 420
@@ -82,7 +82,7 @@ namespace EoWCompanion.Core.Pages
 
             var manageButton = new Button
             {
-                Text = (string)((IMarkupExtension)new TranslateExtension { Text = "InAppPurchasingPage_Button_ManageSubs" }).ProvideValue(null),
+                Text = (string)new TranslateExtension { Text = "InAppPurchasingPage_Button_ManageSubs" }.ProvideValue(null),
                 HorizontalOptions = LayoutOptions.CenterAndExpand,
                 Margin = new Thickness(20, 0, 20, 20),
                 WidthRequest = 420
@@ -113,7 +113,7 @@ namespace EoWCompanion.Core.Pages
 
             var tabInfoTitle = new Label
             {
-                Text = (string)((IMarkupExtension)new TranslateExtension { Text = "InAppPurchasingPage_Label_TabInfo_Title" }).ProvideValue(null),
+                Text = (string)new TranslateExtension { Text = "InAppPurchasingPage_Label_TabInfo_Title" }.ProvideValue(null),
                 FontSize = 16,
                 FontAttributes = FontAttributes.Bold,
                 InputTransparent = true
@@ -123,7 +123,7 @@ namespace EoWCompanion.Core.Pages
 
             var tabInfoText = new Label
             {
-                Text = (string)((IMarkupExtension)new TranslateExtension { Text = "InAppPurchasingPage_Label_TabInfo_Text" }).ProvideValue(null),
+                Text = (string)new TranslateExtension { Text = "InAppPurchasingPage_Label_TabInfo_Text" }.ProvideValue(null),
                 FontSize = 14,
                 InputTransparent = true
             };
@@ -177,7 +177,7 @@ namespace EoWCompanion.Core.Pages
 
             var termsOfServiceButton = new Button
             {
-                Text = (string)((IMarkupExtension)new TranslateExtension { Text = "ViewCell_TermsOfService" }).ProvideValue(null),
+                Text = (string)new TranslateExtension { Text = "ViewCell_TermsOfService" }.ProvideValue(null),
                 CornerRadius = 5,
                 BorderWidth = 1
             };
@@ -187,7 +187,7 @@ namespace EoWCompanion.Core.Pages
 
             var privacyPolicyButton = new Button
             {
-                Text = (string)((IMarkupExtension)new TranslateExtension { Text = "ViewCell_PrivacyPolicy" }).ProvideValue(null),
+                Text = (string)new TranslateExtension { Text = "ViewCell_PrivacyPolicy" }.ProvideValue(null),
                 CornerRadius = 5,
                 BorderWidth = 1
             };
@@ -197,7 +197,7 @@ namespace EoWCompanion.Core.Pages
 
             var cancelButton = new Button
             {
-                Text = (string)((IMarkupExtension)new TranslateExtension { Text = "AlertDialog_Action_Cancel" }).ProvideValue(null),
+                Text = (string)new TranslateExtension { Text = "AlertDialog_Action_Cancel" }.ProvideValue(null),
                 Margin = new Thickness(0, 16, 0, 0),
                 CornerRadius = 5,
                 BorderWidth = 1,

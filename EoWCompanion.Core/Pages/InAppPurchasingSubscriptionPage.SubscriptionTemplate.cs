@@ -142,7 +142,7 @@ namespace EoWCompanion.Core.Pages
 
         private static string TranslateText(string key)
         {
-            return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+            return (string)new TranslateExtension { Text = key }.ProvideValue(null);
         }
     }
 }

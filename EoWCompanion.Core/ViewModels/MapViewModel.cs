@@ -914,7 +914,7 @@ namespace EoWCompanion.Core.ViewModels
             MapCoreSetup
               = new MapCoreSetup(currentDatabase, currentMap, currentPosition) {UsePreviousMapPosition = usePreviousMapPosition};
 
-            ((MvxCommandBase) NavigateLevelCommand).RaiseCanExecuteChanged();
+            NavigateLevelCommand.RaiseCanExecuteChanged();
 
             if (currentMap?.Type == _mapDatabaseRepository.DungeonTypeKey)
                 _messenger.Publish(new DungeonMapShown(this, currentMap));

@@ -6,7 +6,6 @@ using EoWCompanion.Core.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
-using AndroidView = Android.Widget.TextView;
 using TextAlignment = Xamarin.Forms.TextAlignment;
 
 [assembly: ExportRenderer(typeof(AlignedPicker), typeof(EoWCompanion.Droid.Renderer.AlignedPickerRenderer))]
@@ -29,15 +28,15 @@ namespace EoWCompanion.Droid.Renderer
                 switch (alignedPicker.TextAlignment)
                 {
                     case TextAlignment.Start:
-                        (Control as AndroidView).Gravity = GravityFlags.Start;
+                        Control.Gravity = GravityFlags.Start;
                         break;
 
                     case TextAlignment.Center:
-                        (Control as AndroidView).Gravity = GravityFlags.CenterHorizontal;
+                        Control.Gravity = GravityFlags.CenterHorizontal;
                         break;
 
                     case TextAlignment.End:
-                        (Control as AndroidView).Gravity = GravityFlags.End;
+                        Control.Gravity = GravityFlags.End;
                         break;
                 }
             }
