@@ -29,11 +29,13 @@ namespace Xamarin.Essentials
 				return Load(store).TryGetValue(key, out var value) ? value : null;
 		}
 
-		// As on Android, setting null removes the key.
+		// As on Android, setting null removes the key. A write starts from the file: a run of the app that has quit may still
+		// finish a late write of its own, which must not put back that run's older values.
 		internal static void Write(string key, string value, string store)
 		{
 			lock (Gate)
 			{
+				Stores.Remove(PathOf(store));
 				var values = Load(store);
 				if (value == null)
 					values.Remove(key);
