@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using DLToolkit.Forms.Controls;
 using EoWCompanion.Core.Model.Data;
 using EoWCompanion.Core.ViewModels;
 using EoWCompanion.Resources;
@@ -85,7 +86,7 @@ namespace EoWCompanion.Core.Pages
 
             #region EchoList
 
-            EchoList.FlowItemTappedCommand = ViewModel.EchoTappedCommand;
+            EchoList.SetBinding(FlowListView.FlowItemTappedCommandProperty, nameof(ViewModel.EchoTappedCommand));
             EchoList.FlowColumnMinWidth = 150;
             EchoList.FlowColumnCount = -1;
 

@@ -277,15 +277,15 @@ namespace EoWCompanion.Core.Pages {
 				return;
 			}
 			
-			try {
-				_changeByMap = true;
-				MainThread.BeginInvokeOnMainThread(() => {
+			MainThread.BeginInvokeOnMainThread(() => {
+				try {
+					_changeByMap = true;
 					ZoomSlider.Value = zoom;
-				});
-			}
-			finally {
-				_changeByMap = false;
-			}
+				}
+				finally {
+					_changeByMap = false;
+				}
+			});
 		}
 		
 		private void OnMapSettingsSwitchChanged(object sender, ToggledEventArgs e) {
